@@ -10,6 +10,8 @@ namespace AlnoZa.GarreVik
     [ComImport, ComSourceInterfaces(typeof(IGarreVik_Events))]
     public class CVideoDownloaderClass : IGarreVik, CVideoDownloader, IGarreVik_Events_Event
     {
+        public virtual extern event IGarreVik_Events_ProgressEventHandler Progress;
+        public virtual extern event IGarreVik_Events_CompleteEventHandler Complete;
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(1)]
         public virtual extern TGeneralUrlInfo GetGeneralInfoAboutUrl([In, MarshalAs(UnmanagedType.BStr)] string bstrUrl);

@@ -10,6 +10,8 @@ namespace AlnoZa.GarreVik {
     [ClassInterface(ClassInterfaceType.None)]
     [ComImport()]
     public class VideoPlaylistClass : IVideoPlaylist, VideoPlaylist, _IVideoPlaylistEvents_Event {
+        public virtual extern event _IVideoPlaylistEvents_ProgressEventHandler Progress;
+        public virtual extern event _IVideoPlaylistEvents_CompleteEventHandler Complete;
         
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(1)]

@@ -88,7 +88,7 @@ namespace AlnoZa.GarreVik
 						// Init again.
 						if (itemCount <= 1)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
 						}
@@ -132,7 +132,7 @@ namespace AlnoZa.GarreVik
 						m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 						if (itemCount <= 1)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
 						}
@@ -153,8 +153,8 @@ namespace AlnoZa.GarreVik
 
 		public void Dispose()
 		{
-			// Finalize is run directly, then the GC is told not to finalize this object later.
-			Finalize();
+			// Release unadvises every sink now, then the GC is told not to finalize this object later.
+			Release();
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -214,7 +214,7 @@ namespace AlnoZa.GarreVik
 						m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 						if (itemCount <= 1)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
 						}
@@ -258,7 +258,7 @@ namespace AlnoZa.GarreVik
 						// connection point and clears the list.
 						if (itemCount <= 1)
 						{
-							Marshal.ReleaseComObject(m_ConnectionPoint);
+							if (Marshal.IsComObject(m_ConnectionPoint)) Marshal.ReleaseComObject(m_ConnectionPoint);
 							m_ConnectionPoint = null;
 							m_aEventSinkHelpers = null;
 						}
@@ -275,8 +275,8 @@ namespace AlnoZa.GarreVik
 
 		public void Dispose()
 		{
-			// Finalize runs here; SuppressFinalize keeps the GC from calling it again.
-			Finalize();
+			// Release runs here; SuppressFinalize keeps the GC from calling it again.
+			Release();
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -14,7 +14,7 @@ using AlnoZa.Utils.WebRelatedTypes;
 
 namespace FreeYouTubeUploader
 {
-  public partial class Main : BrareniaMain
+  public partial class Main : DvsMain
   {
     private static string GetUploadResultText(UploadResult result)
     {

@@ -1,0 +1,32 @@
+// Example for 001: downloads a URL or a local file through the engine and prints the Progress and
+// Complete events as they reach it through the library's event provider and sink helpers.
+// Usage: mono GarreVikExample.exe <url or file> <output file>
+using System;
+using System.IO;
+using AlnoZa.GarreVik;
+
+internal static class Program
+{
+    private static int Main(string[] args)
+    {
+        if (args.Length != 2)
+        {
+            Console.WriteLine("usage: GarreVikExample <url or file> <output file>");
+            return 2;
+        }
+        string url = File.Exists(args[0]) ? new Uri(Path.GetFullPath(args[0])).AbsoluteUri : args[0];
+        CVideoDownloader downloader = new VideoDownloaderEngine();
+        IGarreVik_Events_ProgressEventHandler progress = percent => Console.WriteLine("Progress " + percent + "%");
+        IGarreVik_Events_CompleteEventHandler complete = () => Console.WriteLine("Complete");
+        downloader.Progress += progress;
+        downloader.Complete += complete;
+        downloader.Open(url);
+        downloader.Save(args[1], 0);
+        downloader.WaitForSaveEnd(-1);
+        downloader.Progress -= progress;
+        downloader.Complete -= complete;
+        uint error = downloader.GetLastErrorCode();
+        Console.WriteLine(error == 0 ? "Saved " + args[1] : "Failed: " + downloader.GetLastErrorMessage());
+        return error == 0 ? 0 : 1;
+    }
+}

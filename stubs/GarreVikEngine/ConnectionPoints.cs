@@ -1,0 +1,93 @@
+/*
+ * Stand-in for the native download engine's COM connection points (there is no COM under Mono):
+ * a container that hands out one connection point per event interface, and connection points that
+ * keep the advised sinks by cookie. Compiled into AlnoZa.GarreVik.dll with the engine stand-ins.
+ */
+namespace AlnoZa.GarreVik
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+
+    internal sealed class EngineConnectionPoint : IConnectionPoint
+    {
+        private readonly Guid iid;
+        private readonly IConnectionPointContainer container;
+        private readonly Dictionary<int, object> sinks = new Dictionary<int, object>();
+        private int nextCookie = 1;
+
+        public EngineConnectionPoint(Guid iid, IConnectionPointContainer container)
+        {
+            this.iid = iid;
+            this.container = container;
+        }
+
+        /// <summary>How many sinks are advised now.</summary>
+        public int Count { get { lock (sinks) return sinks.Count; } }
+
+        /// <summary>A copy of the advised sinks, to call outside the lock.</summary>
+        public T[] Sinks<T>()
+        {
+            lock (sinks)
+            {
+                List<T> list = new List<T>();
+                foreach (object sink in sinks.Values)
+                    list.Add((T)sink);
+                return list.ToArray();
+            }
+        }
+
+        public void GetConnectionInterface(out Guid pIID) { pIID = iid; }
+
+        public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC) { ppCPC = container; }
+
+        public void Advise(object pUnkSink, out int pdwCookie)
+        {
+            lock (sinks)
+            {
+                pdwCookie = nextCookie++;
+                sinks.Add(pdwCookie, pUnkSink);
+            }
+        }
+
+        public void Unadvise(int dwCookie)
+        {
+            lock (sinks)
+            {
+                if (!sinks.Remove(dwCookie))
+                    throw new COMException("Not connected", unchecked((int)0x80040200));
+            }
+        }
+
+        public void EnumConnections(out IEnumConnections ppEnum)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Finds an engine's connection point by its event interface id.</summary>
+    public abstract class EngineConnectionPointContainer : IConnectionPointContainer
+    {
+        internal readonly EngineConnectionPoint Events;
+
+        internal EngineConnectionPointContainer(Guid eventsIid)
+        {
+            Events = new EngineConnectionPoint(eventsIid, this);
+        }
+
+        public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)
+        {
+            Guid iid;
+            Events.GetConnectionInterface(out iid);
+            if (riid != iid)
+                throw new COMException("No such connection point", unchecked((int)0x80040200));
+            ppCP = Events;
+        }
+    }
+}
