@@ -14,7 +14,7 @@ using System.Collections.Generic;
 
 namespace Free3DPhotoMaker
 {
-  public class Main : BrareniaMain
+  public class Main : DvsMain
   {
     private StereoProcessor processor;
     private Configuration conf;
@@ -22,6 +22,13 @@ namespace Free3DPhotoMaker
     private string runBtnText;
     private bool updatingControls;
     private System.ComponentModel.IContainer components;
+
+    public Main()
+    {
+      InitializeComponent();
+      processor = new StereoProcessor();
+      processor.MergeProgressChanged += new StereoProcessor.MergeProgressChangedDelegate(ChangeProgressBar);
+    }
 
     public void InitConfig()
     {

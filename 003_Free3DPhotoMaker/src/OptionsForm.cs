@@ -22,6 +22,11 @@ namespace Free3DPhotoMaker
         private System.Windows.Forms.Panel checkUpdatesPanel;
         private System.Windows.Forms.Panel mulitcorePanel;
 
+        public OptionsForm(Form parent) : base(parent)
+        {
+            InitializeComponent();
+        }
+
         protected override ComboBox GetLanguageCombo() { return languageComboBox; }
 
         public override void SetControlValues()

@@ -163,7 +163,7 @@ namespace FreeVideoToApp
 
                 Main main = (Main) mainForm;
                 SetHeight(main.browseButton,
-                    GetTop(main.versionCombo) + GetHeight(main.versionCombo) - GetTop(main.browseButton) + 1);
+                    GetTop(main.categoryCombo) + GetHeight(main.categoryCombo) - GetTop(main.browseButton) + 1);
                 main.presetCombo.PreciseHeight = 34;
             }
 
@@ -225,10 +225,10 @@ namespace FreeVideoToApp
                 if (e)
                 {
                     SetVisible(main.versionLabel, false);
-                    SetVisible(main.versionCombo, false);
+                    SetVisible(main.categoryCombo, false);
                     SetWidth(combo,
-                        initialDimensions[name] + (GetLocation(combo).X - GetLocation(main.versionCombo).X));
-                    SetLocation(combo, new Point(GetLocation(main.versionCombo).X, GetLocation(combo).Y));
+                        initialDimensions[name] + (GetLocation(combo).X - GetLocation(main.categoryCombo).X));
+                    SetLocation(combo, new Point(GetLocation(main.categoryCombo).X, GetLocation(combo).Y));
                 }
             }
 

@@ -121,7 +121,7 @@ namespace FreeVideoToApp
         {
             base.OnSystemThemeChanged(visualStylesEnabled);
             presetCombo.AdjustTheme();
-            UpdateControlsTheme(true);
+            AdjustDropTarget(true);
             classicThemeActive = !this.visualStylesEnabled;
             SetTheme(false);
         }

@@ -4,7 +4,6 @@ using AlnoZa.Controls;
 using AlnoZa.DialogForms;
 using AlnoZa.Resources;
 using AlnoZa.Utils;
-using AlnoZa.VideoUtils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -149,14 +148,14 @@ namespace FreeVideoToApp
       {
          classicThemeActive = ( 0 == NativeMethods.IsThemeActive() );
 
-         comboBoxCategories.Items.Clear();
+         categoryCombo.Items.Clear();
          foreach( string category_RO in presets.Categories )
          {
             string name_LO = resourceManager.GetString( category_RO );
-            comboBoxCategories.Items.Add( string.IsNullOrEmpty( name_LO ) ? category_RO : name_LO );
+            categoryCombo.Items.Add( string.IsNullOrEmpty( name_LO ) ? category_RO : name_LO );
          }
 
-         comboBoxCategories.SelectedIndexChanged += new EventHandler( OnCategorySelected );
+         categoryCombo.SelectedIndexChanged += new EventHandler( OnCategorySelected );
          this.LoadPresetCategories();
       }
 
@@ -188,21 +187,21 @@ namespace FreeVideoToApp
       {
          int ts_N;
 
-         ts_N = comboBoxCategories.SelectedIndex;
-         comboBoxCategories.Items.Clear();
+         ts_N = categoryCombo.SelectedIndex;
+         categoryCombo.Items.Clear();
          foreach( string category_RO in presets.Categories )
          {
             string name_LO = resourceManager.GetString( category_RO );
-            comboBoxCategories.Items.Add( string.IsNullOrEmpty( name_LO ) ? category_RO : name_LO );
+            categoryCombo.Items.Add( string.IsNullOrEmpty( name_LO ) ? category_RO : name_LO );
          }
 
          if( -1 == ts_N )
-            ts_N = appProps.Get<int>( LastCategoryIndex_PN, comboBoxCategories.SelectedIndex );
+            ts_N = appProps.Get<int>( LastCategoryIndex_PN, categoryCombo.SelectedIndex );
 
-         if( ts_N >= comboBoxCategories.Items.Count || -1 == ts_N )
-            comboBoxCategories.SelectedIndex = FindCategoryIndex( presets.DefaultCategory );
+         if( ts_N >= categoryCombo.Items.Count || -1 == ts_N )
+            categoryCombo.SelectedIndex = FindCategoryIndex( presets.DefaultCategory );
          else
-            comboBoxCategories.SelectedIndex = ts_N;
+            categoryCombo.SelectedIndex = ts_N;
       }
 
       private void LoadPresets2( int category_N )
@@ -251,7 +250,7 @@ namespace FreeVideoToApp
          if( false == string.IsNullOrEmpty( to_LO ) )
             name_RO = to_LO;
 
-         return comboBoxCategories.Items.IndexOf( name_RO );
+         return categoryCombo.Items.IndexOf( name_RO );
       }
 
    }

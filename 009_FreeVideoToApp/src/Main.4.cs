@@ -23,12 +23,12 @@ namespace FreeVideoToApp
             {
                 backColor = themeLoader.GetProperty(StringResources.ImageResources.WYj6UUacr(1780));
             }
-            lblAutoShutdown.Visible = string.IsNullOrEmpty(backColor) || !FormattingFunctions.IsFalseValue(backColor);
-            captionLabel.Visible = lblAutoShutdown.Visible;
+            titleLabel.Visible = string.IsNullOrEmpty(backColor) || !FormattingFunctions.IsFalseValue(backColor);
+            captionLabel.Visible = titleLabel.Visible;
 
             if (adjust)
             {
-                ApplyControlTheme(dropTarget);
+                dropTarget.Refresh();
             }
         }
         #endregion
@@ -245,15 +245,15 @@ namespace FreeVideoToApp
 
             if (dropTarget.Initialized)
             {
-                SetSingleCategoryLayout(dropTarget,
+                dropTarget.AdjustComboLayout(
                     presets.Categories.Count == 1 && Equals(presets.Categories[0], StringResources.ImageResources.WYj6UUacr(2508)));
             }
 
             GetProgressForm().SetCaptionBase(GetProductTitle(), true);
 
-            cboPreset.SelectedIndexChanged -= new System.EventHandler(OnCategorySelected);
-            FillPresetCategories();
-            cboPreset.SelectedIndexChanged += new System.EventHandler(OnCategorySelected);
+            categoryCombo.SelectedIndexChanged -= new System.EventHandler(OnCategorySelected);
+            LoadPresetCategories();
+            categoryCombo.SelectedIndexChanged += new System.EventHandler(OnCategorySelected);
 
             if (dropTarget.Initialized)
             {

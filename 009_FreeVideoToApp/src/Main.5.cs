@@ -13,7 +13,6 @@ namespace FreeVideoToApp
     using AlnoZa.DialogForms;
     using AlnoZa.PresetEditor;
     using AlnoZa.Utils;
-    using AlnoZa.VideoUtils;
 
     public sealed partial class Main : DvsMain
     {
@@ -40,7 +39,7 @@ namespace FreeVideoToApp
         {
             foreach (ListViewItem listItem in this.fileListView.Items)
             {
-                if (this.az(listItem.Text, fileName, true) == 0)
+                if (string.Compare(listItem.Text, fileName, true) == 0)
                 {
                     throw new FileAdditionException("", FileAdditionException.ErrorTypeEnum.AlreadyExist);
                 }
@@ -134,7 +133,7 @@ namespace FreeVideoToApp
                 }
             }
 
-            this.ba(listViewItem, new ConversionItem(fileName, Path.GetFileNameWithoutExtension(fileName), mediaInfo, audioTracks));
+            listViewItem.Tag = new ConversionItem(fileName, Path.GetFileNameWithoutExtension(fileName), mediaInfo, audioTracks);
             this.listIndex = listViewItem.Index;
 
             if (Log.IsTraceEnabled)
@@ -189,7 +188,7 @@ namespace FreeVideoToApp
                     return;
                 }
 
-                this.lE3qtwUgev.SelectedIndex = this.FindCategoryIndex(preset.Category);
+                this.categoryCombo.SelectedIndex = this.FindCategoryIndex(preset.Category);
                 presetIndex = this.presetCombo.IndexOf(preset);
             }
 
@@ -219,10 +218,9 @@ namespace FreeVideoToApp
             string outFileNameBase = Path.GetFileNameWithoutExtension(item.OutFileName);
             if (addedNames.Contains(outFileNameBase))
             {
-                item.OutFileName = Path.GetDirectoryName(item.OutFileName)
-                                    + "\\"
-                                    + FileUtils.AppendIndexToFileName(outFileNameBase)
-                                    + Path.GetExtension(item.OutFileName);
+                item.OutFileName = Path.Combine(Path.GetDirectoryName(item.OutFileName),
+                                    FileUtils.AppendIndexToFileName(outFileNameBase)
+                                    + Path.GetExtension(item.OutFileName));
             }
                         
             if (Path.GetExtension(item.OutFileName).ToLower() != ext.ToLower())
@@ -275,8 +273,8 @@ namespace FreeVideoToApp
             if (this.folderDialog.ShowDialog() == DialogResult.OK)
             {
                 this.folderPathBox.Text = this.folderDialog.SelectedPath;
-                this.folderPathBox.Enabled = true;
-                this.bb(this.folderPathBox);
+                this.folderPathBox.Tag = true;
+                FocusControl(this.folderPathBox);
             }
         }
 

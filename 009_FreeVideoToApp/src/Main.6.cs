@@ -69,7 +69,7 @@ namespace FreeVideoToApp
 				this.fileListView.Focus();
 				this.fileListView.Items[iCount - 1].Focused = true;
 				this.fileListView.EnsureVisible( iCount - 1 );
-				this.JjFT1MUCskgxERg7Es( this.dropTarget );
+				this.dropTarget.Refresh();
 			}
 
 			Cursor.Current = Cursors.Default;
@@ -77,7 +77,7 @@ namespace FreeVideoToApp
 
 			if( sb.Length > 0 )
 			{
-				MessageBox.Show( this, this.VgLqwUqV0G1KDNibwlN() + "\r\n\r\n" + sb.ToString(), "Add Files", MessageBoxButtons.OK, MessageBoxIcon.Information );
+				MessageBox.Show( this, (string)GetFilesNotOpenedMessage() + "\r\n\r\n" + sb.ToString(), "Add Files", MessageBoxButtons.OK, MessageBoxIcon.Information );
 			}
 
 			if( Log.IsTraceEnabled )
@@ -111,10 +111,10 @@ namespace FreeVideoToApp
 
 			for( int i = 0; i < iCount; i++ )
 			{
-				if( this.audioPlayer.FileName != this.fileListView.SelectedItems[0].Name )
+				if( this.audioPlayer.FileName == this.fileListView.SelectedItems[0].Text )
 					this.OnPlayPauseClick( this.playMenuItem, new EventArgs() );
 
-				this.kCa33EqCTpmAJeQqD0Z( this.fileListView.SelectedItems[0] );
+				RemoveListViewItem( this.fileListView.SelectedItems[0] );
 			}
 
 			if( this.fileListView.Focused && this.fileListView.FocusedItem != null )
@@ -133,7 +133,7 @@ namespace FreeVideoToApp
 
 			this.fileListView.Focus();
 			this.fileListView.Update();
-			this.JjFT1MUCskgxERg7Es( this.dropTarget );
+			this.dropTarget.Refresh();
 			this.UpdateSelectedIndex();
 
 			if( Log.IsTraceEnabled )
@@ -145,13 +145,13 @@ namespace FreeVideoToApp
 		private void OnStopPlayback( object sender, EventArgs e )
 		{
 			this.loadTimer.Stop();
-			this.loadTimer.Dispose();
+			this.loadTimer.Start();
 			this.fileListView.Refresh( false );
 
 			if( this.audioPlayer.IsOpen )
 			{
 				this.audioPlayer.Close();
-				this.playMenuItem.Image = this.F9gp7Dqk5cHr4XwdXni();
+				this.playMenuItem.Text = (string)GetPlayText();
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace FreeVideoToApp
 		private void OnPlayerReset( object sender, EventArgs e )
 		{
 			this.fileListView.Items.Clear();
-			this.JjFT1MUCskgxERg7Es( this.dropTarget );
+			this.dropTarget.Refresh();
 			this.UpdateSelectedIndex();
 		}
 
@@ -183,7 +183,7 @@ namespace FreeVideoToApp
 				StringBuilder sb = new StringBuilder();
 				for( int i = 0; i < iCount; i++ )
 				{
-					sb.Append( this.fileListView.Items[i].Name );
+					sb.Append( this.fileListView.Items[i].Text );
 					sb.Append( Environment.NewLine );
 				}
 
@@ -228,7 +228,7 @@ namespace FreeVideoToApp
 
 				if( sb.Length > 0 )
 				{
-					MessageBox.Show( this.VgLqwUqV0G1KDNibwlN() + "\r\n\r\n" + sb.ToString(), this.MGSvOtqULYIP2QFIrJQ() );
+					MessageBox.Show( (string)GetFilesNotOpenedMessage() + "\r\n\r\n" + sb.ToString(), (string)GetWarningText() );
 				}
 			}
 		}

@@ -148,7 +148,7 @@ namespace FreeVideoToApp
       if (presetEditor == null)
         return;
 
-      iCatIndex = lE3qtwUgev.SelectedIndex;
+      iCatIndex = categoryCombo.SelectedIndex;
       iPresIndex = presetCombo.SelectedIndex;
 
       cacheProps.Set(presetEditor.SupportedFormatsKey, GetAvConverter().SupportedVideoFormats);
@@ -169,24 +169,24 @@ namespace FreeVideoToApp
         presets = (PresetCollection)presetEditor.Presets;
         presets.Save();
 
-        LoadPresets2(lE3qtwUgev.SelectedIndex);
+        LoadPresets2(categoryCombo.SelectedIndex);
 
-        lE3qtwUgev.Items.Clear();
+        categoryCombo.Items.Clear();
         foreach (string category in presets.Categories)
         {
-          lE3qtwUgev.Items.Add(category);
+          categoryCombo.Items.Add(category);
         }
-        if (iCatIndex >= lE3qtwUgev.Items.Count)
+        if (iCatIndex >= categoryCombo.Items.Count)
           iCatIndex = 0;
-        PresetsListChanged();
-        lE3qtwUgev.SelectedIndex = iCatIndex;
+        LoadPresetCategories();
+        categoryCombo.SelectedIndex = iCatIndex;
 
         if (iPresIndex < presetCombo.Items.Count && iPresIndex > 0)
           presetCombo.SelectedIndex = iPresIndex;
         else
           presetCombo.SelectedIndex = presetCombo.Items.Count > 0 ? 0 : -1;
         presetCombo.Refresh();
-        lE3qtwUgev.Refresh();
+        categoryCombo.Refresh();
       }
 
       if (preset != null)
@@ -201,7 +201,7 @@ namespace FreeVideoToApp
 
       if (columnOffset > initStep)
       {
-        Invalidate();
+        Close();
       }
     }
   }

@@ -10,7 +10,6 @@ using AlnoZa.AppFx;
 using AlnoZa.AppFxApi;
 using AlnoZa.DialogForms;
 using AlnoZa.Utils;
-using AlnoZa.VideoUtils;
 
 namespace FreeVideoToApp
 {
@@ -116,8 +115,7 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction( Defs.ACT.BeforeConfigurationChanged.ToString(), this, appProps, null );
 
-			if ( DialogResult.OK == 
-			     GetOptionsForm().ShowModal( optionsProps ) )
+			if ( GetOptionsForm().ShowModal( optionsProps ) )
 			{
 				( (IPropsSaveToHelper) optionsProps ).SaveTo( new RegistryPropsWriter( appRegKey ) );
 			}
@@ -143,8 +141,8 @@ namespace FreeVideoToApp
 
 		private void OnPlayPauseClick( object sender, EventArgs e )
 		{
-			string fn = (string) this.fileListView.Items[
-                                    this.fileListView.SelectedIndices[ 0 ] ].Tag;
+			string fn = this.fileListView.Items[
+                                    this.fileListView.SelectedIndices[ 0 ] ].Text;
 
             bool isNotVideo = !VideoDefs.IsVideoFormat( fn );
 

@@ -5,7 +5,6 @@
 using System.Windows.Forms;
 
 using AlnoZa.AppFx;
-using AlnoZa.VideoUtils;
 using AlnoZa.PresetEditor;
 using AlnoZa.Utils;
 

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using AlnoZa.AppFx;
 using AlnoZa.AVConverter;
 using AlnoZa.Utils;
-using AlnoZa.VideoUtils;
 
 namespace FreeVideoToApp
 {
@@ -50,9 +49,9 @@ namespace FreeVideoToApp
             this.cancelButton2 = new System.Windows.Forms.Button();
             this.loadTimer = new System.Windows.Forms.Timer(this.components);
             this.captionLabel = new System.Windows.Forms.Label();
-            this.formatCombo = new System.Windows.Forms.ComboBox();
+            this.categoryCombo = new System.Windows.Forms.ComboBox();
             this.versionLabel = new System.Windows.Forms.Label();
-            this.infoLabel = new System.Windows.Forms.Label();
+            this.titleLabel = new System.Windows.Forms.Label();
             this.stopButton = new System.Windows.Forms.Button();
             this.convertButton = new System.Windows.Forms.Button();
             this.clearButton = new System.Windows.Forms.Button();
@@ -212,7 +211,7 @@ namespace FreeVideoToApp
             this.moveDownButton.Name = StringResources.ImageResources.GetString(6254);
             this.helpToolTip.SetToolTip(this.moveDownButton, resources.GetString(StringResources.ImageResources.GetString(6282)));
             this.moveDownButton.UseVisualStyleBackColor = true;
-            this.moveDownButton.Click += new System.EventHandler(this.OnMoveDownClick);
+            this.moveDownButton.Click += new System.EventHandler(this.MoveSelectedItemUp);
             // 
             // moveUpButton
             // 
@@ -248,14 +247,14 @@ namespace FreeVideoToApp
             resources.ApplyResources(this.captionLabel, StringResources.ImageResources.GetString(6638));
             this.captionLabel.Name = StringResources.ImageResources.GetString(6668);
             // 
-            // formatCombo
+            // categoryCombo
             // 
-            this.formatCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            resources.ApplyResources(this.formatCombo, StringResources.ImageResources.GetString(6698));
-            this.formatCombo.FormattingEnabled = true;
-            this.formatCombo.Name = StringResources.ImageResources.GetString(6728);
-            this.formatCombo.Text = "";
-            this.formatCombo.SelectedIndexChanged += new System.EventHandler(this.OnIdleUpdateButtons);
+            this.categoryCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            resources.ApplyResources(this.categoryCombo, StringResources.ImageResources.GetString(6698));
+            this.categoryCombo.FormattingEnabled = true;
+            this.categoryCombo.Name = StringResources.ImageResources.GetString(6728);
+            this.categoryCombo.Text = "";
+            this.categoryCombo.SelectedIndexChanged += new System.EventHandler(this.OnIdleUpdateButtons);
             // 
             // versionLabel
             // 
@@ -263,11 +262,11 @@ namespace FreeVideoToApp
             this.versionLabel.ForeColor = System.Drawing.Color.Gray;
             this.versionLabel.Name = StringResources.ImageResources.GetString(6788);
             // 
-            // infoLabel
+            // titleLabel
             // 
-            this.infoLabel.ForeColor = System.Drawing.Color.Black;
-            resources.ApplyResources(this.infoLabel, StringResources.ImageResources.GetString(6818));
-            this.infoLabel.Name = StringResources.ImageResources.GetString(6848);
+            this.titleLabel.ForeColor = System.Drawing.Color.Black;
+            resources.ApplyResources(this.titleLabel, StringResources.ImageResources.GetString(6818));
+            this.titleLabel.Name = StringResources.ImageResources.GetString(6848);
             // 
             // stopButton
             // 
@@ -304,7 +303,7 @@ namespace FreeVideoToApp
             resources.ApplyResources(this.folderPathBox, StringResources.ImageResources.GetString(7118));
             this.folderPathBox.Name = StringResources.ImageResources.GetString(7154);
             this.folderPathBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.HandleKeyUp);
-            this.folderPathBox.Leave += new System.EventHandler(this.OnFolderPathLeave);
+            this.folderPathBox.Leave += new System.EventHandler(this.ValidateOutputFolder);
             // 
             // exitButton
             // 
@@ -357,7 +356,7 @@ namespace FreeVideoToApp
             this.fileListView.SelectedIndexChanged += new System.EventHandler(this.OnStopPlayback);
             this.fileListView.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnFilesDropped);
             this.fileListView.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnDragEnterCopy);
-            this.fileListView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OnListMouseDoubleClick);
+            this.fileListView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.EnsureSelectionOnMouse);
             // 
             // nameColumn
             // 
@@ -372,9 +371,9 @@ namespace FreeVideoToApp
             this.Controls.Add(this.presetCombo);
             this.Controls.Add(this.moveDownButton);
             this.Controls.Add(this.moveUpButton);
-            this.Controls.Add(this.formatCombo);
+            this.Controls.Add(this.categoryCombo);
             this.Controls.Add(this.versionLabel);
-            this.Controls.Add(this.infoLabel);
+            this.Controls.Add(this.titleLabel);
             this.Controls.Add(this.stopButton);
             this.Controls.Add(this.fileListView);
             this.Controls.Add(this.convertButton);

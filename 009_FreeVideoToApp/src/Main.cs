@@ -14,7 +14,6 @@ using AlnoZa.DialogForms;
 using AlnoZa.Controls;
 using AlnoZa.PresetEditor;
 using AlnoZa.AVConverter;
-using AlnoZa.VideoUtils;
 using FreeVideoToApp.Properties;
 using AlnoZa;
 
@@ -83,7 +82,7 @@ namespace FreeVideoToApp
                         this.appRegKey);
             }
 
-            this.folderPathBox.ReadOnly = true;
+            this.folderPathBox.Tag = true;
 
             outputFolder = registry.GetValue(LastOutputFolder_PN, this.appPersonalProfileDir);
 
@@ -93,7 +92,7 @@ namespace FreeVideoToApp
             }
 
             this.folderPathBox.Text = outputFolder;
-            this.OnFolderPathTextChanged(this.folderPathBox, new EventArgs());
+            this.ValidateOutputFolder(this.folderPathBox, new EventArgs());
 
             ((IPropsSaveToHelper)this.appProps).AddStorableValue(LastOutputFolder_PN, this.GetOutputFolder());
 
@@ -285,7 +284,7 @@ namespace FreeVideoToApp
             appExtender.DoAction(Defs.ACT.SaveState.ToString(), null, null, null);
 
             {
-                this.OnFolderPathTextChanged(this.folderPathBox, new EventArgs());
+                this.ValidateOutputFolder(this.folderPathBox, new EventArgs());
             }
 
             if (this.appProps != null)

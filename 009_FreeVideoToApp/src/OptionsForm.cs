@@ -37,6 +37,11 @@ namespace FreeVideoToApp
         private ComboBox themeComboBox;
 
         private Label label1;
+        public OptionsForm(Main main) : base(main)
+        {
+            InitializeComponent();
+        }
+
         #region Control managment
 
         protected override ComboBox GetLanguageCombo()

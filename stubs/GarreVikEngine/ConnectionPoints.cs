@@ -1,12 +1,13 @@
 /*
  * Stand-in for the native download engine's COM connection points (there is no COM under Mono):
  * a container that hands out one connection point per event interface, and connection points that
- * keep the advised sinks by cookie. Compiled into AlnoZa.GarreVik.dll with the engine stand-ins.
+ * keep the advised sinks by cookie; and what both engine stand-ins share (proxy, last error). Compiled into AlnoZa.GarreVik.dll with the engine stand-ins.
  */
 namespace AlnoZa.GarreVik
 {
     using System;
     using System.Collections.Generic;
+    using System.Net;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
 
@@ -66,14 +67,48 @@ namespace AlnoZa.GarreVik
         }
     }
 
-    /// <summary>Finds an engine's connection point by its event interface id.</summary>
+    /// <summary>What both engines share: the connection point found by its event interface id,
+    /// the proxy, and the last error.</summary>
     public abstract class EngineConnectionPointContainer : IConnectionPointContainer
     {
         internal readonly EngineConnectionPoint Events;
 
+        private IWebProxy proxy;
+        private uint lastError;
+        private string lastErrorMessage = "";
+
         internal EngineConnectionPointContainer(Guid eventsIid)
         {
             Events = new EngineConnectionPoint(eventsIid, this);
+        }
+
+        public void SetProxy(string Server, int Port, string Login, string Password)
+        {
+            SetProxyEx(Server, Port, Login, Password, TProxyType.PROXY_TYPE_HTTP);
+        }
+
+        public void SetProxyEx(string Server, int Port, string Login, string Password, TProxyType nProxyType)
+        {
+            proxy = string.IsNullOrEmpty(Server) ? null : new WebProxy(Server, Port) { Credentials = string.IsNullOrEmpty(Login) ? null : new NetworkCredential(Login, Password) };
+        }
+
+        public uint GetLastErrorCode() { return lastError; }
+        public string GetLastErrorMessage() { return lastErrorMessage; }
+        public TInternalErrorCode ToInternalErrorCode(uint nErrorCode) { return (TInternalErrorCode)nErrorCode; }
+
+        internal uint SetError(TInternalErrorCode code, string message)
+        {
+            lastError = (uint)code;
+            lastErrorMessage = message;
+            return lastError;
+        }
+
+        internal WebRequest CreateRequest(Uri uri)
+        {
+            WebRequest request = WebRequest.Create(uri);
+            if (proxy != null)
+                request.Proxy = proxy;
+            return request;
         }
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)

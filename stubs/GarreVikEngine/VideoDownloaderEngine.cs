@@ -21,12 +21,9 @@ namespace AlnoZa.GarreVik
         private readonly Dictionary<string, string> properties = new Dictionary<string, string>();
         private readonly ManualResetEvent running = new ManualResetEvent(true);
         private string url;
-        private uint lastError;
-        private string lastErrorMessage = "";
         private Thread worker;
         private volatile bool stopped;
         private long downloaded, total;
-        private IWebProxy proxy;
         private uint threads = 1;
         private readonly List<uint[]> rules = new List<uint[]>();
 
@@ -46,15 +43,15 @@ namespace AlnoZa.GarreVik
         public void Open(string sURL)
         {
             if (OpenEx(sURL) != 0)
-                throw new ArgumentException(lastErrorMessage, "sURL");
+                throw new ArgumentException(GetLastErrorMessage(), "sURL");
         }
 
         public uint OpenEx(string bstrUrl)
         {
             if (!ValidateUrl(bstrUrl))
-                return Fail(TInternalErrorCode.INTERNAL_ERROR_INVALID_URL, "Invalid URL: " + bstrUrl);
+                return SetError(TInternalErrorCode.INTERNAL_ERROR_INVALID_URL, "Invalid URL: " + bstrUrl);
             url = bstrUrl;
-            return Fail(TInternalErrorCode.INTERNAL_ERROR_NONE, "");
+            return SetError(TInternalErrorCode.INTERNAL_ERROR_NONE, "");
         }
 
         public uint OpenFast(string bstrUrl) { return OpenEx(bstrUrl); }
@@ -90,16 +87,6 @@ namespace AlnoZa.GarreVik
             running.Set();
         }
 
-        public void SetProxy(string Server, int Port, string Login, string Password)
-        {
-            SetProxyEx(Server, Port, Login, Password, TProxyType.PROXY_TYPE_HTTP);
-        }
-
-        public void SetProxyEx(string Server, int Port, string Login, string Password, TProxyType nProxyType)
-        {
-            proxy = string.IsNullOrEmpty(Server) ? null : new WebProxy(Server, Port) { Credentials = string.IsNullOrEmpty(Login) ? null : new NetworkCredential(Login, Password) };
-        }
-
         public uint get_Width(uint nItemIndex) { return 0; }
         public uint get_Height(uint nItemIndex) { return 0; }
         public string get_URL(uint nItemIndex) { return url; }
@@ -119,7 +106,6 @@ namespace AlnoZa.GarreVik
         public long get_NumberOfUsersWhoNotLike(uint nItemIndex) { return 0; }
         public TItemDate get_UploadedDate(uint nItemIndex) { return new TItemDate(); }
         public TPastTime get_DateOfAddingIntoList(uint nItemIndex) { return new TPastTime(); }
-        public TInternalErrorCode ToInternalErrorCode(uint nErrorCode) { return (TInternalErrorCode)nErrorCode; }
         public string GetNormalizedUrl() { return url == null ? null : new Uri(url).AbsoluteUri; }
 
         public string ParseUrlFromText(string bstrText)
@@ -146,12 +132,10 @@ namespace AlnoZa.GarreVik
         }
 
         public void SetProperty(string bstrName, string bstrValue) { lock (properties) properties[bstrName] = bstrValue; }
-        public uint GetLastErrorCode() { return lastError; }
-        public string GetLastErrorMessage() { return lastErrorMessage; }
         public string GetPropertyForFile(uint nFileIndex, string bstrName) { return GetProperty(nFileIndex + ":" + bstrName); }
         public void SetPropertyForFile(uint nFileIndex, string bstrName, string bstrValue) { SetProperty(nFileIndex + ":" + bstrName, bstrValue); }
-        public uint GetLastErrorCodeForFile(uint nFileIndex) { return lastError; }
-        public string GetLastErrorMessageForFile(uint nFileIndex) { return lastErrorMessage; }
+        public uint GetLastErrorCodeForFile(uint nFileIndex) { return GetLastErrorCode(); }
+        public string GetLastErrorMessageForFile(uint nFileIndex) { return GetLastErrorMessage(); }
         public uint GetNumberOfThreadsToDownload() { return threads; }
         public uint GetMaxNumberOfThreadsToDownload() { return 1; }
         public void SetNumberOfThreadsToDownload(uint nNumberOfThreads) { threads = Math.Max(1u, Math.Min(nNumberOfThreads, GetMaxNumberOfThreadsToDownload())); }
@@ -169,21 +153,12 @@ namespace AlnoZa.GarreVik
         public void AddRuleToDownload(TDVSMediaFormatType nMediaFormat, uint nFrameWidth, uint nFrameHeight) { rules.Add(new[] { (uint)nMediaFormat, nFrameWidth, nFrameHeight }); }
         public void ClearRulesToDownload() { rules.Clear(); }
 
-        private uint Fail(TInternalErrorCode code, string message)
-        {
-            lastError = (uint)code;
-            lastErrorMessage = message;
-            return lastError;
-        }
-
         private void Download(string target)
         {
             int lastPercent = -1;
             try
             {
-                WebRequest request = WebRequest.Create(url);
-                if (proxy != null)
-                    request.Proxy = proxy;
+                WebRequest request = CreateRequest(new Uri(url));
                 using (WebResponse response = request.GetResponse())
                 using (Stream input = response.GetResponseStream())
                 using (Stream output = File.Create(target))
@@ -202,15 +177,15 @@ namespace AlnoZa.GarreVik
                             RaiseProgress(lastPercent = percent);
                     }
                 }
-                Fail(stopped ? TInternalErrorCode.INTERNAL_ERROR_CANCELLED : TInternalErrorCode.INTERNAL_ERROR_NONE, stopped ? "Stopped" : "");
+                SetError(stopped ? TInternalErrorCode.INTERNAL_ERROR_CANCELLED : TInternalErrorCode.INTERNAL_ERROR_NONE, stopped ? "Stopped" : "");
             }
             catch (WebException e)
             {
-                Fail(TInternalErrorCode.INTERNAL_ERROR_NETWORK, e.Message);
+                SetError(TInternalErrorCode.INTERNAL_ERROR_NETWORK, e.Message);
             }
             catch (IOException e)
             {
-                Fail(TInternalErrorCode.INTERNAL_ERROR_FILE_WRITE, e.Message);
+                SetError(TInternalErrorCode.INTERNAL_ERROR_FILE_WRITE, e.Message);
             }
             foreach (IGarreVik_Events sink in Events.Sinks<IGarreVik_Events>())
                 sink.Complete();

@@ -22,9 +22,6 @@ namespace AlnoZa.GarreVik
         private readonly Dictionary<string, string> properties = new Dictionary<string, string>();
         private readonly List<Dictionary<string, string>> items = new List<Dictionary<string, string>>();
         private Thread worker;
-        private IWebProxy proxy;
-        private uint lastError;
-        private string lastErrorMessage = "";
 
         public VideoPlaylistEngine() : base(EventsIid)
         {
@@ -37,7 +34,7 @@ namespace AlnoZa.GarreVik
         public void Open(string sURL)
         {
             if (OpenEx(sURL) != 0)
-                throw new ArgumentException(lastErrorMessage, "sURL");
+                throw new ArgumentException(GetLastErrorMessage(), "sURL");
         }
 
         public uint OpenEx(string bstrUrl)
@@ -67,17 +64,6 @@ namespace AlnoZa.GarreVik
                 t.Join();
         }
 
-        public void SetProxy(string Server, int Port, string Login, string Password)
-        {
-            SetProxyEx(Server, Port, Login, Password, TProxyType.PROXY_TYPE_HTTP);
-        }
-
-        public void SetProxyEx(string Server, int Port, string Login, string Password, TProxyType nProxyType)
-        {
-            proxy = string.IsNullOrEmpty(Server) ? null : new WebProxy(Server, Port) { Credentials = string.IsNullOrEmpty(Login) ? null : new NetworkCredential(Login, Password) };
-        }
-
-        public TInternalErrorCode ToInternalErrorCode(uint nErrorCode) { return (TInternalErrorCode)nErrorCode; }
         public void SetProperty(string bstrName, string bstrValue) { lock (properties) properties[bstrName] = bstrValue; }
 
         public string GetProperty(string bstrName)
@@ -90,8 +76,6 @@ namespace AlnoZa.GarreVik
                 return properties.TryGetValue(bstrName, out value) ? value : null;
         }
 
-        public uint GetLastErrorCode() { return lastError; }
-        public string GetLastErrorMessage() { return lastErrorMessage; }
         public void SetPropertyForPlaylistItem(uint nPlaylistItemIndex, string bstrName, string bstrValue) { lock (items) items[(int)nPlaylistItemIndex][bstrName] = bstrValue; }
 
         public string GetPropertyForPlaylistItem(uint nPlaylistItemIndex, string bstrName)
@@ -104,20 +88,11 @@ namespace AlnoZa.GarreVik
         public uint GetLastErrorCodeForPlaylistItem(uint nPlaylistItemIndex) { return 0; }
         public string GetLastErrorMessageForPlaylistItem(uint nPlaylistItemIndex) { return ""; }
 
-        private uint SetError(TInternalErrorCode code, string message)
-        {
-            lastError = (uint)code;
-            lastErrorMessage = message;
-            return lastError;
-        }
-
         private void Read(Uri uri)
         {
             try
             {
-                WebRequest request = WebRequest.Create(uri);
-                if (proxy != null)
-                    request.Proxy = proxy;
+                WebRequest request = CreateRequest(uri);
                 string page;
                 using (WebResponse response = request.GetResponse())
                 using (StreamReader reader = new StreamReader(response.GetResponseStream()))

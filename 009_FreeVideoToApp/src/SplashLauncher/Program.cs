@@ -14,6 +14,12 @@ namespace SplashLauncher
 {
 	internal static class Bootstrapper
 	{
+		[STAThread]
+		static void Main()
+		{
+			StartApplication();
+		}
+
 		/// <summary>
 		/// The main entry point for the application.
 		/// </summary>

@@ -171,7 +171,7 @@ namespace FreeYouTubeToDVDConverter
                 {
                     Application.DoEvents();
                     currentUrl = list_urls[urlIndex];
-                    if (youTubePlaylist.GetUrlType(currentUrl) == 3)
+                    if (youTubePlaylist.GetTypeW(currentUrl) == 3)
                     {
                         if (!AddVideoOrPlaylist(http_downloader))
                             break;

@@ -71,7 +71,7 @@ namespace FreeYouTubeToDVDConverter
             }
 
             CHttpVideoDownloadClass downloader = new CHttpVideoDownloadClass();
-            PrepareDownloader(downloader);
+            InitializeDownloader(downloader);
 
             ConversionJobs.DownloadContext downloadingProcess =
                 new ConversionJobs.DownloadContext(downloader, ActivePreset, tl, videosCount,

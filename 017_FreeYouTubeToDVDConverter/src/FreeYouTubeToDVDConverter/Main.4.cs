@@ -19,7 +19,7 @@ using Env = System.Environment;
 
 namespace FreeYouTubeToDVDConverter
 {
-    public partial class Main : BrareniaMain
+    public partial class Main : DvsMain
     {
         private void AddUrls(string fileName, string[] urls)
         {

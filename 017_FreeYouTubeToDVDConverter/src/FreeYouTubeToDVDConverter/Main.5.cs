@@ -72,7 +72,7 @@ namespace FreeYouTubeToDVDConverter
 
         internal static void AttachDownloadHandler(object downloader, object handler)
         {
-            ((b.DRfdb9nhva03aloeZO)downloader).Finished += (b.DRfdb9nhva03aloeZO.FinishedHandler)handler;
+            ((b.VideoToDvdJob)downloader).Finished += (b.VideoToDvdJob.FinishedHandler)handler;
         }
 
         internal static object GetFormIcon(object form)
@@ -668,7 +668,7 @@ namespace FreeYouTubeToDVDConverter
 
         internal static void StartDownload(object downloader)
         {
-            ((b.DRfdb9nhva03aloeZO)downloader).CancelDownload();
+            ((b.VideoToDvdJob)downloader).CancelDownload();
         }
 
         internal static bool AreStringsNotEqual(object text, object other)

@@ -16,7 +16,7 @@ namespace FreeYouTubeToDVDConverter
 	/// <summary>
 	/// Основной класс программы
 	/// </summary>
-	public partial class Main : AlnoZa.AppFx.BrareniaMain
+	public partial class Main : AlnoZa.AppFx.DvsMain
 	{
 		#region Methods
 		private void HandleLoad(object sender, EventArgs e)

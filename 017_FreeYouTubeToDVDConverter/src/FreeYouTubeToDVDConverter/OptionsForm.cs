@@ -50,6 +50,14 @@ namespace FreeYouTubeToDVDConverter
 
         #endregion Controls
 
+        public OptionsForm(Form parent) : base(parent)
+        {
+            InitializeComponent();
+            UpdateFormatList();
+            CenterToParentForm = true;
+            Shown += OptionsForm_Shown;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OptionsForm_Shown(object sender, EventArgs e)
         {

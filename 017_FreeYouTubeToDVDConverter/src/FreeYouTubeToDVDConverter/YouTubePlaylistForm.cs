@@ -34,6 +34,34 @@ namespace FreeYouTubeToDVDConverter
 		private ColumnHeader columnHeaderDuration;
 		private ToolStripMenuItem menuItemRename;
 		
+		public YouTubePlaylistForm()
+		{
+			this.InitializeComponent();
+			this.videosList2.AfterLabelEdit += new LabelEditEventHandler(this.videosList2_AfterLabelEdit);
+		}
+		
+		private void kyLWwXY6f(object sender, EventArgs e)
+		{
+			if (this.videosList2.SelectedItems.Count != 1)
+			{
+				return;
+			}
+			this.videosList2.LabelEdit = true;
+			this.videosList2.SelectedItems[0].BeginEdit();
+		}
+		
+		private void videosList2_AfterLabelEdit(object sender, LabelEditEventArgs e)
+		{
+			this.videosList2.LabelEdit = false;
+			if (string.IsNullOrEmpty(e.Label))
+			{
+				e.CancelEdit = true;
+				return;
+			}
+			this.info.childs[e.Item].Title = e.Label;
+			this.info.childs[e.Item].TagTitle = FileUtils.MakeSafeName(e.Label);
+		}
+		
 		public void UpdateLanguage()
 		{
 			ComponentResourceManager manager = new ComponentResourceManager(typeof(YouTubePlaylistForm));

@@ -87,9 +87,35 @@ namespace b
 
         #region Public functions
 
-        public bool HasFailed()
+        public VideoToDvdJob(ILogWriter log)
         {
-            return this.succeeded;
+            this.log = log;
+            this.backgroundWorker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            this.backgroundWorker.DoWork += backgroundWorker_DoWork;
+            this.backgroundWorker.ProgressChanged += backgroundWorker_ProgressChanged;
+            this.backgroundWorker.RunWorkerCompleted += backgroundWorker_RunWorkerCompleted;
+            this.createdFolders = new List<string>();
+            this.downloadedFiles = new List<string>();
+            this.converter = new CVideoConverterClass();
+            this.dvdCreater = new CDVDCreaterClass();
+            this.dvdCreater.Progress += OnConverterProgress;
+            this.progressTimer = new System.Threading.Timer(UpdateConvertProgress, null, -1, 0);
+            this.conversionDone = new EventWaitHandle(false, EventResetMode.AutoReset);
+            this.lastOutputFolder = string.Empty;
+            this.errorMessage = CommonData.CannotAccessYouTube + "\n" + CommonData.CheckInternetConnection + "\n" + CommonData.WantSolution;
+        }
+
+        public bool Succeeded
+        {
+            get { return this.succeeded; }
+        }
+
+        public void Dispose()
+        {
+            this.converter.Close();
+            this.progressTimer.Dispose();
+            this.conversionDone.Close();
+            this.backgroundWorker.Dispose();
         }
 
         public bool IsStopped()
@@ -97,7 +123,7 @@ namespace b
             return this.stop;
         }
 
-        public int ProcessAll(IProgressDlg progressDlg, ConversionJobs.DownloadContext context)
+        public int Download(IProgressDlg progressDlg, ConversionJobs.DownloadContext context)
         {
             this.progressDlg = progressDlg;
             this.currentIndex = -1;
@@ -676,6 +702,27 @@ namespace b
         #endregion
 
         #region BackgroundWorker functions
+
+        private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            ConversionJobs.DownloadContext context = (ConversionJobs.DownloadContext)e.Argument;
+            this.downloader = (CHttpVideoDownloadClass)context.Downloader;
+            this.downloader.Progress += UpdateProgress;
+            this.downloadingInfos = context.Infos;
+            this.videosNumber = context.StartIndex;
+            this.qualityIndex = context.Concurrency;
+            this.settingsIndex = context.Attempts;
+            this.outputFolder = (string)context.Label;
+            this.dvdFolder = (string)context.TargetPath;
+            this.keepDownloadedFiles = context.AllowOverwrite;
+            this.autoClose = context.AllowResume;
+            this.multiThreaded = context.IsSilent;
+            this.stop = false;
+            this.errorCount = 0;
+            this.succeeded = false;
+            this.statusMessage = string.Empty;
+            ProcessNextLink();
+        }
 
         private void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {

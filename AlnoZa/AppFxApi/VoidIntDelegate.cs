@@ -1,0 +1,4 @@
+namespace AlnoZa.AppFxApi
+{
+  public delegate void VoidIntDelegate(int value);
+}

@@ -1,0 +1,4 @@
+namespace AlnoZa.AppFxApi
+{
+  public delegate void VoidStringDelegate(string value);
+}

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AlnoZa.Resources;
+using AlnoZa.Utils;
+using Microsoft.Win32;
+using Xunit;
+using Main = FreeYouTubeToDVDConverter.Main;
+
+namespace Tests
+{
+    /// <summary>The video-site stand-in (stubs/VideoSite/site.py) on 127.0.0.1, serving small videos made by ffmpeg:
+    /// alpha and beta (1 s each), and the playlist "trip" with trip_one, trip_two and trip_three.</summary>
+    public sealed class VideoSiteFixture : IDisposable
+    {
+        private readonly Process server;
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "videosite-" + Guid.NewGuid().ToString("N"));
+        public readonly string Base;
+
+        public VideoSiteFixture()
+        {
+            Directory.CreateDirectory(Path.Combine(Root, "trip"));
+            foreach (string name in new[] { "alpha.mp4", "beta.mp4", "trip/trip_one.mp4", "trip/trip_two.mp4", "trip/trip_three.mp4" })
+                Run("ffmpeg", "-v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -t 1 -shortest -pix_fmt yuv420p \"" + Path.Combine(Root, name) + "\"");
+            string script = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(script, "stubs/VideoSite/site.py")))
+                script = Path.GetDirectoryName(script);
+            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(script, "stubs/VideoSite/site.py") + "\" \"" + Root + "\" 0")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            Base = "http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(' ')[1];
+            Environment.SetEnvironmentVariable("VIDEO_SITE_URL", Base);
+        }
+
+        public string Video(string id, string list = null)
+        {
+            return Base + "/watch?v=" + id + (list == null ? "" : "&list=" + list);
+        }
+
+        private static void Run(string file, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false }))
+                p.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    /// <summary>Answers the dialogs the program opens while a test drives it, and records what they said.</summary>
+    internal sealed class DialogAnswers : IDisposable
+    {
+        private readonly Timer timer = new Timer { Interval = 100 };
+        public readonly List<string> Seen = new List<string>();
+
+        public DialogAnswers(Func<Form, bool> answer)
+        {
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!form.Visible || !form.Modal)
+                        continue;
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Seen.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    if (!answer(form))
+                        Seen.RemoveAt(Seen.Count - 1);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>A message box is closed with this result.</summary>
+        public static Func<Form, bool> Box(DialogResult result)
+        {
+            return form =>
+            {
+                if (!form.GetType().Name.Contains("MessageBox"))
+                    return false;
+                form.DialogResult = result;
+                return true;
+            };
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    public class DvdConverterTests : IClassFixture<VideoSiteFixture>
+    {
+        private readonly VideoSiteFixture site;
+
+        public DvdConverterTests(VideoSiteFixture site)
+        {
+            this.site = site;
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoZa\FreeYouTubeToDVDConverter", false);
+        }
+
+        private static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        private static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        private static ListView List(Main main)
+        {
+            return (ListView)Get(main, "videoListView");
+        }
+
+        private static void Paste(Main main, params string[] links)
+        {
+            Clipboard.SetText(string.Join("\r\n", links));
+            Call(main, "OnRefreshTick", main, EventArgs.Empty);
+            ((Button)Get(main, "pasteButton")).PerformClick();
+        }
+
+        private static Main Start()
+        {
+            Main main = new Main();
+            using (new DialogAnswers(DialogAnswers.Box(DialogResult.Cancel)))
+            {
+                main.Show();
+                Application.DoEvents();
+            }
+            return main;
+        }
+
+        private static string[] Column(ListView list, int column)
+        {
+            return list.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
+        }
+
+        [Fact]
+        public void PastedVideosAndPlaylistShowTitlesAndDurationsAndADuplicateIsRefused()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Video("alpha"), site.Video("beta"), site.Base + "/playlist?list=trip");
+                ListView list = List(main);
+                Assert.Equal(new[] { "alpha", "beta", "trip" }, Column(list, 0));
+                Assert.Equal(new[] { "00:00:01", "00:00:01", "00:00:03" }, Column(list, 2));
+                DownloadingInfo playlist = (DownloadingInfo)list.Items[2].Tag;
+                Assert.True(playlist.IsPlaylist);
+                Assert.Equal(new[] { "trip_one", "trip_three", "trip_two" }, playlist.childs.Select(c => c.Title));
+
+                using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
+                {
+                    Paste(main, site.Video("beta"));
+                    Assert.Single(answers.Seen);
+                    Assert.Contains(CommonData.VideoAlreadyInList, answers.Seen[0]);
+                }
+                Assert.Equal(3, list.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void VideoInPlaylistLinkAsksWhetherToAddTheWholePlaylist()
+        {
+            using (Main main = Start())
+            {
+                DialogResult reply = DialogResult.Yes;
+                using (DialogAnswers answers = new DialogAnswers(form =>
+                {
+                    if (!(form is AlnoZa.DialogForms.CheckedMessageBox))
+                        return false;
+                    form.DialogResult = reply;
+                    return true;
+                }))
+                {
+                    Paste(main, site.Video("trip_two", "trip"));
+                    reply = DialogResult.No;
+                    Paste(main, site.Video("trip_one", "trip"));
+                    Assert.Equal(2, answers.Seen.Count);
+                }
+                ListView list = List(main);
+                Assert.Equal(new[] { "trip", "trip_one" }, Column(list, 0));
+                Assert.True(((DownloadingInfo)list.Items[0].Tag).IsPlaylist);
+                Assert.False(((DownloadingInfo)list.Items[1].Tag).IsPlaylist);
+            }
+        }
+
+        [Fact]
+        public void LinksTheSiteDoesNotKnowShowTheirErrorAndAddNothing()
+        {
+            using (Main main = Start())
+            using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.No)))
+            {
+                Paste(main, site.Video("missing"));
+                Paste(main, "http://example.invalid/watch?v=alpha");
+                Assert.Equal(2, answers.Seen.Count);
+                Assert.Contains("This video does not exist.", answers.Seen[0]);
+                Assert.Contains(CommonData.URLNotContainYTVideos, answers.Seen[1]);
+                Assert.Empty(List(main).Items);
+            }
+        }
+
+        [Fact]
+        public void PlaylistDialogKeepsOnlyTheCheckedVideos()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Base + "/playlist?list=trip");
+                ListView list = List(main);
+                list.Items[0].Selected = true;
+                using (new DialogAnswers(form =>
+                {
+                    if (!(form is FreeYouTubeToDVDConverter.YouTubePlaylistForm))
+                        return false;
+                    ((ListView)Get(form, "videosList2")).Items[1].Checked = false;
+                    ((Button)Get(form, "buttonOk")).PerformClick();
+                    return true;
+                }))
+                    ((Button)Get(main, "startButton")).PerformClick();
+                DownloadingInfo playlist = (DownloadingInfo)list.Items[0].Tag;
+                Assert.Equal(new[] { true, false, true }, playlist.childs.Select(c => c.IsChecked));
+                Assert.Equal("00:00:02", list.Items[0].SubItems[2].Text);
+                Assert.StartsWith("2", list.Items[0].SubItems[1].Text);
+            }
+        }
+
+        [Fact]
+        public void ListEditsMoveRemoveCopyAndClear()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Video("alpha"), site.Video("beta"), site.Video("trip_one"));
+                ListView list = List(main);
+                list.SelectedItems.Clear();
+                list.Items[2].Selected = true;
+                ((Button)Get(main, "mergeButton")).PerformClick();
+                Assert.Equal(new[] { "alpha", "trip_one", "beta" }, Column(list, 0));
+                list.SelectedItems.Clear();
+                list.Items[0].Selected = true;
+                ((Button)Get(main, "splitButton")).PerformClick();
+                Assert.Equal(new[] { "trip_one", "alpha", "beta" }, Column(list, 0));
+
+                list.SelectedItems.Clear();
+                list.Items[0].Selected = true;
+                list.Items[2].Selected = true;
+                Call(main, "CopyAllItemsToClipboard", main, EventArgs.Empty);
+                Assert.StartsWith("trip_one", Clipboard.GetText());
+                Assert.EndsWith("beta", Clipboard.GetText());
+                Call(main, "CopySelectedUrls", main, EventArgs.Empty);
+                Assert.StartsWith(site.Video("trip_one"), Clipboard.GetText());
+                ((Button)Get(main, "previewButton")).PerformClick();
+                Assert.Equal(new[] { "alpha" }, Column(list, 0));
+
+                Call(main, "RemoveSelectedItems3", main, EventArgs.Empty);
+                Assert.Empty(list.Items);
+            }
+        }
+
+        [Fact]
+        public void OptionsAreStoredAndReadBackAndTheProxyIsUsed()
+        {
+            using (Main main = Start())
+            {
+                using (new DialogAnswers(form =>
+                {
+                    if (!(form is FreeYouTubeToDVDConverter.OptionsForm))
+                        return false;
+                    ((CheckBox)Get(form, "checkBoxAutopasteURL")).Checked = true;
+                    ((CheckBox)Get(form, "checkBoxUseProxy")).Checked = true;
+                    ((TextBox)Get(form, "textBoxProxyAddress")).Text = "127.0.0.1";
+                    ((TextBox)Get(form, "textBoxProxyPort")).Text = "9";
+                    ((Button)Get(form, "Ok")).PerformClick();
+                    return true;
+                }))
+                    ((Button)Get(main, "optionsButton")).PerformClick();
+                main.Close();
+            }
+
+            Clipboard.SetText(site.Video("alpha"));
+            using (DialogAnswers answers = new DialogAnswers(form =>
+            {
+                if (form is FreeYouTubeToDVDConverter.OptionsForm)
+                {
+                    Assert.True(((CheckBox)Get(form, "checkBoxAutopasteURL")).Checked);
+                    Assert.True(((CheckBox)Get(form, "checkBoxUseProxy")).Checked);
+                    Assert.Equal("9", ((TextBox)Get(form, "textBoxProxyPort")).Text);
+                    form.DialogResult = DialogResult.Cancel;
+                    return true;
+                }
+                if (!form.GetType().Name.Contains("MessageBox"))
+                    return false;
+                return DialogAnswers.Box(Get(form, "msgbox_text").ToString().Contains(CommonData.CheckInternetConnection) ? DialogResult.No : DialogResult.Yes)(form);
+            }))
+            using (Main main = new Main())
+            {
+                main.Show();
+                Application.DoEvents();
+                ((Button)Get(main, "optionsButton")).PerformClick();
+                // the auto-paste at the start went through the proxy, where nothing listens: nothing was added
+                Assert.Empty(List(main).Items);
+                // pasting by hand reports the failure and offers to turn the proxy off; with it off the link is added
+                Paste(main, site.Video("alpha"));
+                Assert.Equal(new[] { "alpha" }, Column(List(main), 0));
+                Assert.Contains(answers.Seen, text => text.Contains(CommonData.CheckInternetConnection));
+                main.Close();
+            }
+
+            using (Main main = Start())
+                Assert.Equal(new[] { "alpha" }, Column(List(main), 0));
+        }
+    }
+}
