@@ -1,3 +1,4 @@
+using AlnoZa.Utils;
 using AlnoZa.AppFxApi;
 
 namespace AlnoZa

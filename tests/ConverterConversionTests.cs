@@ -132,9 +132,16 @@ namespace Tests
 
       Preset mp3 = MakePreset(".mp3", "-f mp3 -vn -c:a libmp3lame", 0, 0);
       items = new List<ConversionItem> { Item(conv, video, ".mp3"), Item(conv, audio, ".mp3") };
-      Assert.False(Convert(new AVConverter(null), items, mp3, new List<string>()).Cancelled);
+      ((ConversionInfo)items[1].Info).TagTitle = "Tone \"A\"";
+      MediaTagsWriter tags = new MediaTagsWriter();
+      tags.Init(dir);
+      AVConverter tagging = new AVConverter(null);
+      tagging.Init(tags, dir, false);
+      Assert.False(Convert(tagging, items, mp3, new List<string>()).Cancelled);
       Assert.Equal("audio;mp3;", Probe(items[0].OutFileName));
       Assert.Equal("audio;mp3;", Probe(items[1].OutFileName));
+      Assert.Null(tags.Read(items[0].OutFileName).TagTitle);
+      Assert.Equal("Tone \"A\"", tags.Read(items[1].OutFileName).TagTitle);
       Assert.Equal(4, Directory.GetFiles(dir, "out-*").Length);
       Assert.Empty(Directory.GetFiles(dir, "~*"));
     }

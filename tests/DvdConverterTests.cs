@@ -14,7 +14,7 @@ using Main = FreeYouTubeToDVDConverter.Main;
 namespace Tests
 {
     /// <summary>The video-site stand-in (stubs/VideoSite/site.py) on 127.0.0.1, serving small videos made by ffmpeg:
-    /// alpha and beta (1 s each), and the playlist "trip" with trip_one, trip_two and trip_three.</summary>
+    /// alpha and beta (1 s each), long (2.5 h), and the playlist "trip" (also a user) with trip_one, trip_two and trip_three.</summary>
     public sealed class VideoSiteFixture : IDisposable
     {
         private readonly Process server;
@@ -25,7 +25,9 @@ namespace Tests
         {
             Directory.CreateDirectory(Path.Combine(Root, "trip"));
             foreach (string name in new[] { "alpha.mp4", "beta.mp4", "trip/trip_one.mp4", "trip/trip_two.mp4", "trip/trip_three.mp4" })
-                Run("ffmpeg", "-v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -t 1 -shortest -pix_fmt yuv420p \"" + Path.Combine(Root, name) + "\"");
+                Run("ffmpeg", "-nostdin -v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -t 1 -shortest -pix_fmt yuv420p \"" + Path.Combine(Root, name) + "\"");
+            // a long video (2.5 hours at one frame a second), more than one DVD holds
+            Run("ffmpeg", "-nostdin -v error -f lavfi -i color=size=16x16:rate=1 -t 9000 -pix_fmt yuv420p \"" + Path.Combine(Root, "long.mp4") + "\"");
             string script = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(script, "stubs/VideoSite/site.py")))
                 script = Path.GetDirectoryName(script);
@@ -57,6 +59,7 @@ namespace Tests
     internal sealed class DialogAnswers : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 100 };
+        private readonly Dictionary<Form, int> unexpected = new Dictionary<Form, int>();
         public readonly List<string> Seen = new List<string>();
 
         public DialogAnswers(Func<Form, bool> answer)
@@ -69,8 +72,15 @@ namespace Tests
                         continue;
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Seen.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    if (!answer(form))
-                        Seen.RemoveAt(Seen.Count - 1);
+                    if (answer(form))
+                        continue;
+                    Seen.RemoveAt(Seen.Count - 1);
+                    // a dialog the test does not expect is closed after 10 s, so that the test fails instead of hanging
+                    int ticks;
+                    unexpected.TryGetValue(form, out ticks);
+                    unexpected[form] = ++ticks;
+                    if (ticks == 100)
+                        form.DialogResult = DialogResult.Cancel;
                 }
             };
             timer.Start();
@@ -94,14 +104,29 @@ namespace Tests
         }
     }
 
-    public class DvdConverterTests : IClassFixture<VideoSiteFixture>
+    public class DvdConverterTests : IClassFixture<VideoSiteFixture>, IDisposable
     {
         private readonly VideoSiteFixture site;
 
         public DvdConverterTests(VideoSiteFixture site)
         {
             this.site = site;
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            CloseWindows();
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoZa\FreeYouTubeToDVDConverter", false);
+        }
+
+        /// <summary>Closes the program's windows that a test left open, so that their timers stop.</summary>
+        internal static void CloseWindows()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                if (form is Main)
+                    form.Dispose();
+            Application.DoEvents();
         }
 
         private static object Get(object target, string field)
@@ -143,6 +168,46 @@ namespace Tests
         }
 
         [Fact]
+        public void StartOpensTheMainWindowAndStopsWithAMessageWhenThePresetsAreMissing()
+        {
+            MethodInfo run = typeof(Main).Assembly.GetType("Launcher.AppStartup").GetMethod("RunApplication", BindingFlags.NonPublic | BindingFlags.Static);
+            bool opened = false;
+            Timer closer = new Timer { Interval = 200 };
+            closer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    if (form is Main && form.Visible && Application.MessageLoop)
+                    {
+                        opened = true;
+                        form.Close();
+                        Application.ExitThread();
+                    }
+            };
+            closer.Start();
+            using (new DialogAnswers(DialogAnswers.Box(DialogResult.Cancel)))
+                run.Invoke(null, null);
+            Assert.True(opened);
+
+            string presets = Path.Combine(Path.GetDirectoryName(typeof(Main).Assembly.Location), "DvdPresets.txt");
+            File.Move(presets, presets + ".away");
+            try
+            {
+                using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
+                {
+                    opened = false;
+                    run.Invoke(null, null);
+                    Assert.Equal(new[] { CommonData.FailedToLoadPresets }, answers.Seen);
+                }
+                Assert.False(opened);
+            }
+            finally
+            {
+                closer.Dispose();
+                File.Move(presets + ".away", presets);
+            }
+        }
+
+        [Fact]
         public void PastedVideosAndPlaylistShowTitlesAndDurationsAndADuplicateIsRefused()
         {
             using (Main main = Start())
@@ -162,6 +227,32 @@ namespace Tests
                     Assert.Contains(CommonData.VideoAlreadyInList, answers.Seen[0]);
                 }
                 Assert.Equal(3, list.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void UserLinksAddTheUsersVideosOrPlaylists()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Base + "/user/trip", site.Base + "/user/trip/playlists");
+                ListView list = List(main);
+                Assert.Equal(2, list.Items.Count);
+                Assert.Equal(3, ((DownloadingInfo)list.Items[0].Tag).childs.Count);
+                Assert.Equal(site.Base + "/playlist?list=trip", ((DownloadingInfo)list.Items[1].Tag).URL);
+            }
+        }
+
+        [Fact]
+        public void SizeEstimateWarnsWhenTheVideosDoNotFitOnADvd()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Video("alpha"));
+                Assert.False((bool)Get(main, "KeepExistingOutput"));
+                Paste(main, site.Video("long"));
+                Assert.True((bool)Get(main, "KeepExistingOutput"));
+                Assert.Equal(((Control)Get(main, "sizeIndicatorLeft")).Width, ((Control)Get(main, "sizeIndicatorRight")).Width);
             }
         }
 

@@ -279,6 +279,7 @@ namespace ScreenGrabberCtrl
 							SnapShot(_handleRectangle, false);
 							MediaReadyArgs args = new MediaReadyArgs(capture, "ready");
 							OnMediaReady(args);
+							SaveSnapshot();
 						}
 					}
 					if(MediaType == CaptureMediaType.Video)
@@ -315,11 +316,11 @@ namespace ScreenGrabberCtrl
 					{
 						case CaptureObjectType.Window:
 							this._Initialized = false;
-							this.timer.Enabled = true;
+							this.window_OneFrame();
 							break;
 						case CaptureObjectType.Object:
 							this._Initialized = false;
-							this.timer_grabobj.Enabled = true;
+							this.object_OneFrame();
 							break;
 						case CaptureObjectType.Region:
 							this._Initialized = false;
@@ -667,7 +668,7 @@ namespace ScreenGrabberCtrl
 		    try
 		    {
                 Graphics g = Graphics.FromImage(capture);
-                g.CopyFromScreen(SelectedRect.Left, SelectedRect.Top, 0, 0, new Size(SelectedRect.Size.Width + 1, SelectedRect.Height + 1), CopyPixelOperation.SourceCopy);
+                g.CopyFromScreen(SelectedRect.Left, SelectedRect.Top, 0, 0, SelectedRect.Size, CopyPixelOperation.SourceCopy);
 
 			    int x = 0, y = 0;
 			    if (captureMouse && SelectedRect.Contains(Cursor.Position))
@@ -1204,6 +1205,7 @@ namespace ScreenGrabberCtrl
 				this.Paint += new System.Windows.Forms.PaintEventHandler(this.Tst_Paint);
 				this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Tst_KeyDown);
 				this.ResumeLayout(false);
+				this.Bounds = Screen.PrimaryScreen.Bounds; // where no window manager maximizes it (X11)
 
 				parent = prnt;
 			}
@@ -1247,6 +1249,7 @@ namespace ScreenGrabberCtrl
 							parent.OnInitialized(this.selectedRect, false);
 							MediaReadyArgs args = new MediaReadyArgs(parent.capture, "ready");
                             parent.OnMediaReady(args);
+							parent.SaveSnapshot();
 						}
 
 						if(parent._mediaType == CaptureMediaType.Video)

@@ -2,6 +2,7 @@
  * The constructor of the main window, and the small helpers its files call that no file held:
  * the owner's icon handed to the dialogs, and the completion texts.
  */
+using System;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
@@ -26,6 +27,16 @@ namespace FreeVideoToApp
             appDataPath = appRoamingDir;
             pendingRefresh = true;
             StartUp();
+        }
+
+        /// <summary>The window is active when it first shows, as on Windows, so OnAddFiles takes the command
+        /// line's files; an X server without a window manager activates no window, so it raises Activated itself.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            Activate();
+            if (ActiveForm != this)
+                OnActivated(e);
         }
 
         internal static object GetOwnerStyle(object form)

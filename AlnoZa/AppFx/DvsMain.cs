@@ -55,6 +55,7 @@ namespace AlnoZa.AppFx
       propman[Defs.PN.AppPath.ToString()] = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
       propman[App_Title_PN] = Programs.GetHumanName(ProgramCode);
       propman[App_TagsEditingEnabled_EN] = "true";
+      propman.SetCodeObject(PresetEditor_PN, () => new AlnoZa.PresetEditor.PresetEditorForm());
       controller = new Controller(propman);
     }
 
@@ -157,7 +158,7 @@ namespace AlnoZa.AppFx
     /// <summary>Closes the window (which saves its state) and starts the program again.</summary>
     public void Restart(bool saveState)
     {
-      string exe = Assembly.GetEntryAssembly().Location;
+      string exe = GetType().Assembly.Location;
       ProcessStartInfo info = Type.GetType("Mono.Runtime") != null
         ? new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + exe + "\"")
         : new ProcessStartInfo(exe);

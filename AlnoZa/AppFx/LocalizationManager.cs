@@ -6,7 +6,7 @@ using Microsoft.Win32;
 
 namespace AlnoZa.AppFx
 {
-  /// <summary>The program's UI culture: stored in its settings key, applied to every registered part.</summary>
+  /// <summary>The program's UI culture: stored in its settings key (at first the language of the system's), applied to every registered part.</summary>
   public class LocalizationManager
   {
     private const string CultureValueName = "CurrentCulture";
@@ -16,7 +16,8 @@ namespace AlnoZa.AppFx
     public LocalizationManager(RegistryKey key)
     {
       this.key = key;
-      CurrentCulture = CultureInfo.CurrentUICulture.Name;
+      string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+      CurrentCulture = key.GetValue(CultureValueName) as string ?? (language == "iv" ? "en" : language);
     }
 
     public string CurrentCulture { get; private set; }

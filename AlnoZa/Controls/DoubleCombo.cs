@@ -11,8 +11,12 @@ namespace AlnoZa.Controls
     public bool DynamicItemHeight { get; set; }
     public Font Line1Font { get; set; }
     public Font Line2Font { get; set; }
-    /// <summary>The height of one entry in pixels.</summary>
-    public int PreciseHeight { get; set; }
+    /// <summary>The height of one entry (and of the closed box's text) in pixels.</summary>
+    public int PreciseHeight
+    {
+      get { return ItemHeight; }
+      set { ItemHeight = value; }
+    }
 
     public DoubleCombo()
     {
@@ -71,7 +75,8 @@ namespace AlnoZa.Controls
         using (Brush brush = new SolidBrush(color))
         {
           e.Graphics.DrawString(line1, font1, brush, e.Bounds.Left + 2, e.Bounds.Top + 1);
-          if (!string.IsNullOrEmpty(line2))
+          // The closed box is one line high: the description shows in the open list only.
+          if (!string.IsNullOrEmpty(line2) && e.Bounds.Height >= font1.Height + font2.Height)
             e.Graphics.DrawString(line2, font2, brush, e.Bounds.Left + 2, e.Bounds.Top + 2 + font1.Height);
         }
       }

@@ -27,7 +27,7 @@ namespace AlnoZa.PresetEditor
       MaximizeBox = MinimizeBox = false;
       ShowInTaskbar = false;
       StartPosition = FormStartPosition.CenterParent;
-      ClientSize = new Size(640, 30 + 26 * Fields.Length);
+      ClientSize = new Size(640, 56 + 26 * Fields.Length);
       presetList.SetBounds(10, 10, 230, ClientSize.Height - 56);
       presetList.SelectedIndexChanged += delegate { ShowPreset(presetList.SelectedIndex); };
       Controls.Add(presetList);

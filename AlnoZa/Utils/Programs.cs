@@ -8,8 +8,8 @@ namespace AlnoZa.Utils
   {
     public const string APP_PATHS_REGISTRY_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths";
 
-    /// <summary>The help page for video-site links (the real page is not in the first commit).</summary>
-    public static string gs_YouTubeFAQPage = "about:blank";
+    /// <summary>The help page for video-site links (the real page is not in the first commit: a reserved example address).</summary>
+    public static string gs_YouTubeFAQPage = "https://www.example.com/faq/video-links.html";
 
     public enum ID { Free3DPhotoMaker, FreeYouTubeToDVDConverter, FreeDVDVideoBurner, FreeDVDVideoConverter }
 

@@ -2,12 +2,12 @@ using System.Windows.Forms;
 
 namespace AlnoZa.Utils
 {
-    /// <summary>The suite's list view (double-buffered).</summary>
-    public class StyleListView : ListView
+  /// <summary>The suite's list view (double-buffered).</summary>
+  public class StyleListView : ListView
+  {
+    public StyleListView()
     {
-        public StyleListView()
-        {
-            DoubleBuffered = true;
-        }
+      DoubleBuffered = true;
     }
+  }
 }

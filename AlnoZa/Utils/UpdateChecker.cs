@@ -2,20 +2,20 @@ using System.Windows.Forms;
 
 namespace AlnoZa.Utils
 {
-    /// <summary>The update check. Its server is a stand-in that always answers "no update", so nothing is
-    /// fetched; a check the user asked for says so.</summary>
-    public class UpdateChecker
+  /// <summary>The update check. Its server is a stand-in that always answers "no update", so nothing is
+  /// fetched; a check the user asked for says so.</summary>
+  public class UpdateChecker
+  {
+    public UpdateChecker(Form owner, int programId, Regedit registry, string languageCode, bool manual)
     {
-        public UpdateChecker(Form owner, int programId, Regedit registry, string languageCode, bool manual)
-        {
-            if (manual)
-                MessageBox.Show(owner, AlnoZa.Resources.CommonData.NoUpdates, owner == null ? string.Empty : owner.Text,
-                                MessageBoxButtons.OK, MessageBoxIcon.Information);
-        }
-
-        public static string GetLanguageCode(string cultureName)
-        {
-            return string.IsNullOrEmpty(cultureName) ? "en" : cultureName.Split('-')[0];
-        }
+      if (manual)
+        MessageBox.Show(owner, AlnoZa.Resources.CommonData.NoUpdates, owner == null ? string.Empty : owner.Text,
+                MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
+
+    public static string GetLanguageCode(string cultureName)
+    {
+      return string.IsNullOrEmpty(cultureName) ? "en" : cultureName.Split('-')[0];
+    }
+  }
 }

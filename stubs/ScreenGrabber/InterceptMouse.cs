@@ -1,6 +1,7 @@
 // Stand-in for the low-level mouse hook (SetWindowsHookEx WH_MOUSE_LL) the window pick uses: a passive
 // grab of the pointer buttons on the X root window. Each press or release goes to MouseProc first;
 // a non-zero answer eats it, otherwise it is replayed to the window under the pointer.
+using AlnoZa.Utils;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -31,7 +32,9 @@ namespace ScreenGrabberCtrl
         public void Init()
         {
             IntPtr dpy = X11.Display;
-            if (hooked || dpy == IntPtr.Zero)
+            if (hooked)
+                return;
+            if (dpy == IntPtr.Zero)
             {
                 log.Error("InterceptMouse: no X display to hook");
                 return;

@@ -48,6 +48,7 @@ namespace ScreenGrabberCtrl
         // frame-shaped outline with no input area, so clicks and window picks go through it
         public static void ShapeAsFrame(IntPtr win, int width, int height, int weight)
         {
+            win = TopLevel(win);
             XRectangle[] frame = {
                 new XRectangle(0, 0, width, weight), new XRectangle(0, height - weight, width, weight),
                 new XRectangle(0, 0, weight, height), new XRectangle(width - weight, 0, weight, height) };
@@ -55,6 +56,22 @@ namespace ScreenGrabberCtrl
             XShapeCombineRectangles(Display, win, ShapeInput, 0, 0, new XRectangle[0], 0, ShapeSet, 0);
             XRaiseWindow(Display, win);
             XFlush(Display);
+        }
+
+        // the child of the root that holds a window (Mono's form handle is its inner client window)
+        public static IntPtr TopLevel(IntPtr win)
+        {
+            IntPtr root, parent, children;
+            int n;
+            while (XQueryTree(Display, win, out root, out parent, out children, out n) != 0)
+            {
+                if (children != IntPtr.Zero)
+                    XFree(children);
+                if (parent == root || parent == IntPtr.Zero)
+                    break;
+                win = parent;
+            }
+            return win;
         }
 
         [StructLayout(LayoutKind.Sequential)]
@@ -90,6 +107,7 @@ namespace ScreenGrabberCtrl
         [DllImport("libX11.so.6")] public static extern IntPtr XOpenDisplay(string name);
         [DllImport("libX11.so.6")] public static extern IntPtr XDefaultRootWindow(IntPtr dpy);
         [DllImport("libX11.so.6")] public static extern bool XTranslateCoordinates(IntPtr dpy, IntPtr src, IntPtr dest, int x, int y, out int dx, out int dy, out IntPtr child);
+        [DllImport("libX11.so.6")] public static extern int XQueryTree(IntPtr dpy, IntPtr win, out IntPtr root, out IntPtr parent, out IntPtr children, out int n);
         [DllImport("libX11.so.6")] public static extern int XGetGeometry(IntPtr dpy, IntPtr d, out IntPtr root, out int x, out int y, out int width, out int height, out int border, out int depth);
         [DllImport("libX11.so.6")] public static extern bool XQueryPointer(IntPtr dpy, IntPtr win, out IntPtr root, out IntPtr child, out int rootX, out int rootY, out int winX, out int winY, out uint mask);
         [DllImport("libX11.so.6")] public static extern int XQueryKeymap(IntPtr dpy, byte[] keys);

@@ -30,7 +30,7 @@ def scan(root):
 def probe(path):
     try:
         out = subprocess.run(['ffprobe', '-v', 'error', '-show_entries', 'format=duration', '-of', 'csv=p=0', path],
-                             capture_output=True, text=True, timeout=30).stdout.strip()
+                             stdin=subprocess.DEVNULL, capture_output=True, text=True, timeout=30).stdout.strip()
         return float(out)
     except (OSError, ValueError, subprocess.SubprocessError):
         return 0.0

@@ -61,6 +61,7 @@ namespace FreeYouTubeToDVDConverter
             if (presets.Count == 0)
             {
                 MessageBox.Show(CommonData.FailedToLoadPresets, CommonData.Error, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Dispose();
                 throw new CaughtAndHandledException(CommonData.FailedToLoadPresets);
             }
             foreach (Preset preset in presets)
@@ -78,7 +79,7 @@ namespace FreeYouTubeToDVDConverter
             youTubePlaylist.Progress += OnPlaylistProgress;
             YouTubeFunctions.InitYoutubeFunctions(OnPlaylistProgress);
             Converter = new b.VideoToDvdJob(log);
-            Converter.Finished += e => EMsq9QRnG();
+            Converter.Finished += e => ProgressView.DisplayMode = ProgressDisplayMode.Completed;
             ProgressView.StopRequested += (sender, e) => Converter.CancelDownload();
             FormClosed += (sender, e) => DisposeDownloader();
             EMsq9QRnG();

@@ -715,8 +715,8 @@ namespace b
             this.outputFolder = (string)context.Label;
             this.dvdFolder = (string)context.TargetPath;
             this.keepDownloadedFiles = context.AllowOverwrite;
-            this.autoClose = context.AllowResume;
-            this.multiThreaded = context.IsSilent;
+            this.autoClose = context.IsSilent;
+            this.multiThreaded = context.AllowResume;
             this.stop = false;
             this.errorCount = 0;
             this.succeeded = false;
@@ -809,6 +809,11 @@ namespace b
             }
 
             this.conversionDone.WaitOne();
+
+            if (this.stop && File.Exists(this.outputFile))
+            {
+                File.Delete(this.outputFile);
+            }
 
             return !this.stop;
         }

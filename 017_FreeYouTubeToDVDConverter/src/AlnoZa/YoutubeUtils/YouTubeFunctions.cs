@@ -64,7 +64,7 @@ namespace AlnoZa.YoutubeUtils
         {
             ProcessStartInfo psi;
 
-            psi = new ProcessStartInfo(url);
+            psi = Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", url) : new ProcessStartInfo(url);
             psi.WindowStyle = ProcessWindowStyle.Maximized;
             Process.Start(psi);
         }
