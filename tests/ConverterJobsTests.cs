@@ -16,69 +16,23 @@ namespace Tests
 {
   /// <summary>The video converter's conversion and dialogs from its window (009 FreeVideoToApp.Main): convert with
   /// progress, errors per file, stop, shutdown option, command line, name mask, tags, preset editor, audio preview, options.</summary>
-  public class ConverterJobsTests : IDisposable
+  public class ConverterJobsTests : ConverterWindowTests
   {
-    private const string RegKey = @"Software\AlnoZa\FreeVideoToApp";
-    private readonly string dir = Path.Combine(Path.GetTempPath(), "convjobs-" + Guid.NewGuid().ToString("N"));
-    private readonly string savedConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-    private readonly List<Form> forms = new List<Form>();
-
     public ConverterJobsTests()
     {
       Directory.CreateDirectory(Path.Combine(dir, "out"));
-      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
-      ClearKey();
       Registry.CurrentUser.CreateSubKey(RegKey).SetValue("LastOutputFolder", Path.Combine(dir, "out"));
     }
 
-    // Empties the program's key without deleting it: Mono keeps a deleted key marked for deletion
-    // in its cache, and a window that opens it again could not write to it.
-    private static void ClearKey()
+    public override void Dispose()
     {
-      RegistryKey key = Registry.CurrentUser.CreateSubKey(RegKey);
-      foreach (string name in key.GetValueNames())
-        key.DeleteValue(name);
-      foreach (string sub in key.GetSubKeyNames())
-        key.DeleteSubKeyTree(sub);
-    }
-
-    public void Dispose()
-    {
-      foreach (Form form in forms)
-        if (!form.IsDisposed)
-          form.Dispose();
-      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedConfig);
       Environment.SetEnvironmentVariable("MEDIASUITE_SHUTDOWN_LOG", null);
-      ClearKey();
-      Directory.Delete(dir, true);
+      base.Dispose();
     }
 
     private static T Get<T>(object o, string field)
     {
-      return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    /// <summary>Starts the window as the launcher does (without the test runner's command line as files).</summary>
-    private FreeVideoToApp.Main Start(params string[] files)
-    {
-      FreeVideoToApp.Main main = new FreeVideoToApp.Main();
-      forms.Add(main);
-      typeof(FreeVideoToApp.Main).GetField("pendingRefresh", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(main, false);
-      main.Show();
-      Application.DoEvents();
-      foreach (string file in files)
-        main.AddFileToList(file);
-      return main;
-    }
-
-    private static void Click(object owner, string control)
-    {
-      object c = Get<object>(owner, control);
-      if (c is ToolStripItem)
-        ((ToolStripItem)c).PerformClick();
-      else
-        ((Button)c).PerformClick();
-      Application.DoEvents();
+      return (T)Get(o, field);
     }
 
     private static void Pump(Func<bool> until, int milliseconds)

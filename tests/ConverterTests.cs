@@ -15,75 +15,16 @@ namespace Tests
 {
   /// <summary>The video converter's window (009 FreeVideoToApp.Main) as its start builds it: presets, the file
   /// list, category and preset, the output folder, closing and restart.</summary>
-  public class ConverterTests : IDisposable
+  public class ConverterTests : ConverterWindowTests
   {
-    private const string RegKey = @"Software\AlnoZa\FreeVideoToApp";
-    private readonly string dir = Path.Combine(Path.GetTempPath(), "convwin-" + Guid.NewGuid().ToString("N"));
-    private readonly string savedConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-    private readonly List<Form> forms = new List<Form>();
-
-    public ConverterTests()
-    {
-      Directory.CreateDirectory(dir);
-      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
-      ClearKey();
-    }
-
-    // Empties the program's key without deleting it: Mono keeps a deleted key marked for deletion
-    // in its cache, and a window that opens it again could not write to it.
-    private static void ClearKey()
-    {
-      RegistryKey key = Registry.CurrentUser.CreateSubKey(RegKey);
-      foreach (string name in key.GetValueNames())
-        key.DeleteValue(name);
-      foreach (string sub in key.GetSubKeyNames())
-        key.DeleteSubKeyTree(sub);
-    }
-
-    public void Dispose()
-    {
-      foreach (Form form in forms)
-        if (!form.IsDisposed)
-          form.Dispose();
-      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedConfig);
-      ClearKey();
-      Directory.Delete(dir, true);
-    }
-
-    private static object Get(object o, string field)
-    {
-      return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
     private static object Call(object o, string method, params object[] args)
     {
       return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
     }
 
-    /// <summary>Starts the window as the launcher does (without the test runner's command line as files) and shows it.</summary>
-    private FreeVideoToApp.Main Start()
-    {
-      FreeVideoToApp.Main main = new FreeVideoToApp.Main();
-      forms.Add(main);
-      typeof(FreeVideoToApp.Main).GetField("pendingRefresh", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(main, false);
-      main.Show();
-      Application.DoEvents();
-      return main;
-    }
-
     private static SkinListView List(FreeVideoToApp.Main main)
     {
       return (SkinListView)Get(main, "fileListView");
-    }
-
-    private static void Click(FreeVideoToApp.Main main, string item)
-    {
-      object c = Get(main, item);
-      if (c is ToolStripItem)
-        ((ToolStripItem)c).PerformClick();
-      else
-        ((Button)c).PerformClick();
-      Application.DoEvents();
     }
 
     private static void Pump(int milliseconds)
