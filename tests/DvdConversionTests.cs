@@ -16,21 +16,26 @@ using Main = FreeYouTubeToDVDConverter.Main;
 
 namespace Tests
 {
-    /// <summary>The video-site stand-in on 127.0.0.1 serving videos made by ffmpeg: clip and gone (mp4, 1 s), flash (flv, 2 s:
-    /// asked for as mp4 it needs conversion), slow (flv, 20 s) and the playlist "tour" (tour_a, tour_b, tour_c).</summary>
-    public sealed class DvdSiteFixture : IDisposable
+    /// <summary>The video-site stand-in (stubs/VideoSite/site.py) on 127.0.0.1 serving videos made by ffmpeg: clip, gone,
+    /// alpha and beta (mp4, 1 s), flash (flv, 2 s: asked for as mp4 it needs conversion), slow (flv, 20 s), long (2.5 h,
+    /// more than one DVD holds), and the playlists (also users) "tour" (tour_a, tour_b, tour_c) and "trip" (trip_one,
+    /// trip_two, trip_three).</summary>
+    public sealed class VideoSiteFixture : IDisposable
     {
         private Process server;
         private readonly string script;
         public readonly string Root = Path.Combine(Path.GetTempPath(), "dvdsite-" + Guid.NewGuid().ToString("N"));
         public string Base;
 
-        public DvdSiteFixture()
+        public VideoSiteFixture()
         {
             Directory.CreateDirectory(Path.Combine(Root, "tour"));
-            string clip = "-v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -shortest -pix_fmt yuv420p -t ";
-            foreach (string name in new[] { "clip.mp4", "gone.mp4", "tour/tour_a.mp4", "tour/tour_b.mp4", "tour/tour_c.mp4" })
+            Directory.CreateDirectory(Path.Combine(Root, "trip"));
+            string clip = "-nostdin -v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -shortest -pix_fmt yuv420p -t ";
+            foreach (string name in new[] { "clip.mp4", "gone.mp4", "alpha.mp4", "beta.mp4", "tour/tour_a.mp4", "tour/tour_b.mp4", "tour/tour_c.mp4",
+                "trip/trip_one.mp4", "trip/trip_two.mp4", "trip/trip_three.mp4" })
                 Run("ffmpeg", clip + "1 \"" + Path.Combine(Root, name) + "\"");
+            Run("ffmpeg", "-nostdin -v error -f lavfi -i color=size=16x16:rate=1 -t 9000 -pix_fmt yuv420p \"" + Path.Combine(Root, "long.mp4") + "\"");
             Run("ffmpeg", clip + "2 -c:v flv1 -c:a mp3 \"" + Path.Combine(Root, "flash.flv") + "\"");
             Run("ffmpeg", clip + "20 -c:v flv1 -c:a mp3 \"" + Path.Combine(Root, "slow.flv") + "\"");
             script = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
@@ -53,10 +58,10 @@ namespace Tests
             Environment.SetEnvironmentVariable("VIDEO_SITE_URL", Base);
         }
 
-        public string Video(string id)
+        public string Video(string id, string list = null)
         {
             Environment.SetEnvironmentVariable("VIDEO_SITE_URL", Base);
-            return Base + "/watch?v=" + id;
+            return Base + "/watch?v=" + id + (list == null ? "" : "&list=" + list);
         }
 
         internal static void Run(string file, string args)
@@ -73,13 +78,13 @@ namespace Tests
     }
 
     /// <summary>Convert, from the main window: download, convert when needed, author the DVD folder, then burn or not.</summary>
-    public class DvdConversionTests : IClassFixture<DvdSiteFixture>, IDisposable
+    public class DvdConversionTests : IClassFixture<VideoSiteFixture>, IDisposable
     {
-        private readonly DvdSiteFixture site;
+        private readonly VideoSiteFixture site;
         private readonly string output = Path.Combine(Path.GetTempPath(), "dvdout-" + Guid.NewGuid().ToString("N"));
         private readonly string burnLog;
 
-        public DvdConversionTests(DvdSiteFixture site)
+        public DvdConversionTests(VideoSiteFixture site)
         {
             this.site = site;
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoZa\FreeYouTubeToDVDConverter", false);

@@ -13,48 +13,6 @@ using Main = FreeYouTubeToDVDConverter.Main;
 
 namespace Tests
 {
-    /// <summary>The video-site stand-in (stubs/VideoSite/site.py) on 127.0.0.1, serving small videos made by ffmpeg:
-    /// alpha and beta (1 s each), long (2.5 h), and the playlist "trip" (also a user) with trip_one, trip_two and trip_three.</summary>
-    public sealed class VideoSiteFixture : IDisposable
-    {
-        private readonly Process server;
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "videosite-" + Guid.NewGuid().ToString("N"));
-        public readonly string Base;
-
-        public VideoSiteFixture()
-        {
-            Directory.CreateDirectory(Path.Combine(Root, "trip"));
-            foreach (string name in new[] { "alpha.mp4", "beta.mp4", "trip/trip_one.mp4", "trip/trip_two.mp4", "trip/trip_three.mp4" })
-                Run("ffmpeg", "-nostdin -v error -f lavfi -i testsrc=size=96x64:rate=25 -f lavfi -i sine -t 1 -shortest -pix_fmt yuv420p \"" + Path.Combine(Root, name) + "\"");
-            // a long video (2.5 hours at one frame a second), more than one DVD holds
-            Run("ffmpeg", "-nostdin -v error -f lavfi -i color=size=16x16:rate=1 -t 9000 -pix_fmt yuv420p \"" + Path.Combine(Root, "long.mp4") + "\"");
-            string script = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(script, "stubs/VideoSite/site.py")))
-                script = Path.GetDirectoryName(script);
-            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(script, "stubs/VideoSite/site.py") + "\" \"" + Root + "\" 0")
-            { UseShellExecute = false, RedirectStandardOutput = true });
-            Base = "http://127.0.0.1:" + server.StandardOutput.ReadLine().Split(' ')[1];
-            Environment.SetEnvironmentVariable("VIDEO_SITE_URL", Base);
-        }
-
-        public string Video(string id, string list = null)
-        {
-            return Base + "/watch?v=" + id + (list == null ? "" : "&list=" + list);
-        }
-
-        private static void Run(string file, string args)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false }))
-                p.WaitForExit();
-        }
-
-        public void Dispose()
-        {
-            server.Kill();
-            Directory.Delete(Root, true);
-        }
-    }
-
     /// <summary>Answers the dialogs the program opens while a test drives it, and records what they said.</summary>
     internal sealed class DialogAnswers : IDisposable
     {
