@@ -4,6 +4,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 
 namespace AlnoZa.VideoFileToIPOD
@@ -78,6 +79,7 @@ namespace AlnoZa.VideoFileToIPOD
             if (channels > 0)
                 args += " -ac " + channels;
             timeProcessed = 0;
+            File.Create(fileName).Dispose();   // the output exists from the start, even if the conversion is stopped at once
             process = Start("ffmpeg", args + " " + Quote(fileName));
             process.OutputDataReceived += (sender, e) =>
             {

@@ -1,3 +1,5 @@
+// Stand-in for the framework's update check and its update server (nothing is fetched): it always
+// answers that no update exists. Compiled into AlnoZa.
 using System.Windows.Forms;
 
 namespace AlnoZa.Utils
