@@ -115,7 +115,8 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction( Defs.ACT.BeforeConfigurationChanged.ToString(), this, appProps, null );
 
-			if ( GetOptionsForm().ShowModal( optionsProps ) )
+			if ( DialogResult.OK == 
+			     GetOptionsForm().ShowModal( optionsProps ) )
 			{
 				( (IPropsSaveToHelper) optionsProps ).SaveTo( new RegistryPropsWriter( appRegKey ) );
 			}

@@ -100,7 +100,7 @@ namespace AlnoZa.DialogForms
     }
 
     /// <summary>Shows the dialog on the settings; on OK keeps the values and reports a new language.</summary>
-    public bool ShowModal(PropsProvider provider)
+    public DialogResult ShowModal(PropsProvider provider)
     {
       this.provider = provider;
       string culture = Thread.CurrentThread.CurrentUICulture.Name;
@@ -108,8 +108,9 @@ namespace AlnoZa.DialogForms
       FillThemes();
       string theme = GetThemeFromCombo();
       SetControlValues();
-      if (ShowDialog(parent) != DialogResult.OK)
-        return false;
+      DialogResult result = ShowDialog(parent);
+      if (result != DialogResult.OK)
+        return result;
       RememberControlValues();
       string chosenTheme = GetThemeFromCombo();
       if (chosenTheme != null && chosenTheme != theme && AppThemeChanged != null)
@@ -117,7 +118,7 @@ namespace AlnoZa.DialogForms
       string chosen = GetCultureFromCombo();
       if (chosen != null && chosen != culture && CultureChanged != null)
         CultureChanged(chosen);
-      return true;
+      return result;
     }
 
     /// <summary>English (the neutral resources) and each culture with a satellite assembly of the program.</summary>
