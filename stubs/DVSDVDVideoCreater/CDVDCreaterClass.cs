@@ -134,7 +134,7 @@ namespace AlnoZa.DVSDVDVideoCreater
         {
             Queue<string> errors = new Queue<string>();
             double seconds = 0;
-            using (Process process = CVideoConverterClass.Start(program, arguments))
+            using (Process process = AlnoZa.AVConverter.AVConverter.StartTool(program, arguments))
             {
                 process.OutputDataReceived += (sender, e) =>
                 {

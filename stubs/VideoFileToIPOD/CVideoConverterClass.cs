@@ -28,7 +28,7 @@ namespace AlnoZa.VideoFileToIPOD
         /// <summary>Reads the file's video size and duration; throws when it holds no video.</summary>
         public void Open(string fileName)
         {
-            string info = Run("ffprobe", "-v error -select_streams v:0 -show_entries stream=width,height:format=duration -of default=nw=1 " + Quote(fileName));
+            string info = AlnoZa.AVConverter.AVConverter.RunTool("ffprobe", "-v error -select_streams v:0 -show_entries stream=width,height:format=duration -of default=nw=1 " + Quote(fileName));
             OriginalVideoWidth = Value(info, "width");
             OriginalVideoHeight = Value(info, "height");
             Match duration = Regex.Match(info, @"duration=([0-9.]+)");
@@ -80,7 +80,7 @@ namespace AlnoZa.VideoFileToIPOD
                 args += " -ac " + channels;
             timeProcessed = 0;
             File.Create(fileName).Dispose();   // the output exists from the start, even if the conversion is stopped at once
-            process = Start("ffmpeg", args + " " + Quote(fileName));
+            process = AlnoZa.AVConverter.AVConverter.StartTool("ffmpeg", args + " " + Quote(fileName));
             process.OutputDataReceived += (sender, e) =>
             {
                 Match time = Regex.Match(e.Data ?? "", @"^out_time_us=(\d+)");
@@ -119,29 +119,6 @@ namespace AlnoZa.VideoFileToIPOD
         internal static string Quote(string path)
         {
             return "\"" + path.Replace("\"", "\\\"") + "\"";
-        }
-
-        internal static Process Start(string program, string arguments)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(program, arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            info.CreateNoWindow = true;
-            return Process.Start(info);
-        }
-
-        /// <summary>Runs a program to its end and returns what it printed.</summary>
-        internal static string Run(string program, string arguments)
-        {
-            using (Process p = Start(program, arguments))
-            {
-                p.ErrorDataReceived += (sender, e) => { };
-                p.BeginErrorReadLine();
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output;
-            }
         }
 
         private static int Value(string info, string name)
