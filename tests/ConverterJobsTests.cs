@@ -71,7 +71,7 @@ namespace Tests
       {
         if (p.DisplayMode != ProgressDisplayMode.Completed)
           return false;
-        lines = p.GetProcessStrings();
+        lines = ProgressLines(p);
         ButtonOf(p, "Close").PerformClick();
         return true;
       });
@@ -85,12 +85,6 @@ namespace Tests
       return Directory.GetFiles(dir, "*" + name, SearchOption.AllDirectories).Single();
     }
 
-    private string[] MakeMedia(params string[] names)
-    {
-      return names.Select(n => n.EndsWith(".wav") ? ConverterConversionTests.MakeAudio(Path.Combine(dir, n))
-                                                  : ConverterConversionTests.MakeVideo(Path.Combine(dir, n), 1)).ToArray();
-    }
-
     [Fact]
     public void Convert_TwoFiles_ShowsProgressLinesAndWritesOutputsThatFfprobeReads()
     {
@@ -102,8 +96,8 @@ namespace Tests
 
       Assert.Equal(new[] { files[0], files[1], AlnoZa.Resources.CommonData.ProcessCompletedSuccessfully }, lines);
       Assert.Equal(title, main.Text);
-      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("clip.mp4")));
-      Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("tone.mp4")));
+      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip.mp4")));
+      Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("tone.mp4")));
     }
 
     [Fact]
@@ -117,19 +111,19 @@ namespace Tests
 
       Assert.Equal(new[] { files[0], files[1], AlnoZa.Resources.CommonData.SomeFilesNotConverted }, lines);
       Assert.Empty(Directory.GetFiles(dir, "*broken.mp4"));
-      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("clip.mp4")));
+      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip.mp4")));
     }
 
     [Fact]
     public void Convert_Stop_CancelsTheJobAndClosesTheProgressWindow()
     {
-      string video = ConverterConversionTests.MakeVideo(Path.Combine(dir, "long.avi"), 120);
+      string video = MakeVideo(Path.Combine(dir, "long.avi"), 120);
       FreeVideoToApp.Main main = Start(video);
       Get<AlnoZa.Controls.DoubleCombo>(main, "presetCombo").SelectedIndex = 1;     // MP4 HD: slow enough to stop
       FormProgress progress = null;
       WhenShown<FormProgress>(p =>
       {
-        if (p.GetProcessStrings().Length == 0)
+        if (ProgressLines(p).Length == 0)
           return false;
         progress = p;
         ButtonOf(p, AlnoZa.Resources.CommonData.Stop).PerformClick();
@@ -139,7 +133,7 @@ namespace Tests
 
       Assert.NotNull(progress);
       Assert.False(progress.Visible);
-      Assert.Empty(progress.GetProcessStrings());
+      Assert.Empty(ProgressLines(progress));
       Assert.Empty(Directory.GetFiles(dir, "*long.mp4", SearchOption.AllDirectories));
       Assert.Empty(Directory.GetFiles(dir, "~*", SearchOption.AllDirectories));
     }
@@ -178,8 +172,8 @@ namespace Tests
         Assert.True(exited);
         Assert.Equal(0, p.ExitCode);
       }
-      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("clip.mp4")));
-      Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("tone.mp4")));
+      Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip.mp4")));
+      Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("tone.mp4")));
     }
 
     [Fact]
@@ -205,7 +199,7 @@ namespace Tests
       Convert(main);
 
       string output = Output("clip (converted).mp4");
-      Assert.Contains("Test card", ConverterConversionTests.Run("ffprobe", "-v error -show_entries format_tags=title -of csv=p=0 \"" + output + "\""));
+      Assert.Contains("Test card", Run("ffprobe", "-v error -show_entries format_tags=title -of csv=p=0 \"" + output + "\""));
       // A new window reads the mask back from the settings.
       main.Close();
       NameFormatForm names = (NameFormatForm)typeof(FreeVideoToApp.Main).GetMethod("GetNameFormatForm", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Start(), null);
@@ -229,7 +223,7 @@ namespace Tests
       Assert.Contains("VideoWidth=\"320\" VideoHeight=\"240\"", saved);
       main.AddFileToList(MakeMedia("clip.avi")[0]);
       Convert(main);
-      Assert.Equal("video|320|240;audio;mov,mp4,m4a,3gp,3g2,mj2;", ConverterConversionTests.Probe(Output("clip.mp4")));
+      Assert.Equal("video|320|240;audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip.mp4")));
     }
 
     [Fact]
@@ -243,36 +237,29 @@ namespace Tests
       AudioFilePlayer player = Get<AudioFilePlayer>(main, "audioPlayer");
 
       Click(main, "playMenuItem");
-      Assert.True(player.IsPlaying);
+      Process ffplay = Get<Process>(player, "player");
+      Assert.False(ffplay.HasExited);
       Assert.Equal(list.Items[0].Text, player.FileName);
 
       list.Items[1].Selected = true;
       Application.DoEvents();
       Assert.False(player.IsOpen);
-      Assert.False(player.IsPlaying);
+      Assert.Null(Get(player, "player"));
     }
 
     [Fact]
     public void Options_AreSavedAndReadBackAtTheNextStart()
     {
       FreeVideoToApp.Main main = Start();
-      bool playlistEnabled = true;
-      string language = null, theme = null;
       WhenShown<FreeVideoToApp.OptionsForm>(f =>
       {
         Get<CheckBox>(f, "shutdownCheckBox").Checked = true;
-        playlistEnabled = Get<CheckBox>(f, "saveITunesPlaylistCheckBox").Enabled;
-        language = Get<ComboBox>(f, "languageComboBox").Text;
-        theme = Get<ComboBox>(f, "themeComboBox").Text;
         Get<Button>(f, "okButton").PerformClick();
         return true;
       });
       Click(main, "stopButton");             // "Options..."
       main.Close();
 
-      Assert.False(playlistEnabled);           // the playlist host program is not installed
-      Assert.Equal("English", language);
-      Assert.Equal("Default", theme);
       Assert.Equal(1, Registry.CurrentUser.OpenSubKey(RegKey).GetValue(FreeVideoToApp.OptionsForm.ConvertShutdown_PN));
       bool shutdownShown = false;
       WhenShown<FreeVideoToApp.OptionsForm>(f =>

@@ -67,12 +67,6 @@ namespace Tests
       timer.Start();
     }
 
-    private string[] MakeMedia(params string[] names)
-    {
-      return names.Select(n => n.EndsWith(".wav") ? ConverterConversionTests.MakeAudio(Path.Combine(dir, n))
-                                                  : ConverterConversionTests.MakeVideo(Path.Combine(dir, n), 1)).ToArray();
-    }
-
     [Fact]
     public void Start_OpensTheWindowWithThePresetsCategoriesAndPresets()
     {
@@ -145,7 +139,7 @@ namespace Tests
       FreeVideoToApp.Main main = Start();
       main.AddFileToList(files[0]);
 
-      AlnoZa.AppFxApi.FileAdditionException e = Assert.Throws<AlnoZa.AppFxApi.FileAdditionException>(() => main.AddFileToList(files[0].ToUpperInvariant().ToLowerInvariant()));
+      AlnoZa.AppFxApi.FileAdditionException e = Assert.Throws<AlnoZa.AppFxApi.FileAdditionException>(() => main.AddFileToList(files[0].ToUpperInvariant()));
       Assert.Equal(AlnoZa.AppFxApi.FileAdditionException.ErrorTypeEnum.AlreadyExist, e.ErrorType);
       Assert.Single(Names(main));
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -60,6 +62,51 @@ namespace Tests
       foreach (string file in files)
         main.AddFileToList(file);
       return main;
+    }
+
+    internal static string Run(string exe, string args)
+    {
+      ProcessStartInfo info = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+      using (Process p = Process.Start(info))
+      {
+        p.ErrorDataReceived += delegate { };
+        p.BeginErrorReadLine();
+        string text = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return text;
+      }
+    }
+
+    /// <summary>Short videos with sound (testsrc + tone, 1 s) and tones (.wav) made by ffmpeg in the test folder.</summary>
+    protected string[] MakeMedia(params string[] names)
+    {
+      return names.Select(n => n.EndsWith(".wav") ? MakeAudio(Path.Combine(dir, n)) : MakeVideo(Path.Combine(dir, n), 1)).ToArray();
+    }
+
+    protected static string MakeVideo(string path, int seconds)
+    {
+      Run("ffmpeg", "-v error -y -f lavfi -i testsrc=size=320x240:rate=25:duration=" + seconds + " -f lavfi -i sine=duration=" + seconds
+                    + " -c:v mpeg4 -c:a mp2 -shortest \"" + path + "\"");
+      return path;
+    }
+
+    private static string MakeAudio(string path)
+    {
+      Run("ffmpeg", "-v error -y -f lavfi -i sine=frequency=440:duration=1 \"" + path + "\"");
+      return path;
+    }
+
+    /// <summary>ffprobe's streams (picture size when there is a picture), then the format name.</summary>
+    protected static string Probe(string file)
+    {
+      return Run("ffprobe", "-v error -show_entries format=format_name:stream=codec_type,width,height -of compact=p=0:nk=1 \"" + file + "\"").Replace("\n", ";");
+    }
+
+    /// <summary>The lines that a progress window shows.</summary>
+    internal static string[] ProgressLines(AlnoZa.DialogForms.FormProgress progress)
+    {
+      ListView lines = (ListView)typeof(AlnoZa.DialogForms.FormProgress).GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progress);
+      return lines.Items.Cast<ListViewItem>().Select(item => item.Text.Trim()).ToArray();
     }
 
     protected static void Click(object owner, string control)

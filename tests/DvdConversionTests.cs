@@ -134,7 +134,7 @@ namespace Tests
                     burner.Index = burnerChoice;
                     burner.DialogResult = DialogResult.OK;
                 }
-                else if (progress != null && stop && progress.GetProcessStrings().Length > 0)
+                else if (progress != null && stop && ConverterWindowTests.ProgressLines(progress).Length > 0)
                 {
                     stop = false;
                     ((Button)Get(progress, "stopButton", typeof(FormProgress))).PerformClick();
@@ -142,7 +142,7 @@ namespace Tests
                 }
                 else if (progress != null && (progress.DisplayMode == ProgressDisplayMode.Completed || clock.Elapsed.TotalMinutes > 2))
                 {
-                    lines.AddRange(progress.GetProcessStrings());
+                    lines.AddRange(ConverterWindowTests.ProgressLines(progress));
                     progress.HideAndClear();
                 }
                 else if (form.GetType().Name.Contains("MessageBox"))

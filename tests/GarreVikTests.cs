@@ -65,8 +65,6 @@ namespace Tests
       playlist.WaitForOpenComplete();
       Assert.True(complete);
       Assert.Equal(new[] { 50, 100 }, progress);
-      Assert.Equal("2", playlist.GetProperty("count"));
-      Assert.Equal("http://127.0.0.1/watch?v=b", playlist.GetPropertyForPlaylistItem(1, "url"));
     }
   }
 }

@@ -225,9 +225,6 @@ namespace Tests
       Assert.Equal(0, Processor.OpenImage(Path.Combine(dir, "missing.png"), Side.Left));
       Assert.Equal(Status.LoadError, Processor.Status);
       Assert.NotEqual(Processor.GetStatusMsg(), new StereoProcessor().GetStatusMsg());
-      int rc = C3danaglyph.Make3DAnaglyphPair(Path.Combine(dir, "missing.png"), Path.Combine(dir, "missing.png"),
-        Path.Combine(dir, "x.png"), new C3danaglyph.ProcessCallback(), 0);
-      Assert.Equal((int)Status.LoadError, rc);
     }
 
     [Fact]

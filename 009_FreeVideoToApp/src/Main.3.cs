@@ -4,6 +4,7 @@ using AlnoZa.Controls;
 using AlnoZa.DialogForms;
 using AlnoZa.Resources;
 using AlnoZa.Utils;
+using AlnoZa.VideoUtils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -13,6 +13,7 @@ namespace FreeVideoToApp
     using AlnoZa.DialogForms;
     using AlnoZa.PresetEditor;
     using AlnoZa.Utils;
+    using AlnoZa.VideoUtils;
 
     public sealed partial class Main : DvsMain
     {

@@ -10,6 +10,7 @@ using AlnoZa.AppFx;
 using AlnoZa.AppFxApi;
 using AlnoZa.DialogForms;
 using AlnoZa.Utils;
+using AlnoZa.VideoUtils;
 
 namespace FreeVideoToApp
 {

@@ -5,6 +5,7 @@
 using System.Windows.Forms;
 
 using AlnoZa.AppFx;
+using AlnoZa.VideoUtils;
 using AlnoZa.PresetEditor;
 using AlnoZa.Utils;
 

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using AlnoZa.AppFx;
 using AlnoZa.AVConverter;
 using AlnoZa.Utils;
+using AlnoZa.VideoUtils;
 
 namespace FreeVideoToApp
 {

@@ -14,6 +14,7 @@ using AlnoZa.DialogForms;
 using AlnoZa.Controls;
 using AlnoZa.PresetEditor;
 using AlnoZa.AVConverter;
+using AlnoZa.VideoUtils;
 using FreeVideoToApp.Properties;
 using AlnoZa;
 

@@ -276,36 +276,18 @@ namespace AlnoZa.AVConverter
     {
       if (logCommands && log != null)
         log.Info("ffmpeg " + args);
-      Queue<string> errors = new Queue<string>();
       Process p = StartTool("ffmpeg", args);
-      p.ErrorDataReceived += delegate(object s, DataReceivedEventArgs e)
-      {
-        if (e.Data == null)
-          return;
-        lock (errors)
-        {
-          errors.Enqueue(e.Data);
-          if (errors.Count > 5)
-            errors.Dequeue();
-        }
-      };
-      p.BeginErrorReadLine();
       ffmpeg = p;
       if (cancelled)
         Cancel();
       Report(false, 0);
       int last = 0;
-      string line;
-      while ((line = p.StandardOutput.ReadLine()) != null)
+      Queue<string> errors = FollowTool(p, delegate(double seconds)
       {
-        long us;
-        if (duration > 0 && line.StartsWith("out_time_us=") && long.TryParse(line.Substring(12), NumberStyles.Integer, Inv, out us))
-        {
-          int percent = (int)Math.Max(0, Math.Min(99, us / 10000.0 / duration));
-          if (percent != last)
-            Report(false, last = percent);
-        }
-      }
+        int percent = (int)Math.Max(0, Math.Min(99, seconds * 100 / duration));
+        if (duration > 0 && percent != last)
+          Report(false, last = percent);
+      });
       p.WaitForExit();
       ffmpeg = null;
       int code = p.ExitCode;
@@ -328,6 +310,33 @@ namespace AlnoZa.AVConverter
       info.StandardOutputEncoding = Encoding.UTF8;
       info.StandardErrorEncoding = Encoding.UTF8;
       return Process.Start(info);
+    }
+
+    /// <summary>Reads a started tool's output as it comes: the seconds of each ffmpeg -progress time go to onTime;
+    /// returns the tool's last five error lines (lock it to read).</summary>
+    internal static Queue<string> FollowTool(Process p, Action<double> onTime)
+    {
+      Queue<string> errors = new Queue<string>();
+      p.OutputDataReceived += delegate(object s, DataReceivedEventArgs e)
+      {
+        long us;
+        if (e.Data != null && e.Data.StartsWith("out_time_us=") && long.TryParse(e.Data.Substring(12), NumberStyles.Integer, Inv, out us))
+          onTime(us / 1000000.0);
+      };
+      p.ErrorDataReceived += delegate(object s, DataReceivedEventArgs e)
+      {
+        if (e.Data == null)
+          return;
+        lock (errors)
+        {
+          errors.Enqueue(e.Data);
+          if (errors.Count > 5)
+            errors.Dequeue();
+        }
+      };
+      p.BeginOutputReadLine();
+      p.BeginErrorReadLine();
+      return errors;
     }
 
     /// <summary>Runs a tool to its end and returns its standard output ("" when it cannot be started).</summary>

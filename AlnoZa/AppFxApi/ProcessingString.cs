@@ -14,7 +14,6 @@ namespace AlnoZa.AppFxApi
       Success
     }
 
-    public StringKind Kind { get; private set; }
     public string Text { get; private set; }
     public Color Color { get; private set; }
     public Image Image { get; private set; }
@@ -24,7 +23,6 @@ namespace AlnoZa.AppFxApi
 
     public ProcessingString(StringKind kind)
     {
-      Kind = kind;
       Text = kind == StringKind.Success ? CommonData.ProcessCompletedSuccessfully : kind == StringKind.InProgress ? "..." : "";
       Color = kind == StringKind.Success ? Color.Green : SystemColors.GrayText;
     }

@@ -152,15 +152,6 @@ namespace AlnoZa.DialogForms
       });
     }
 
-    /// <summary>The lines shown, for a reader of the window's state.</summary>
-    public string[] GetProcessStrings()
-    {
-      string[] texts = new string[lines.Items.Count];
-      for (int i = 0; i < texts.Length; i++)
-        texts[i] = lines.Items[i].Text.Trim();
-      return texts;
-    }
-
     /// <summary>Closes the window and empties it for the next job.</summary>
     public void HideAndClear()
     {

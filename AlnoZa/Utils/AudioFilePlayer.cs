@@ -32,11 +32,6 @@ namespace AlnoZa.Utils
       player = StartFfplay((loop ? "-loop 0 " : "") + "\"" + FileName + "\"");
     }
 
-    public bool IsPlaying
-    {
-      get { return player != null && !player.HasExited; }
-    }
-
     public void Close()
     {
       Stop();

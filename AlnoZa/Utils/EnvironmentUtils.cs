@@ -5,10 +5,9 @@ namespace AlnoZa.Utils
   public static class EnvironmentUtils
   {
     /// <summary>Stand-in for a Windows host feature (the browsers' context-menu entry): there is no such
-    /// menu here, so the request is only recorded in the program's own settings key.</summary>
+    /// menu here, so it does nothing.</summary>
     public static void AddBrowserContextMenuIntegration(RegistryKey appRegKey, bool add)
     {
-      appRegKey.SetValue("BrowserContextMenuIntegration", add ? 1 : 0);
     }
   }
 }

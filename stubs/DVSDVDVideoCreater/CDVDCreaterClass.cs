@@ -12,7 +12,6 @@ using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
-using System.Text.RegularExpressions;
 using AlnoZa.VideoFileToIPOD;
 
 namespace AlnoZa.DVSDVDVideoCreater
@@ -132,27 +131,10 @@ namespace AlnoZa.DVSDVDVideoCreater
         /// <summary>Runs a tool to its end; percent (from ffmpeg's processed seconds) goes to Progress.</summary>
         private void RunTool(string program, string arguments, Func<double, double> percent)
         {
-            Queue<string> errors = new Queue<string>();
             double seconds = 0;
             using (Process process = AlnoZa.AVConverter.AVConverter.StartTool(program, arguments))
             {
-                process.OutputDataReceived += (sender, e) =>
-                {
-                    Match time = Regex.Match(e.Data ?? "", @"^out_time_us=(\d+)");
-                    if (time.Success)
-                        seconds = long.Parse(time.Groups[1].Value) / 1000000.0;
-                };
-                process.ErrorDataReceived += (sender, e) =>
-                {
-                    lock (errors)
-                    {
-                        errors.Enqueue(e.Data);
-                        if (errors.Count > 5)
-                            errors.Dequeue();
-                    }
-                };
-                process.BeginOutputReadLine();
-                process.BeginErrorReadLine();
+                Queue<string> errors = AlnoZa.AVConverter.AVConverter.FollowTool(process, time => seconds = time);
                 while (!process.WaitForExit(200))
                 {
                     if (!Report(percent == null ? done : percent(seconds)))
@@ -164,7 +146,8 @@ namespace AlnoZa.DVSDVDVideoCreater
                 }
                 process.WaitForExit();
                 if (process.ExitCode != 0)
-                    throw new Exception(program + " failed: " + string.Join("\n", errors.ToArray()));
+                    lock (errors)
+                        throw new Exception(program + " failed: " + string.Join("\n", errors.ToArray()));
             }
         }
 

@@ -81,14 +81,7 @@ namespace AlnoZa.VideoFileToIPOD
             timeProcessed = 0;
             File.Create(fileName).Dispose();   // the output exists from the start, even if the conversion is stopped at once
             process = AlnoZa.AVConverter.AVConverter.StartTool("ffmpeg", args + " " + Quote(fileName));
-            process.OutputDataReceived += (sender, e) =>
-            {
-                Match time = Regex.Match(e.Data ?? "", @"^out_time_us=(\d+)");
-                if (time.Success)
-                    timeProcessed = long.Parse(time.Groups[1].Value) / 1000000.0;
-            };
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
+            AlnoZa.AVConverter.AVConverter.FollowTool(process, time => timeProcessed = time);
         }
 
         /// <summary>Seconds of the source converted so far, or -1 when no conversion is running.</summary>

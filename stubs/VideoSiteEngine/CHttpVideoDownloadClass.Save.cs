@@ -9,7 +9,7 @@ namespace AlnoZa.HttpVideoDownloader
 {
     public delegate void _IHttpVideoDownloadEvents_ProgressEventHandler(int bytesReceived, ref short cancel);
 
-    public partial class CHttpVideoDownloadClass
+    public partial class CHttpVideoDownloadClass : VideoSiteClient
     {
         public event _IHttpVideoDownloadEvents_ProgressEventHandler Progress;
 

@@ -8,13 +8,10 @@ using System.Text.RegularExpressions;
 
 namespace AlnoZa.HttpVideoDownloader
 {
-    public partial class CHttpVideoDownloadClass
+    public partial class CHttpVideoDownloadClass : VideoSiteClient
     {
-        private IWebProxy proxy;
-        private string errorBox = string.Empty;
         private string page;
         internal string MediaUrl;
-        internal volatile bool cancelRequested;
 
         /// <summary>The quality asked for (YouTubeFunctions.VideoType): mp4 types need an mp4 file, the others flv.</summary>
         public int videoFileCurrent;
@@ -23,21 +20,6 @@ namespace AlnoZa.HttpVideoDownloader
         public string Title { get; private set; }
         public double Duration { get; private set; }
         public int Size { get; private set; }
-
-        public void SetProxy(string address, string user, string password)
-        {
-            proxy = VideoSite.MakeProxy(address, user, password);
-        }
-
-        public void CancelProcess()
-        {
-            cancelRequested = true;
-        }
-
-        public string GetErrorBox()
-        {
-            return errorBox;
-        }
 
         internal HttpWebRequest CreateRequest(string url)
         {

@@ -10,15 +10,12 @@ namespace AlnoZa.HttpVideoDownloader
 {
     public delegate void _IYoutubePlayListEvents_ProgressEventHandler(int linksFound);
 
-    public class CYoutubePlayListClass
+    public class CYoutubePlayListClass : VideoSiteClient
     {
-        private IWebProxy proxy;
-        private string errorBox = string.Empty;
         private string title = string.Empty;
         private readonly List<string> urls = new List<string>();
         private readonly List<string> titles = new List<string>();
         private readonly List<double> durations = new List<double>();
-        private volatile bool cancelRequested;
 
         public event _IYoutubePlayListEvents_ProgressEventHandler Progress;
 
@@ -102,21 +99,6 @@ namespace AlnoZa.HttpVideoDownloader
         public double GetLinkDuration(int index)
         {
             return durations[index];
-        }
-
-        public void SetProxy(string address, string user, string password)
-        {
-            proxy = VideoSite.MakeProxy(address, user, password);
-        }
-
-        public void CancelProcess()
-        {
-            cancelRequested = true;
-        }
-
-        public string GetErrorBox()
-        {
-            return errorBox;
         }
     }
 }
