@@ -11,14 +11,25 @@ mkdir -p "$PRIVATE/home" "$PRIVATE/tmp" "$PRIVATE/registry"
 rm -f bin/test-results.xml
 unset XDG_CONFIG_HOME XDG_DATA_HOME XDG_CACHE_HOME
 HOME="$PRIVATE/home" TMPDIR="$PRIVATE/tmp" MONO_REGISTRY_PATH="$PRIVATE/registry" timeout -k 10 1200 \
-  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$RUNNER" bin/Tests/Tests.dll -noshadow -xml bin/test-results.xml "$@" | tee bin/test-output.txt
+  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$RUNNER" bin/Tests/Tests.dll -noshadow -verbose -xml bin/test-results.xml "$@" \
+  > bin/test-output.txt 2>&1 &
+RUN=$!
+tail -n +1 -f --pid=$RUN bin/test-output.txt | grep -v "\[STARTING\]\|\[FINISHED\]" &
+# The runner once hung after its last test (in the test AppDomain's unload): a minute after "Finished" it is ended.
+while kill -0 $RUN 2>/dev/null && ! grep -q "^  Finished:" bin/test-output.txt; do sleep 2; done
+for i in $(seq 60); do kill -0 $RUN 2>/dev/null || break; sleep 1; done
+kill -0 $RUN 2>/dev/null && echo "The runner did not end a minute after its last test: ended." && kill $RUN
+wait $RUN; sleep 1
 python3 - <<'PY'
 import xml.etree.ElementTree as ET, sys
 try:
     a = ET.parse("bin/test-results.xml").getroot().find("assembly")
     total, failed = int(a.get("total")), int(a.get("failed")) + int(a.get("errors", "0"))
     skipped = int(a.get("skipped"))
-except Exception as e:
+except Exception:
+    out = open("bin/test-output.txt", errors="replace").read()     # no results file: count the runner's own lines
+    total, failed, skipped = out.count(" [FINISHED]"), out.count(" [FAIL]"), out.count(" [SKIP]")
+if total == 0:
     print("0 passed, 1 failed"); sys.exit(1)
 print(f"{total - failed - skipped} passed, {failed} failed" + (f", {skipped} skipped" if skipped else ""))
 sys.exit(1 if failed or total == 0 else 0)
