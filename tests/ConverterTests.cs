@@ -257,6 +257,19 @@ namespace Tests
     }
 
     [Fact]
+    public void OutputFolder_OpenButton_SitsAtItsPlaceAndCreatesTheFolder()
+    {
+      FreeVideoToApp.Main main = Start();
+      TypeOutputFolder(main, Path.Combine(dir, "out"));
+      string folder = (string)Call(main, "GetOutputFolder");
+      Button open = (Button)Get(main, "cancelButton2");
+      Assert.Same(open, main.GetChildAtPoint(new System.Drawing.Point(open.Left + open.Width / 2, open.Top + open.Height / 2)));
+      Assert.False(Directory.Exists(folder));
+      Click(main, "cancelButton2");
+      Assert.True(Directory.Exists(folder));
+    }
+
+    [Fact]
     public void Presets_ABrokenUserFile_IsSetAsideAndTheShippedOneUsed()
     {
       Start().Close();
