@@ -34,7 +34,7 @@ namespace Free3DPhotoMaker
 		{
 			string src = (string)((PropsProvider)this.m_prov).GetString(Configuration.OutputFile);
 			string src2 = (string)Path.GetDirectoryName(src);
-			Process.Start(src2);
+			FileUtils.OpenDirectory(src2);
 		}
 
 		protected override void Dispose(bool disposing)
