@@ -250,6 +250,28 @@ namespace Tests
     }
 
     [Fact]
+    public void StopThenMakeAtOnceWritesOnlyTheLastRunsFile()
+    {
+      Start();
+      foreach (Side side in new[] { Side.Left, Side.Right })
+        using (Bitmap b = new Bitmap(2400, 1800))
+        {
+          using (Graphics g = Graphics.FromImage(b))
+            g.Clear(side == Side.Left ? LeftColor : RightColor);
+          Processor.OpenImage(b, side);
+        }
+      ComboBox algorithms = (ComboBox)Field(main, "algComboBox");
+      algorithms.SelectedIndex = 3;
+      Output.Text = Path.Combine(dir, "first.png");
+      Call(main, "RunMerge");
+      Call(main, "RunMerge");
+      algorithms.SelectedIndex = 1;
+      AssertColor(LeftColor.R, RightColor.G, RightColor.B, Run("second.png", 20));
+      Assert.Equal(new[] { "PreviewForm", "CompleteMessage" }, dialogs);
+      Assert.Equal(new[] { Output.Text }, Directory.GetFiles(dir));
+    }
+
+    [Fact]
     public void ExistingOutputNameGetsAnIndex()
     {
       Start();

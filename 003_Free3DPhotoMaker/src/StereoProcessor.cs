@@ -33,7 +33,8 @@ namespace Free3DPhotoMaker
     }
 
     private readonly int[] images = new int[2];
-    private volatile bool stopRequested;
+    /// <summary>The run started last and the run stopped last (each run is its own token).</summary>
+    private volatile object run, stoppedRun;
 
     public event MergeProgressChangedDelegate MergeProgressChanged;
 
@@ -151,13 +152,13 @@ namespace Free3DPhotoMaker
     /// <summary>Starts merging; MergeProgressChanged reports progress and always ends with (100, 100).</summary>
     public void Merge()
     {
-      stopRequested = false;
+      object token = run = new object();
       Status = ProcessStatus.Merging;
       ImageSettings s = new ImageSettings { LeftOffset = ImageSetts.LeftOffset, RightOffset = ImageSetts.RightOffset, LeftAngle = ImageSetts.LeftAngle, RightAngle = ImageSetts.RightAngle };
-      new Thread(() => RunMerge(s, Algorithm, UseSingle)) { IsBackground = true }.Start();
+      new Thread(() => RunMerge(token, s, Algorithm, UseSingle)) { IsBackground = true }.Start();
     }
 
-    private void RunMerge(ImageSettings s, StereoAlgorithm algorithm, bool single)
+    private void RunMerge(object token, ImageSettings s, StereoAlgorithm algorithm, bool single)
     {
       ProcessStatus status;
       string dir = Path.Combine(Path.GetTempPath(), "3dphoto-" + Guid.NewGuid().ToString("N"));
@@ -166,7 +167,7 @@ namespace Free3DPhotoMaker
         Directory.CreateDirectory(dir);
         string left = Path.Combine(dir, "left.png"), right = Path.Combine(dir, "right.png"), result = Path.Combine(dir, "result.png");
         SaveAligned(images[0], s.LeftOffset, s.LeftAngle, left);
-        C3danaglyph.progressHandler handler = OnEngineProgress;
+        C3danaglyph.progressHandler handler = progress => { if (!Stopped(token)) OnProgress(Math.Min(progress, 99), 100); };
         C3danaglyph.ProcessCallback callback = new C3danaglyph.ProcessCallback();
         callback.progress_EventHandler += handler;
         int rc;
@@ -178,7 +179,7 @@ namespace Free3DPhotoMaker
           rc = C3danaglyph.Make3DAnaglyphPair(left, right, result, callback, (int)algorithm);
         }
         GC.KeepAlive(handler);
-        status = stopRequested ? ProcessStatus.Cancelled : (ProcessStatus)rc;
+        status = Stopped(token) ? ProcessStatus.Cancelled : (ProcessStatus)rc;
         if (status == ProcessStatus.Merged)
         {
           using (Image img = Image.FromFile(result))
@@ -190,9 +191,11 @@ namespace Free3DPhotoMaker
       }
       catch (Exception)
       {
-        status = stopRequested ? ProcessStatus.Cancelled : ProcessStatus.ProcessError;
+        status = Stopped(token) ? ProcessStatus.Cancelled : ProcessStatus.ProcessError;
       }
       try { Directory.Delete(dir, true); } catch (IOException) { }
+      if (run != token)
+        return; // a newer run owns the status, the result and the progress
       Status = status;
       OnProgress(100, 100);
     }
@@ -212,10 +215,9 @@ namespace Free3DPhotoMaker
       }
     }
 
-    private void OnEngineProgress(int progress)
+    private bool Stopped(object token)
     {
-      if (!stopRequested)
-        OnProgress(Math.Min(progress, 99), 100);
+      return stoppedRun == token || run != token;
     }
 
     private void OnProgress(int mergedParts, int total)
@@ -227,7 +229,7 @@ namespace Free3DPhotoMaker
 
     public void Stop()
     {
-      stopRequested = true;
+      stoppedRun = run;
     }
 
     public string GetStatusMsg()
@@ -260,7 +262,7 @@ namespace Free3DPhotoMaker
 
     public void Clear()
     {
-      stopRequested = true;
+      Stop();
       foreach (int id in new[] { images[0], images[1], ResImage, TransparentMergedImage })
         GdPictureImaging.ReleaseGdPictureImage(id);
       images[0] = images[1] = ResImage = TransparentMergedImage = 0;
