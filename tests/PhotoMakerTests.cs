@@ -272,6 +272,22 @@ namespace Tests
     }
 
     [Fact]
+    public void UnwritableOutputGivesTheCreateResultStatus()
+    {
+      Start();
+      LoadPair();
+      File.WriteAllText(Path.Combine(dir, "file"), "");
+      string shown = null;
+      onDialog = f => shown = (string)Field(f, "msgbox_text");
+      Output.Text = Path.Combine(dir, "file", "out.png");
+      Call(main, "RunMerge");
+      Pump(() => shown != null);
+      Assert.Equal(Status.CreateResultError, Processor.Status);
+      Assert.Equal(Processor.GetStatusMsg(), shown);
+      Assert.DoesNotContain("CompleteMessage", dialogs);
+    }
+
+    [Fact]
     public void ExistingOutputNameGetsAnIndex()
     {
       Start();

@@ -133,9 +133,8 @@ namespace Free3DPhotoMaker
         return;
 
       StereoProcessor.ProcessStatus status = processor.Status;
-      if (status == StereoProcessor.ProcessStatus.Merged)
+      if (status == StereoProcessor.ProcessStatus.Merged && processor.SaveToFile(output.Text))
       {
-        processor.SaveToFile(output.Text);
         if (chkShowPreview.Checked)
         {
           PreviewForm preview = new PreviewForm(processor.ResImage);

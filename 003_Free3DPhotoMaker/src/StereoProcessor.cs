@@ -246,18 +246,26 @@ namespace Free3DPhotoMaker
       }
     }
 
-    /// <summary>Saves the merged image in the format its extension names (png when unknown).</summary>
-    public void SaveToFile(string fileName)
+    /// <summary>Saves the merged image in the format its extension names (png when unknown); false and
+    /// the status CreateResultError when the file cannot be written.</summary>
+    public bool SaveToFile(string fileName)
     {
       Bitmap res = GdPictureImaging.GetBitmapFromGdPictureImage(ResImage);
-      if (res == null)
-        return;
-      string dir = Path.GetDirectoryName(Path.GetFullPath(fileName));
-      Directory.CreateDirectory(dir);
-      string ext = Path.GetExtension(fileName).ToLowerInvariant();
-      ImageFormat format = ext == ".jpg" || ext == ".jpeg" ? ImageFormat.Jpeg : ext == ".bmp" ? ImageFormat.Bmp
-        : ext == ".gif" ? ImageFormat.Gif : ext == ".tif" || ext == ".tiff" ? ImageFormat.Tiff : ImageFormat.Png;
-      res.Save(fileName, format);
+      try
+      {
+        string dir = Path.GetDirectoryName(Path.GetFullPath(fileName));
+        Directory.CreateDirectory(dir);
+        string ext = Path.GetExtension(fileName).ToLowerInvariant();
+        ImageFormat format = ext == ".jpg" || ext == ".jpeg" ? ImageFormat.Jpeg : ext == ".bmp" ? ImageFormat.Bmp
+          : ext == ".gif" ? ImageFormat.Gif : ext == ".tif" || ext == ".tiff" ? ImageFormat.Tiff : ImageFormat.Png;
+        res.Save(fileName, format);
+        return true;
+      }
+      catch (Exception)
+      {
+        Status = ProcessStatus.CreateResultError;
+        return false;
+      }
     }
 
     public void Clear()
