@@ -247,6 +247,44 @@ namespace Tests
     }
 
     [Fact]
+    public void StopThenMakeAtOnceWritesOnlyTheLastRunsFile()
+    {
+      Start();
+      foreach (Side side in new[] { Side.Left, Side.Right })
+        using (Bitmap b = new Bitmap(2400, 1800))
+        {
+          using (Graphics g = Graphics.FromImage(b))
+            g.Clear(side == Side.Left ? LeftColor : RightColor);
+          Processor.OpenImage(b, side);
+        }
+      ComboBox algorithms = (ComboBox)Field(main, "algComboBox");
+      algorithms.SelectedIndex = 3;
+      Output.Text = Path.Combine(dir, "first.png");
+      Call(main, "RunMerge");
+      Call(main, "RunMerge");
+      algorithms.SelectedIndex = 1;
+      AssertColor(LeftColor.R, RightColor.G, RightColor.B, Run("second.png", 20));
+      Assert.Equal(new[] { "PreviewForm", "CompleteMessage" }, dialogs);
+      Assert.Equal(new[] { Output.Text }, Directory.GetFiles(dir));
+    }
+
+    [Fact]
+    public void UnwritableOutputGivesTheCreateResultStatus()
+    {
+      Start();
+      LoadPair();
+      File.WriteAllText(Path.Combine(dir, "file"), "");
+      string shown = null;
+      onDialog = f => shown = (string)Field(f, "msgbox_text");
+      Output.Text = Path.Combine(dir, "file", "out.png");
+      Call(main, "RunMerge");
+      Pump(() => shown != null);
+      Assert.Equal(Status.CreateResultError, Processor.Status);
+      Assert.Equal(Processor.GetStatusMsg(), shown);
+      Assert.DoesNotContain("CompleteMessage", dialogs);
+    }
+
+    [Fact]
     public void ExistingOutputNameGetsAnIndex()
     {
       Start();
