@@ -299,8 +299,6 @@ namespace FreeYouTubeToDVDConverter
 		
 		private void OnClose(object sender, FormClosingEventArgs e)
 		{
-			this.Close();
-			e.Cancel = true;
 		}
 		
 		public new void Close()
