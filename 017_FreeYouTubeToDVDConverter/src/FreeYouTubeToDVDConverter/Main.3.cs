@@ -124,7 +124,7 @@ namespace FreeYouTubeToDVDConverter
         private void RemoveSelectedItems3(object sender, EventArgs e)
         {
             videoListView.BeginUpdate();
-            foreach (ListViewItem item in videoListView.Items)
+            foreach (ListViewItem item in new System.Collections.ArrayList(videoListView.Items))
             {
                 item.Remove();
             }
