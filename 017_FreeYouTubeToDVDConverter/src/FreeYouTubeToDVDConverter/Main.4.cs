@@ -117,9 +117,9 @@ namespace FreeYouTubeToDVDConverter
             if (index < 1)
                 return;
             videoListView.BeginUpdate();
-            ListViewItem item = videoListView.Items[index].Clone() as ListViewItem;
-            videoListView.Items[index] = videoListView.Items[index - 1].Clone() as ListViewItem;
-            videoListView.Items[index - 1] = item;
+            ListViewItem item = videoListView.Items[index];
+            videoListView.Items.RemoveAt(index);
+            videoListView.Items.Insert(index - 1, item);
             videoListView.Focus();
             videoListView.Items[index].Selected = false;
             videoListView.Items[index - 1].Focused = true;
@@ -133,9 +133,9 @@ namespace FreeYouTubeToDVDConverter
             if (index > videoListView.Items.Count - 2)
                 return;
             videoListView.BeginUpdate();
-            ListViewItem item = videoListView.Items[index].Clone() as ListViewItem;
-            videoListView.Items[index] = videoListView.Items[index + 1].Clone() as ListViewItem;
-            videoListView.Items[index + 1] = item;
+            ListViewItem item = videoListView.Items[index];
+            videoListView.Items.RemoveAt(index);
+            videoListView.Items.Insert(index + 1, item);
             videoListView.Focus();
             videoListView.Items[index].Selected = false;
             videoListView.Items[index + 1].Focused = true;
