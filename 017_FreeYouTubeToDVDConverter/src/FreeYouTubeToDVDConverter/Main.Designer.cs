@@ -65,7 +65,7 @@ namespace FreeYouTubeToDVDConverter
         {
             components = new Container();
             sizeToolTip = new ToolTip(components);
-            refreshTimer = new Timer(components) { Interval = 500, Enabled = true };
+            refreshTimer = new Timer(components) { Interval = 500 };
             refreshTimer.Tick += OnRefreshTick;
 
             pasteButton = NewButton("pasteButton", "Paste links", 8, 6, 90);

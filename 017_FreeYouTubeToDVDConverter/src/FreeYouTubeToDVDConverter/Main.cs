@@ -21,7 +21,7 @@ namespace FreeYouTubeToDVDConverter
 		#region Methods
 		private void HandleLoad(object sender, EventArgs e)
 		{
-			refreshTimer.Enabled = false;
+			refreshTimer.Enabled = true;
 			new UpdateChecker((Form)this, (int)legacyBrareniaProgId, registry, UpdateChecker.GetLanguageCode(Thread.CurrentThread.CurrentUICulture.Name), false);
 			AddUrlsFromInput();
 			if(hasPendingUrls)
