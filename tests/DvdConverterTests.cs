@@ -344,7 +344,7 @@ namespace Tests
                 }
                 if (!form.GetType().Name.Contains("MessageBox"))
                     return false;
-                return DialogAnswers.Box(Get(form, "msgbox_text").ToString().Contains(CommonData.CheckInternetConnection) ? DialogResult.No : DialogResult.Yes)(form);
+                return DialogAnswers.Box(Get(form, "msgbox_text").ToString().Contains(CommonData.CheckInternetConnection) ? DialogResult.Cancel : DialogResult.Yes)(form);
             }))
             using (Main main = new Main())
             {

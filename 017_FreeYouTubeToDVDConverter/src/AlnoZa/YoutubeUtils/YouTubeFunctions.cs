@@ -481,6 +481,7 @@ namespace AlnoZa.YoutubeUtils
                     {
                         return false;
                     }
+                    return true;
                 }
             }
             return false;
