@@ -280,6 +280,74 @@ namespace Tests
         }
 
         [Fact]
+        public void PlaylistDialogReturnsToAWorkingWindowAfterOkAndCancel()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Base + "/playlist?list=trip");
+                List(main).Items[0].Selected = true;
+                foreach (string button in new[] { "buttonOk", "buttonCancel" })
+                {
+                    using (new DialogAnswers(form =>
+                    {
+                        if (!(form is FreeYouTubeToDVDConverter.YouTubePlaylistForm))
+                            return false;
+                        ((ListView)Get(form, "videosList2")).Items[1].Checked = button == "buttonCancel";
+                        ((Button)Get(form, button)).PerformClick();
+                        return true;
+                    }))
+                        ((Button)Get(main, "startButton")).PerformClick();
+                    Assert.True(main.Enabled);
+                }
+                Assert.Equal(new[] { true, false, true }, ((DownloadingInfo)List(main).Items[0].Tag).childs.Select(c => c.IsChecked));
+            }
+        }
+
+        [Fact]
+        public void ClearEmptiesTheList()
+        {
+            using (Main main = Start())
+            {
+                Paste(main, site.Video("alpha"), site.Video("beta"), site.Video("clip"), site.Video("trip_one"), site.Video("tour_a"));
+                Assert.Equal(5, List(main).Items.Count);
+                ((ToolStripMenuItem)Get(main, "deselectMenuItem")).PerformClick();
+                Assert.Empty(List(main).Items);
+            }
+        }
+
+        [Fact]
+        public void AStartWithAnUnreadablePresetsFileShowsOneErrorReport()
+        {
+            MethodInfo run = typeof(Main).Assembly.GetType("Launcher.AppStartup").GetMethod("RunApplication", BindingFlags.NonPublic | BindingFlags.Static);
+            string presets = Path.Combine(Path.GetDirectoryName(typeof(Main).Assembly.Location), "DvdPresets.txt");
+            File.Move(presets, presets + ".away");
+            File.WriteAllText(presets, "720;576;x;0;0;0;0;0;0;a;b;c;d;e");
+            Stopwatch open = new Stopwatch();
+            try
+            {
+                // the report stays open for 2 s, so that a timer of the unfinished window would tick under it
+                using (DialogAnswers answers = new DialogAnswers(form =>
+                {
+                    open.Start();
+                    if (!(form is AlnoZa.DialogForms.ErrorReportForm) || open.ElapsedMilliseconds < 2000)
+                        return false;
+                    form.DialogResult = DialogResult.OK;
+                    return true;
+                }))
+                {
+                    run.Invoke(null, null);
+                    Assert.Single(answers.Seen);
+                }
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form.Visible);
+            }
+            finally
+            {
+                File.Delete(presets);
+                File.Move(presets + ".away", presets);
+            }
+        }
+
+        [Fact]
         public void ListEditsMoveRemoveCopyAndClear()
         {
             using (Main main = Start())
