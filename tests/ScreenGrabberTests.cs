@@ -156,6 +156,26 @@ namespace Tests
       Assert.InRange(double.Parse(probe[3], System.Globalization.CultureInfo.InvariantCulture), 1.7, 2.4);
     }
 
+    [Fact]
+    public void FramesAfterResumeKeepTheFrameRate()
+    {
+      string file = Path.Combine(dir, "resumed.avi");
+      ShowWindow(new Rectangle(300, 300, 240, 160));
+      Xdotool("mousemove 400 380");
+      grabber.Initialized += (a, c) => grabber.FramesPerSecond = 5; // below what the timer reaches
+      grabber.Init(Target.Window, Media.Video, true, file);
+      Pump(() => false, 500);
+      Xdotool("click 1");
+      Assert.True(Pump(() => area != null, 5000), "recording starts on the click");
+      Pump(() => false, 1000);
+      grabber.PauseCapture();
+      Pump(() => false, 2000);
+      grabber.PauseCapture();
+      Pump(() => false, 400);
+      grabber.StopCapture();
+      Assert.InRange(int.Parse(Probe(file)[4]), 5, 10); // 1.4 s at 5 frames a second, no catching up on the pause
+    }
+
     private void ShowWindow(Rectangle bounds)
     {
       shown = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = bounds, BackColor = Paint, TopMost = true };
@@ -183,10 +203,10 @@ namespace Tests
         Pump(() => p.HasExited, 10000);
     }
 
-    // codec, codec tag, frame rate, duration of the first stream
+    // codec, codec tag, frame rate, duration, frame count of the first stream
     private static string[] Probe(string file)
     {
-      ProcessStartInfo psi = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,codec_tag_string,r_frame_rate,duration -of csv=p=0 \"" + file + "\"")
+      ProcessStartInfo psi = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,codec_tag_string,r_frame_rate,duration,nb_frames -of csv=p=0 \"" + file + "\"")
       { UseShellExecute = false, RedirectStandardOutput = true };
       using (Process p = Process.Start(psi))
       {

@@ -1154,7 +1154,7 @@ namespace ScreenGrabberCtrl
 			SnapShot(video_captureRect, true);
 
 			// Count frame per second
-			double scale = (Convert.ToDouble(Environment.TickCount) - Convert.ToDouble(timestart)) / 1000.0;
+			double scale = (Convert.ToDouble(Environment.TickCount - time_pausecount) - Convert.ToDouble(timestart)) / 1000.0;
 			double current_rate = Convert.ToDouble(framecount) / scale;
 
 			// write a frame only while the rate is below the selected FPS
