@@ -105,15 +105,19 @@ namespace Tests
     }
 
     [Fact]
-    public void AccessibleObjectPickFallsBackToAnEmptyArea()
+    public void ObjectPickCapturesTheInnermostWindowUnderTheClick()
     {
+      ShowWindow(new Rectangle(200, 150, 160, 120));
+      shown.Controls.Add(new Panel { Bounds = new Rectangle(20, 10, 80, 50), BackColor = Color.Red });
+      Pump(() => false, 300);
+      Xdotool("mousemove 250 180");
       grabber.Init(Target.Object, Media.SnapShot, true, Path.Combine(dir, "object.png"));
       Pump(() => false, 500);
       Xdotool("click 1");
-      Assert.True(Pump(() => area != null, 5000), "Initialized after the click");
-      Assert.False(cancelled);
-      Assert.True(area.Value.IsEmpty);
-      Assert.Null(media);
+      Assert.True(Pump(() => media != null, 5000), "MediaReady after the click");
+      Assert.Equal(new Rectangle(220, 160, 80, 50), area);
+      Assert.Equal(new Size(80, 50), media.Size);
+      Assert.Equal(Color.Red.ToArgb(), media.GetPixel(40, 25).ToArgb());
     }
 
     [Fact]

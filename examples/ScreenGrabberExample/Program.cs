@@ -9,8 +9,8 @@ namespace ScreenGrabberExample
 {
     // Takes a snapshot or records a video with ScreenGrabber and prints what it reports.
     //   ScreenGrabberExample.exe snap  screen|region|window|object <file.png|jpg|bmp> [--delay ms]
-    //   ScreenGrabberExample.exe video screen|region|window <file.avi> [seconds] [--codec FOURCC]
-    // A region is dragged with the mouse, a window is clicked; Esc cancels. A video pauses for one
+    //   ScreenGrabberExample.exe video screen|region|window|object <file.avi> [seconds] [--codec FOURCC]
+    // A region is dragged with the mouse, a window or object is clicked; Esc cancels. A video pauses for one
     // second half-way through.
     internal static class Program
     {

@@ -1,13 +1,16 @@
 // Stand-in for the user32/gdi32/oleacc declarations the screen grabber calls. On Linux they work on
-// X11: the window under a point and its rectangle, the cursor image (XFixes; icon and bitmap handles are
-// libgdiplus images, as Mono's Icon.FromHandle and Image.FromHbitmap expect). Calls with no equivalent
-// here (device-context blits, PrintWindow, AccessibleObjectFromPoint) answer failure so the caller
-// takes its own fallback.
+// X11: the window under a point and the rectangle of the window the user sees there, the cursor image
+// (XFixes; icon and bitmap handles are libgdiplus images, as Mono's Icon.FromHandle and
+// Image.FromHbitmap expect), the accessible object under a point (X11 has none: the deepest window
+// there stands for it). Calls with no equivalent here (device-context blits, PrintWindow) answer
+// failure so the caller takes its own fallback.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 
 namespace ScreenGrabberCtrl
 {
@@ -64,7 +67,6 @@ namespace ScreenGrabberCtrl
         }
 
         private const int CURSOR_SHOWING = 1;
-        private static readonly IntPtr E_FAIL = new IntPtr(unchecked((int)0x80004005));
 
         // icon and bitmap handles handed out here, with the hot spot of each icon
         private static readonly Dictionary<IntPtr, Point> icons = new Dictionary<IntPtr, Point>();
@@ -86,10 +88,11 @@ namespace ScreenGrabberCtrl
             return X11.Display == IntPtr.Zero ? IntPtr.Zero : X11.WindowAt(pt.X, pt.Y);
         }
 
+        // the top-level window that holds hwnd (a Windows Forms window's handle is its inner client window)
         public static bool GetWindowInfo(IntPtr hwnd, ref WINDOWINFO pwi)
         {
             int x, y, width, height, border;
-            if (hwnd == IntPtr.Zero || !X11.GetScreenRect(hwnd, out x, out y, out width, out height, out border))
+            if (hwnd == IntPtr.Zero || !X11.GetScreenRect(X11.TopLevel(hwnd), out x, out y, out width, out height, out border))
                 return false;
             pwi.rcWindow = new RECT { left = x, top = y, right = x + width, bottom = y + height };
             pwi.dwStyle = 0;
@@ -213,12 +216,39 @@ namespace ScreenGrabberCtrl
             return 0;
         }
 
-        // no accessibility objects to ask on X11: the caller keeps an empty area
+        // the object is the deepest window under the point, located at its part inside its top-level window
         public static IntPtr AccessibleObjectFromPoint(POINT pt, out Accessibility.IAccessible ppacc, out object pvarChild)
         {
+            IntPtr win = WindowFromPoint(new Point(pt.x, pt.y));
+            WINDOWINFO top = new WINDOWINFO();
+            int x, y, width, height, border;
             ppacc = null;
-            pvarChild = null;
-            return E_FAIL;
+            pvarChild = 0;
+            if (!GetWindowInfo(win, ref top) || !X11.GetScreenRect(win, out x, out y, out width, out height, out border))
+                return new IntPtr(unchecked((int)0x80004005)); // E_FAIL
+            ppacc = (Accessibility.IAccessible)new WindowObject(Rectangle.Intersect(new Rectangle(x, y, width, height),
+                Rectangle.FromLTRB(top.rcWindow.left, top.rcWindow.top, top.rcWindow.right, top.rcWindow.bottom))).GetTransparentProxy();
+            return IntPtr.Zero;
+        }
+
+        // an IAccessible that answers accLocation only (Mono's AccessibleObject does not implement it)
+        private class WindowObject : RealProxy
+        {
+            private readonly Rectangle bounds;
+
+            public WindowObject(Rectangle bounds) : base(typeof(Accessibility.IAccessible))
+            {
+                this.bounds = bounds;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName != "accLocation")
+                    return new ReturnMessage(new NotSupportedException(call.MethodName), call);
+                object[] location = { bounds.X, bounds.Y, bounds.Width, bounds.Height, call.Args[4] };
+                return new ReturnMessage(null, location, location.Length, call.LogicalCallContext, call);
+            }
         }
     }
 }
