@@ -14,14 +14,15 @@ namespace AviFile
 {
     public class VideoStream
     {
-        // FOURCC -> ffmpeg encoder arguments; the first entry is the default codec
+        // FOURCC -> ffmpeg encoder arguments; the first entry is the default codec. Cinepak and Microsoft
+        // Video 1 take sizes in multiples of 4 only: their frames are padded to that.
         private static readonly string[,] codecs = {
             { "MJPG", "-c:v mjpeg -q:v 3" },
             { "XVID", "-c:v mpeg4 -q:v 3 -vtag XVID" },
             { "DIVX", "-c:v mpeg4 -q:v 3 -vtag DIVX" },
             { "FMP4", "-c:v mpeg4 -q:v 3 -vtag FMP4" },
-            { "CVID", "-c:v cinepak" },
-            { "MSVC", "-c:v msvideo1" },
+            { "CVID", "-vf pad=ceil(iw/4)*4:ceil(ih/4)*4 -c:v cinepak" },
+            { "MSVC", "-vf pad=ceil(iw/4)*4:ceil(ih/4)*4 -c:v msvideo1" },
             { "H264", "-c:v libx264 -pix_fmt yuv420p -vtag H264" },
             { "DIB ", "-c:v rawvideo -pix_fmt bgr24" } };
 
@@ -74,7 +75,15 @@ namespace AviFile
             {
                 bmp.UnlockBits(data);
             }
-            input.Write(frame, 0, frame.Length);
+            try
+            {
+                input.Write(frame, 0, frame.Length);
+            }
+            catch (IOException e)
+            {
+                ffmpeg.WaitForExit(); // ffmpeg stopped reading: say why
+                throw new IOException("ffmpeg could not write the AVI file: " + errors, e);
+            }
         }
 
         internal void Close()
