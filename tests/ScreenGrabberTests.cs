@@ -105,15 +105,19 @@ namespace Tests
     }
 
     [Fact]
-    public void AccessibleObjectPickFallsBackToAnEmptyArea()
+    public void ObjectPickCapturesTheInnermostWindowUnderTheClick()
     {
+      ShowWindow(new Rectangle(200, 150, 160, 120));
+      shown.Controls.Add(new Panel { Bounds = new Rectangle(20, 10, 80, 50), BackColor = Color.Red });
+      Pump(() => false, 300);
+      Xdotool("mousemove 250 180");
       grabber.Init(Target.Object, Media.SnapShot, true, Path.Combine(dir, "object.png"));
       Pump(() => false, 500);
       Xdotool("click 1");
-      Assert.True(Pump(() => area != null, 5000), "Initialized after the click");
-      Assert.False(cancelled);
-      Assert.True(area.Value.IsEmpty);
-      Assert.Null(media);
+      Assert.True(Pump(() => media != null, 5000), "MediaReady after the click");
+      Assert.Equal(new Rectangle(220, 160, 80, 50), area);
+      Assert.Equal(new Size(80, 50), media.Size);
+      Assert.Equal(Color.Red.ToArgb(), media.GetPixel(40, 25).ToArgb());
     }
 
     [Fact]
@@ -156,6 +160,26 @@ namespace Tests
       Assert.InRange(double.Parse(probe[3], System.Globalization.CultureInfo.InvariantCulture), 1.7, 2.4);
     }
 
+    [Fact]
+    public void FramesAfterResumeKeepTheFrameRate()
+    {
+      string file = Path.Combine(dir, "resumed.avi");
+      ShowWindow(new Rectangle(300, 300, 240, 160));
+      Xdotool("mousemove 400 380");
+      grabber.Initialized += (a, c) => grabber.FramesPerSecond = 5; // below what the timer reaches
+      grabber.Init(Target.Window, Media.Video, true, file);
+      Pump(() => false, 500);
+      Xdotool("click 1");
+      Assert.True(Pump(() => area != null, 5000), "recording starts on the click");
+      Pump(() => false, 1000);
+      grabber.PauseCapture();
+      Pump(() => false, 2000);
+      grabber.PauseCapture();
+      Pump(() => false, 400);
+      grabber.StopCapture();
+      Assert.InRange(int.Parse(Probe(file)[4]), 5, 10); // 1.4 s at 5 frames a second, no catching up on the pause
+    }
+
     private void ShowWindow(Rectangle bounds)
     {
       shown = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = bounds, BackColor = Paint, TopMost = true };
@@ -183,10 +207,10 @@ namespace Tests
         Pump(() => p.HasExited, 10000);
     }
 
-    // codec, codec tag, frame rate, duration of the first stream
+    // codec, codec tag, frame rate, duration, frame count of the first stream
     private static string[] Probe(string file)
     {
-      ProcessStartInfo psi = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,codec_tag_string,r_frame_rate,duration -of csv=p=0 \"" + file + "\"")
+      ProcessStartInfo psi = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,codec_tag_string,r_frame_rate,duration,nb_frames -of csv=p=0 \"" + file + "\"")
       { UseShellExecute = false, RedirectStandardOutput = true };
       using (Process p = Process.Start(psi))
       {
