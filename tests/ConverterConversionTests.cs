@@ -153,7 +153,7 @@ namespace Tests
       File.WriteAllText(text, "this is not a video");
       string video = MakeVideo(Path.Combine(dir, "clip.avi"), 1);
       AVConverter conv = new AVConverter(null);
-      Assert.Throws<MediaConvertionException>(() => conv.Open(text));
+      Assert.Throws<FileAdditionException>(() => conv.Open(text));
       List<ConversionItem> items = new List<ConversionItem> { Item(conv, text, ".avi"), Item(conv, video, ".avi") };
       List<string> events = new List<string>();
       Assert.False(Convert(conv, items, MakePreset(".avi", "-f avi -c:v mpeg4 -c:a mp2", 0, 0), events).Cancelled);

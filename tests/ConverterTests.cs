@@ -206,6 +206,25 @@ namespace Tests
     }
 
     [Fact]
+    public void LoadList_NamingFilesThatCannotBeOpened_LoadsTheOthersAndReportsThem()
+    {
+      string[] files = MakeMedia("a.avi");
+      string broken = Path.Combine(dir, "broken.avi"), listFile = Path.Combine(dir, "list.txt");
+      File.WriteAllText(broken, "not a video");
+      File.WriteAllLines(listFile, new[] { broken, files[0], Path.Combine(dir, "gone.avi") });
+      FreeVideoToApp.Main main = Start();
+      using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
+      {
+        AnswerFileDialog((FileDialog)Get(main, "loadFileDialog"), listFile);
+        Click(main, "loadListMenuItem");
+        Assert.Equal(new[] { "a.avi" }, Names(main));
+        string message = answers.Seen.Single();
+        Assert.StartsWith(AlnoZa.Resources.CommonData.FilesNotOpened, message);
+        Assert.Equal(2, message.Split(new[] { "STR_CANNOT_ADD_FILE_" }, StringSplitOptions.None).Length - 1);
+      }
+    }
+
+    [Fact]
     public void CategoryAndPreset_AreRememberedAcrossStarts()
     {
       FreeVideoToApp.Main main = Start();

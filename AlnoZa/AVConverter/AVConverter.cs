@@ -54,7 +54,14 @@ namespace AlnoZa.AVConverter
     #region probing
     public void Open(string fileName)
     {
-      opened = MediaProbe.Run(fileName);
+      try
+      {
+        opened = MediaProbe.Run(fileName);
+      }
+      catch (MediaConvertionException e)
+      {
+        throw new FileAdditionException(e.Message, FileAdditionException.ErrorTypeEnum.CannotOpen);
+      }
     }
 
     public void Close()
