@@ -187,6 +187,21 @@ namespace Tests
     }
 
     [Fact]
+    public void MoveUpAndDown_EachRowShowsItsOwnDurationAndTheButtonsFollowAtOnce()
+    {
+      FreeVideoToApp.Main main = Start(MakeMedia("a.avi", "b.wav", "c.avi"));
+      Select(main, 2);
+      Click(main, "moveDownButton");        // the "Up" button
+      Click(main, "moveDownButton");
+      Assert.False(((Button)Get(main, "moveDownButton")).Enabled);
+      Click(main, "moveUpButton");          // the "Down" button
+      Assert.Equal(new[] { "a.avi", "c.avi", "b.wav" }, Names(main));
+      // The duration column is painted at its sub-item's bounds: on its own row.
+      foreach (ListViewItem item in List(main).Items)
+        Assert.Equal(item.Bounds.Y, item.SubItems[1].Bounds.Y);
+    }
+
+    [Fact]
     public void List_SavedToATextFile_LoadsBack()
     {
       string[] files = MakeMedia("a.avi", "b.wav");

@@ -99,9 +99,9 @@ namespace FreeVideoToApp
       }
       foreach (int selectedItemIndex in fileListView.SelectedIndices)
       {
-        listItem = fileListView.Items[selectedItemIndex].Clone() as ListViewItem;
-        fileListView.Items[selectedItemIndex] = fileListView.Items[selectedItemIndex - 1].Clone() as ListViewItem;
-        fileListView.Items[selectedItemIndex - 1] = listItem;
+        listItem = fileListView.Items[selectedItemIndex - 1];
+        fileListView.Items.RemoveAt(selectedItemIndex - 1);
+        fileListView.Items.Insert(selectedItemIndex, listItem);
         fileListView.Focus();
         fileListView.Items[selectedItemIndex].Selected = false;
         fileListView.Items[selectedItemIndex - 1].Focused = true;
@@ -109,6 +109,7 @@ namespace FreeVideoToApp
         fileListView.Items[selectedItemIndex - 1].EnsureVisible();
       }
       fileListView.EndUpdate();
+      UpdateSelectedIndex();
     }
     private void MoveSelectedItem(object sender, EventArgs e)
     {
@@ -126,9 +127,9 @@ namespace FreeVideoToApp
       for (i = lastItemIndex - 1; i >= 0; i--)
       {
         selectedItemIndex = fileListView.SelectedIndices[i];
-        listItem = fileListView.Items[selectedItemIndex].Clone() as ListViewItem;
-        fileListView.Items[selectedItemIndex] = fileListView.Items[selectedItemIndex + 1].Clone() as ListViewItem;
-        fileListView.Items[selectedItemIndex + 1] = listItem;
+        listItem = fileListView.Items[selectedItemIndex + 1];
+        fileListView.Items.RemoveAt(selectedItemIndex + 1);
+        fileListView.Items.Insert(selectedItemIndex, listItem);
         fileListView.Focus();
         fileListView.Items[selectedItemIndex].Selected = false;
         fileListView.Items[selectedItemIndex + 1].Focused = true;
@@ -136,6 +137,7 @@ namespace FreeVideoToApp
         fileListView.Items[selectedItemIndex + 1].EnsureVisible();
       }
       fileListView.EndUpdate();
+      UpdateSelectedIndex();
     }
     private void EditPresetSettings(object sender, EventArgs e)
     {
