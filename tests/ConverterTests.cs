@@ -181,6 +181,21 @@ namespace Tests
     }
 
     [Fact]
+    public void MoveUpAndDown_EachRowShowsItsOwnDurationAndTheButtonsFollowAtOnce()
+    {
+      FreeVideoToApp.Main main = Start(MakeMedia("a.avi", "b.wav", "c.avi"));
+      Select(main, 2);
+      Click(main, "moveDownButton");        // the "Up" button
+      Click(main, "moveDownButton");
+      Assert.False(((Button)Get(main, "moveDownButton")).Enabled);
+      Click(main, "moveUpButton");          // the "Down" button
+      Assert.Equal(new[] { "a.avi", "c.avi", "b.wav" }, Names(main));
+      // The duration column is painted at its sub-item's bounds: on its own row.
+      foreach (ListViewItem item in List(main).Items)
+        Assert.Equal(item.Bounds.Y, item.SubItems[1].Bounds.Y);
+    }
+
+    [Fact]
     public void List_SavedToATextFile_LoadsBack()
     {
       string[] files = MakeMedia("a.avi", "b.wav");
@@ -197,6 +212,25 @@ namespace Tests
       AnswerFileDialog((FileDialog)Get(main, "loadFileDialog"), listFile);
       Click(main, "loadListMenuItem");
       Assert.Equal(new[] { "a.avi", "b.wav" }, Names(main));
+    }
+
+    [Fact]
+    public void LoadList_NamingFilesThatCannotBeOpened_LoadsTheOthersAndReportsThem()
+    {
+      string[] files = MakeMedia("a.avi");
+      string broken = Path.Combine(dir, "broken.avi"), listFile = Path.Combine(dir, "list.txt");
+      File.WriteAllText(broken, "not a video");
+      File.WriteAllLines(listFile, new[] { broken, files[0], Path.Combine(dir, "gone.avi") });
+      FreeVideoToApp.Main main = Start();
+      using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
+      {
+        AnswerFileDialog((FileDialog)Get(main, "loadFileDialog"), listFile);
+        Click(main, "loadListMenuItem");
+        Assert.Equal(new[] { "a.avi" }, Names(main));
+        string message = answers.Seen.Single();
+        Assert.StartsWith(AlnoZa.Resources.CommonData.FilesNotOpened, message);
+        Assert.Equal(2, message.Split(new[] { "STR_CANNOT_ADD_FILE_" }, StringSplitOptions.None).Length - 1);
+      }
     }
 
     [Fact]
