@@ -145,6 +145,7 @@ namespace Tests
       string file = Path.Combine(dir, "paused.avi");
       ShowWindow(new Rectangle(300, 300, 240, 160));
       Xdotool("mousemove 400 380");
+      grabber.Initialized += (a, c) => grabber.FramesPerSecond = 5; // below what the timer reaches
       grabber.Init(Target.Window, Media.Video, true, file);
       Pump(() => false, 500);
       Xdotool("click 1");
@@ -158,26 +159,7 @@ namespace Tests
       string[] probe = Probe(file);
       Assert.Equal("mjpeg", probe[0]);
       Assert.InRange(double.Parse(probe[3], System.Globalization.CultureInfo.InvariantCulture), 1.7, 2.4);
-    }
-
-    [Fact]
-    public void FramesAfterResumeKeepTheFrameRate()
-    {
-      string file = Path.Combine(dir, "resumed.avi");
-      ShowWindow(new Rectangle(300, 300, 240, 160));
-      Xdotool("mousemove 400 380");
-      grabber.Initialized += (a, c) => grabber.FramesPerSecond = 5; // below what the timer reaches
-      grabber.Init(Target.Window, Media.Video, true, file);
-      Pump(() => false, 500);
-      Xdotool("click 1");
-      Assert.True(Pump(() => area != null, 5000), "recording starts on the click");
-      Pump(() => false, 1000);
-      grabber.PauseCapture();
-      Pump(() => false, 2000);
-      grabber.PauseCapture();
-      Pump(() => false, 400);
-      grabber.StopCapture();
-      Assert.InRange(int.Parse(Probe(file)[4]), 5, 10); // 1.4 s at 5 frames a second, no catching up on the pause
+      Assert.InRange(int.Parse(probe[4]), 7, 13); // 2 s at 5 frames a second: no catching up on the pause after Resume
     }
 
     private void ShowWindow(Rectangle bounds)
