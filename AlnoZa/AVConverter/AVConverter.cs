@@ -291,8 +291,10 @@ namespace AlnoZa.AVConverter
       int last = 0;
       Queue<string> errors = FollowTool(p, delegate(double seconds)
       {
+        if (duration <= 0)
+          return;
         int percent = (int)Math.Max(0, Math.Min(99, seconds * 100 / duration));
-        if (duration > 0 && percent != last)
+        if (percent != last)
           Report(false, last = percent);
       });
       p.WaitForExit();
