@@ -9,10 +9,11 @@ export MONO_IOMAP=all
 PRIVATE=$(mktemp -d) && trap 'rm -rf "$PRIVATE"' EXIT
 mkdir -p "$PRIVATE/home" "$PRIVATE/tmp" "$PRIVATE/registry"
 rm -f bin/test-results.xml
+: > bin/test-output.txt     # emptied here, not by the runner's redirection, so that no line of an earlier run is read below
 unset XDG_CONFIG_HOME XDG_DATA_HOME XDG_CACHE_HOME
 HOME="$PRIVATE/home" TMPDIR="$PRIVATE/tmp" MONO_REGISTRY_PATH="$PRIVATE/registry" timeout -k 10 1200 \
   xvfb-run -a -s "-screen 0 1280x1024x24" mono "$RUNNER" bin/Tests/Tests.dll -noshadow -verbose -xml bin/test-results.xml "$@" \
-  > bin/test-output.txt 2>&1 &
+  >> bin/test-output.txt 2>&1 &
 RUN=$!
 tail -n +1 -f --pid=$RUN bin/test-output.txt | grep -v "\[STARTING\]\|\[FINISHED\]" &
 # The runner once hung after its last test (in the test AppDomain's unload): a minute after "Finished" it is ended.
@@ -29,8 +30,9 @@ try:
 except Exception:
     out = open("bin/test-output.txt", errors="replace").read()     # no results file: count the runner's own lines
     total, failed, skipped = out.count(" [FINISHED]"), out.count(" [FAIL]"), out.count(" [SKIP]")
+    failed += "\n  Finished:" not in out     # ended before its last test: the run fails
 if total == 0:
     print("0 passed, 1 failed"); sys.exit(1)
 print(f"{total - failed - skipped} passed, {failed} failed" + (f", {skipped} skipped" if skipped else ""))
-sys.exit(1 if failed or total == 0 else 0)
+sys.exit(1 if failed else 0)
 PY
