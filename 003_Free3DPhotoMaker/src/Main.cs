@@ -142,6 +142,7 @@ namespace Free3DPhotoMaker
         }
         CompleteMessage cm = new CompleteMessage(conf.ConfigHolder, true);
         cm.ShowDialog(this);
+        cm.Dispose();
         showOfferScreen = true;
       }
       else
@@ -177,6 +178,8 @@ namespace Free3DPhotoMaker
         }
         Cursor = Cursors.Default;
       }
+      else
+        dlg.Dispose();
       output.Text = FileUtils.AppendIndexToFileName(conf.ConfigHolder.GetString(Configuration.OutputFile));
     }
 
@@ -206,6 +209,8 @@ namespace Free3DPhotoMaker
           }
           Cursor = Cursors.Default;
        }
+       else
+         dlg.Dispose();
        output.Text = FileUtils.AppendIndexToFileName(conf.ConfigHolder.GetString(Configuration.OutputFile));
     }
     #endregion
