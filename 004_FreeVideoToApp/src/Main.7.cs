@@ -39,6 +39,8 @@ namespace FreeVideoToApp
             HandleSelectionChanged(sender, e);
             StringBuilder visibleString = new StringBuilder();
             TextReader textReader = new StreamReader(listOpenDialog.FileName);
+            try
+            {
             string fileToAdd = textReader.ReadLine();
             while (!string.IsNullOrEmpty(fileToAdd))
             {
@@ -60,7 +62,11 @@ namespace FreeVideoToApp
                 }
                 fileToAdd = textReader.ReadLine();
             }
-            textReader.Close();
+            }
+            finally
+            {
+                textReader.Close();
+            }
             if (visibleString.Length > 0)
             {
                 MessageBox.Show(string.Concat(Environment.NewLine, StringResources.Resolver.WbMdQgdet(3940), visibleString.ToString()), Application.ProductName);
@@ -138,11 +144,25 @@ namespace FreeVideoToApp
         private void OnFilesDropped(object sender, DragEventArgs e)
         {
             string[] array = (string[])e.Data.GetData(DataFormats.FileDrop);
+            if (array == null)
+            {
+                return;
+            }
             foreach (string file in array)
             {
                 if (fileOpenDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
                 {
-                    AddFileToList(file);
+                    try
+                    {
+                        AddFileToList(file);
+                    }
+                    catch (FileAdditionException fileAdditionException)
+                    {
+                        if (fileAdditionException.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && LocalizableForm.Log.IsErrorEnabled)
+                        {
+                            LocalizableForm.Log.Error(string.Concat(StringResources.Resolver.WbMdQgdet(3890), fileAdditionException.Message));
+                        }
+                    }
                 }
             }
             if (fileListView.Items.Count > 0)
