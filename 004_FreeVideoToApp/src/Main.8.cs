@@ -218,6 +218,7 @@ namespace FreeVideoToApp
             {
                 process.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
                 process.Start();
+                process.Dispose();
                 return;
             }
 
