@@ -58,6 +58,8 @@ namespace AppStartup
 				errorForm.ProgramPageUrlSubstring = Programs.GetProgramPageUrlSubstring(text);
 				global::AppStartup.Startup.SetFormIcon(errorForm, FreeVideoToApp.Properties.Resources.FormIcon);
 				errorForm.ShowModal(null);
+				splash = null;
+				main = null;
 			}
 			if (main != null)
 			{
