@@ -133,7 +133,7 @@ namespace FreeVideoToApp
                 return appPersonalProfileDir;
 
             return categoryProps.GetString(LastOutputFolder_PN) +
-                (outputFolderBox.Text.EndsWith(ResourceStrings.SplashImageNames.dx(2024)) ? "" : ResourceStrings.SplashImageNames.dx(2030));
+                (categoryProps.GetString(LastOutputFolder_PN).EndsWith(ResourceStrings.SplashImageNames.dx(2024)) ? "" : ResourceStrings.SplashImageNames.dx(2030));
         }
 
         /// <summary>
