@@ -119,6 +119,7 @@ namespace FreeVideoToApp
 			int selectedCount = fileListView.SelectedItems.Count;
 			if (selectedCount < 1)
 			{
+				fileListView.EndUpdate();
 				return;
 			}
 
@@ -262,6 +263,15 @@ namespace FreeVideoToApp
 								AlnoZa.AppFx.LocalizableForm.Log.Error("AddFileToList: " + fe.ToString());
 							}
 							break;
+					}
+				}
+				catch (Exception ex)
+				{
+					sb.AppendFormat(Res.AddingfailedWrongValue, Path.GetFileName(st));
+
+					if (AlnoZa.AppFx.LocalizableForm.Log.IsErrorEnabled)
+					{
+						AlnoZa.AppFx.LocalizableForm.Log.Error("OnOpenListClicked: " + st + " skipped " + ex.ToString());
 					}
 				}
 
