@@ -44,7 +44,7 @@ namespace FreeVideoToApp
 			{
 				destPath = arrayFilesToConvert[n];
 
-				if (openFileDialog.Filter.Contains(Path.GetExtension(destPath).ToLower()))
+				if (Path.GetExtension(destPath) != "" && openFileDialog.Filter.Contains(Path.GetExtension(destPath).ToLower()))
 				{
 					AddFileToList(destPath);
 				}
@@ -88,6 +88,9 @@ namespace FreeVideoToApp
 				fileListView.Items[idx - 1].EnsureVisible();
 			}
 
+			if (fileListView.SelectedIndices.Count == 0)
+				fileListView.EndUpdate();
+
 			fileListView.Focus();
 		}
 
@@ -117,6 +120,9 @@ namespace FreeVideoToApp
 				fileListView.Items[idx + 1].Selected = true;
 				fileListView.Items[idx + 1].EnsureVisible();
 			}
+
+			if (count == 0)
+				fileListView.EndUpdate();
 
 			fileListView.Focus();
 		}
