@@ -48,6 +48,8 @@ namespace FreeVideoToApp
 
         void PlayCurrentFile(Object sender, EventArgs e)
         {
+            if (0 == fileListView.SelectedIndices.Count)
+                return;
             string file = (string)(fileListView.Items[fileListView.SelectedIndices[0]].Tag);
             bool isAudio = !AlnoZa.Utils.VideoDefs.IsVideoFormat(file);
 
