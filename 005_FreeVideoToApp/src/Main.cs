@@ -186,8 +186,11 @@ namespace FreeVideoToApp
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null,
 				NativeMethods.IsThemeActive() != 0);
 
-			fileListView.Columns[1].Width = (int)(TextRenderer.MeasureText(fileListView.CreateGraphics(),
-				ResourceStrings.SplashImageNames.dx(466), fileListView.Font).Width * 1.3);
+			using (var g = fileListView.CreateGraphics())
+			{
+				fileListView.Columns[1].Width = (int)(TextRenderer.MeasureText(g,
+					ResourceStrings.SplashImageNames.dx(466), fileListView.Font).Width * 1.3);
+			}
 			fileListView.Columns[0].Width = fileListView.Width - fileListView.Columns[1].Width - 4;
 
 			if (!conversionQueue.Initialized)
