@@ -207,8 +207,9 @@ namespace FreeVideoToApp
                 using (StreamReader reader = new StreamReader(loadListDialog.FileName))
                 {
                     string fileName;
-                    while (!string.IsNullOrEmpty(fileName = reader.ReadLine()))
+                    while ((fileName = reader.ReadLine()) != null)
                     {
+                        if (fileName.Length == 0) continue;
                         try
                         {
                             AddFileToList(fileName);
@@ -228,6 +229,14 @@ namespace FreeVideoToApp
                                         Log.Error(string.Format("Error while adding {0}", ex.Message));
                                     }
                                     break;
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            sbError.AppendFormat("\r\n{0}", GetFileNameOnly(fileName));
+                            if (Log.IsErrorEnabled)
+                            {
+                                Log.Error(string.Format("Error while opening file {0}: {1}", fileName, ex.Message));
                             }
                         }
                     }
