@@ -54,7 +54,7 @@ namespace FreeVideoToApp
 			foreach(string item in files)
 			{
 				string ext = System.IO.Path.GetExtension(item);
-				if(openFileDialog.Filter.IndexOf(ext.ToLower()) > -1)
+				if(!String.IsNullOrEmpty(ext) && openFileDialog.Filter.IndexOf(ext.ToLower()) > -1)
 				{
 					AddFileToList(item);
 				}
