@@ -42,8 +42,10 @@ namespace FreeVideoToApp
 			{
 				proc.StartInfo.Arguments	= Thread.CurrentThread.CurrentCulture.Name;
 				proc.Start();
+				proc.Dispose();
 				return;
 			}
+			proc.Dispose();
 
 			StringBuilder	url	= new StringBuilder(Programs.CompanyRootUrl);
 
