@@ -212,7 +212,10 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction(AlnoZa.AppFxApi.Defs.ACT.ModifyForm.ToString(), this, null, NativeMethods.IsThemeActive() != 0);
 
-			fileListView.Columns[1].Width = (int)((int)MeasureTextSize(fileListView.CreateGraphics(), StringTable.DxClNC2uY(466), fileListView.Font).Width * 1.3);
+			using (Graphics measureGraphics = fileListView.CreateGraphics())
+			{
+				fileListView.Columns[1].Width = (int)((int)MeasureTextSize(measureGraphics, StringTable.DxClNC2uY(466), fileListView.Font).Width * 1.3);
+			}
 
 			fileListView.Columns[0].Width = fileListView.Width - fileListView.Columns[1].Width - 4/*for delimiters*/;
 
