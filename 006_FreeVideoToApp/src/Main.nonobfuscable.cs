@@ -385,7 +385,7 @@ namespace FreeVideoToApp
             if (addedNames.Contains(name))
             {
                 item.OutFileName =
-                    System.IO.Path.GetDirectoryName(item.OutFileName) + "" +
+                    System.IO.Path.GetDirectoryName(item.OutFileName) + System.IO.Path.DirectorySeparatorChar +
                     AlnoZa.Utils.FileUtils.AppendIndexToFileName(name) +
                     System.IO.Path.GetExtension(item.OutFileName);
             }
