@@ -104,6 +104,11 @@ namespace FreeVideoToApp
 
         IPresetEditor GetPresetEditor()
         {
+            if (presetEditor != null)
+            {
+                return presetEditor;
+            }
+
             presetEditor = propman.GetCodeObject(PresetEditor_PN) as IPresetEditor;
 
             if (presetEditor != null)
