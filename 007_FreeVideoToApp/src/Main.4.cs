@@ -125,7 +125,8 @@ namespace FreeVideoToApp
 			if (settings == null || String.IsNullOrEmpty(settings.GetString(LastOutputFolder_PN)))
 			return appPersonalProfileDir;
 
-			return settings.GetString(LastOutputFolder_PN) + (outputFolderTextBox.Text.StartsWith("/") ? "" : ".\\");
+			string outputFolder = settings.GetString(LastOutputFolder_PN);
+			return outputFolder + (outputFolder.EndsWith("\\") || outputFolder.EndsWith("/") ? "" : "\\");
 		}
 
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
