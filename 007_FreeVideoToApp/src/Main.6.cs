@@ -231,8 +231,11 @@ namespace FreeVideoToApp
             TextReader reader = new StreamReader(openListDialog.FileName);
 
             string path;
-            while (!String.IsNullOrEmpty(path = reader.ReadLine()))
+            while ((path = reader.ReadLine()) != null)
             {
+                if (path.Trim().Length == 0)
+                    continue;
+
                 try
                 {
                     AddFileToList(path);
@@ -252,6 +255,15 @@ namespace FreeVideoToApp
                                 Log.Error(String.Concat("AddButton - AddFileToList(", FileAdditionException.GetExceptionMessage(fae)));
                             }
                             break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    failed.AppendLine(String.Concat(tr.rm.GetString("FailedToAdd"), Path.GetFileName(path)));
+
+                    if (Log.IsErrorEnabled)
+                    {
+                        Log.Error(String.Concat("AddButton - AddFileToList(", path, ") exception: ", FileAdditionException.GetExceptionMessage(ex)));
                     }
                 }
             }
