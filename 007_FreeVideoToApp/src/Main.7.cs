@@ -57,6 +57,10 @@ namespace FreeVideoToApp
         private void OnFilesDropped(object sender, DragEventArgs e)
         {
             string[] sl = (string[]) e.Data.GetData(DataFormats.FileDrop);
+            if (sl == null)
+            {
+                return;
+            }
 
             for (int i = 0; i < sl.Length; ++i)
             {
@@ -85,7 +89,7 @@ namespace FreeVideoToApp
         {
             fileListView.BeginUpdate();
 
-            if (fileListView.SelectedIndices.Count != 0 && fileListView.SelectedIndices[0] < 1)
+            if (fileListView.SelectedIndices.Count == 0 || fileListView.SelectedIndices[0] < 1)
             {
                 fileListView.EndUpdate();
                 return;
@@ -113,7 +117,7 @@ namespace FreeVideoToApp
             fileListView.BeginUpdate();
 
             int selectedCount = fileListView.SelectedIndices.Count;
-            if (selectedCount != 0 &&
+            if (selectedCount == 0 ||
                 fileListView.SelectedIndices[selectedCount - 1] > fileListView.Items.Count - 2)
             {
                 fileListView.EndUpdate();
