@@ -202,7 +202,10 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, !(AlnoZa.Utils.NativeMethods.IsThemeActive() == 0));
 
-			fileListView.Columns[1].Width = (int)((int)fileListView.CreateGraphics().MeasureString(StringTable.dm(466), fileListView.Font).Width * 1.3);
+			using (System.Drawing.Graphics g = fileListView.CreateGraphics())
+			{
+				fileListView.Columns[1].Width = (int)((int)g.MeasureString(StringTable.dm(466), fileListView.Font).Width * 1.3);
+			}
 			fileListView.Columns[0].Width =
 				fileListView.Width
 				- fileListView.Columns[1].Width
@@ -271,18 +274,20 @@ namespace FreeVideoToApp
 			GetCommandLineFiles(fl);
 			hasFiles = (fl.Count > 0);
 
-			try
+			foreach (var fileName in fl)
 			{
-				foreach (var fileName in fl)
+				try
 				{
 					if (File.Exists(fileName))
 					{
 						AddFileToList(fileName);
 					}
 				}
-			}
-			catch
-			{
+				catch (Exception ex)
+				{
+					hasFiles = false;
+					MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 
 			if (fileListView.Items.Count > 0)
