@@ -117,7 +117,7 @@ namespace FreeVideoToApp
 			{
 				var sb = new StringBuilder();
 
-				sb.AppendFormat("AlnoZa.AppFx.Defs.STR_CONVERT", state.Value, GetAppTitleWithVersion());
+				sb.AppendFormat(Images.Messages.GetString(766), state.Value, GetAppTitleWithVersion());
 				TxtStatusLine = sb.ToString();
 			}
 		}
