@@ -196,8 +196,14 @@
                  }
  
                  StreamWriter sw = new StreamWriter(exportDialog.FileName);
-                 sw.Write(sb.ToString());
-                 sw.Close();
+                 try
+                 {
+                     sw.Write(sb.ToString());
+                 }
+                 finally
+                 {
+                     sw.Close();
+                 }
              }
  		}
  
@@ -209,6 +215,8 @@
                  StringBuilder sb = new StringBuilder();
                  System.IO.TextReader Reader;
                  Reader = new System.IO.StreamReader(LogFileName);
+                 try
+                 {
                  string s = "";
  
                  btnClear_Click(sender, e);
@@ -241,12 +249,16 @@
                          if (AlnoZa.AppFx.LocalizableForm.Log.IsErrorEnabled)
                          {
                              AlnoZa.AppFx.LocalizableForm.Log.Error(
-                                 String.Concat("SERIOUS ERROR: AddFileToList:635 \"", EhAntclEfA.FileName, "\" ", ex.ToLongString()));
+                                 String.Concat("SERIOUS ERROR: AddFileToList:635 \"", s, "\" ", ex.ToLongString()));
                          }
                      }
                  }
  
-                 Reader.Close();
+                 }
+                 finally
+                 {
+                     Reader.Close();
+                 }
                  if (sb.Length > 0)
                  {
                      ShowError(this, appExtender.Sprintf("MES_0041", null, this) + "\r\n" + sb.ToString(),
