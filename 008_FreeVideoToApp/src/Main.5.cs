@@ -59,7 +59,7 @@ namespace FreeVideoToApp
 
             foreach (string file_name in files)
             {
-                if (openFileDialog.Filter.Contains(Path.GetExtension(file_name).ToLower()))
+                if (Path.GetExtension(file_name).Length > 0 && openFileDialog.Filter.Contains(Path.GetExtension(file_name).ToLower()))
                 {
                     AddFileToList(file_name);
                 }
@@ -81,7 +81,7 @@ namespace FreeVideoToApp
         void OnRemoveSelectedClick(object sender, EventArgs e)
         {
             fileListView.BeginUpdate();
-            if (fileListView.SelectedIndices.Count != 0 && fileListView.SelectedIndices[0] < 1)
+            if (fileListView.SelectedIndices.Count == 0 || fileListView.SelectedIndices[0] < 1)
             {
                 fileListView.EndUpdate();
                 return;
@@ -107,7 +107,7 @@ namespace FreeVideoToApp
         {
             fileListView.BeginUpdate();
             int count = fileListView.SelectedIndices.Count;
-            if (count != 0 &&
+            if (count == 0 ||
                 fileListView.SelectedIndices[count - 1] > fileListView.Items.Count - 2)
             {
                 fileListView.EndUpdate();
