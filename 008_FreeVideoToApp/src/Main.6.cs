@@ -42,8 +42,11 @@ namespace FreeVideoToApp
 				currentProcess.StartInfo.Arguments = CurLang;
 
 				currentProcess.Start( );
+				currentProcess.Dispose( );
 				return;
 			}
+
+			currentProcess.Dispose( );
 
 			StringBuilder supportUrl = new StringBuilder( Programs.CompanyRootUrl );
 
