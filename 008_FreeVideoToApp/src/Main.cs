@@ -275,7 +275,13 @@ namespace FreeVideoToApp
 
 			//file list size
 
-			this.fileListView.Columns[1].Width = (int)(TextRenderer.MeasureText(this.fileListView.CreateGraphics(), "0000.00 MB", this.fileListView.Font).Width * 1.3);
+			using (System.Drawing.Graphics listGraphics = this.fileListView.CreateGraphics())
+
+			{
+
+				this.fileListView.Columns[1].Width = (int)(TextRenderer.MeasureText(listGraphics, "0000.00 MB", this.fileListView.Font).Width * 1.3);
+
+			}
 
 			this.fileListView.Columns[0].Width = this.fileListView.Width - this.fileListView.Columns[1].Width - 4;
 
@@ -425,11 +431,11 @@ namespace FreeVideoToApp
 
 
 
-			try
+			foreach (string appArgsFile in args)
 
 			{
 
-				foreach (string appArgsFile in args)
+				try
 
 				{
 
@@ -443,11 +449,19 @@ namespace FreeVideoToApp
 
 				}
 
-			}
+				catch (Exception ex)
 
-			catch
+				{
 
-			{
+					if (Log.IsTraceEnabled)
+
+					{
+
+						Log.Trace("Main: Failed to add file " + appArgsFile + ": " + ex.Message);
+
+					}
+
+				}
 
 			}
 
