@@ -88,16 +88,18 @@ namespace Tests
     [Fact]
     public void Convert_TwoFiles_ShowsProgressLinesAndWritesOutputsThatFfprobeReads()
     {
-      string[] files = MakeMedia("clip.avi", "tone.wav");
+      string[] files = MakeMedia("clip.avi", "tone.wav", "clip.wav");
       FreeVideoToApp.Main main = Start(files);
       string title = main.Text;
 
       string[] lines = Convert(main);
 
-      Assert.Equal(new[] { files[0], files[1], AlnoZa.Resources.CommonData.ProcessCompletedSuccessfully }, lines);
+      Assert.Equal(new[] { files[0], files[1], files[2], AlnoZa.Resources.CommonData.ProcessCompletedSuccessfully }, lines);
       Assert.Equal(title, main.Text);
       Assert.Equal("video|640|360;audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip.mp4")));
       Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("tone.mp4")));
+      // Two inputs of one name get two outputs.
+      Assert.Equal("audio;mov,mp4,m4a,3gp,3g2,mj2;", Probe(Output("clip_1.mp4")));
     }
 
     [Fact]
@@ -232,6 +234,7 @@ namespace Tests
       FreeVideoToApp.Main main = Start(MakeMedia("tone.wav", "clip.avi"));
       ListView list = Get<ListView>(main, "fileListView");
       list.SelectedItems.Clear();
+      Click(main, "playMenuItem");          // nothing selected: nothing to play
       list.Items[0].Selected = true;
       Application.DoEvents();
       AudioFilePlayer player = Get<AudioFilePlayer>(main, "audioPlayer");

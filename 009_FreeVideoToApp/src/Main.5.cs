@@ -47,7 +47,16 @@ namespace FreeVideoToApp
             }
 
             this.GetAvConverter().Open(fileName);
-            double duration = this.avConverter.Duration;
+            double duration;
+            try
+            {
+                duration = this.avConverter.Duration;
+            }
+            catch
+            {
+                this.GetAvConverter().Close();
+                throw;
+            }
 
             var mediaInfo = new ConversionInfo();
             try
@@ -90,8 +99,15 @@ namespace FreeVideoToApp
             listViewItem.SubItems.Add(durationText);
             this.GetNameFormatForm().Extension = this.GetPresetExtension();
 
-            var audioTracks = this.GetAvConverter().GetAudioTracks() as TrackSet;
-            this.GetAvConverter().Close();
+            TrackSet audioTracks;
+            try
+            {
+                audioTracks = this.GetAvConverter().GetAudioTracks() as TrackSet;
+            }
+            finally
+            {
+                this.GetAvConverter().Close();
+            }
 
             if (audioTracks.Tracks.Count > 0)
             {
@@ -219,9 +235,14 @@ namespace FreeVideoToApp
             string outFileNameBase = Path.GetFileNameWithoutExtension(item.OutFileName);
             if (addedNames.Contains(outFileNameBase))
             {
+                string outFileNameStem = outFileNameBase;
+                for (int suffix = 1; addedNames.Contains(outFileNameBase) ||
+                        File.Exists(Path.Combine(Path.GetDirectoryName(item.OutFileName), outFileNameBase + ext)); suffix++)
+                {
+                    outFileNameBase = outFileNameStem + "_" + suffix;
+                }
                 item.OutFileName = Path.Combine(Path.GetDirectoryName(item.OutFileName),
-                                    FileUtils.AppendIndexToFileName(outFileNameBase)
-                                    + Path.GetExtension(item.OutFileName));
+                                    outFileNameBase + Path.GetExtension(item.OutFileName));
             }
                         
             if (Path.GetExtension(item.OutFileName).ToLower() != ext.ToLower())
