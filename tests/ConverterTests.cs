@@ -126,7 +126,8 @@ namespace Tests
       Assert.Equal("00:00:01", List(main).Items[0].SubItems[1].Text);
       Assert.Equal(files[0], ((ConversionItem)List(main).Items[0].Tag).FileName);
 
-      DataObject data = new DataObject(DataFormats.FileDrop, new[] { files[2] });
+      // A folder and a file already listed are passed over; the file after them is still added.
+      DataObject data = new DataObject(DataFormats.FileDrop, new[] { dir, files[0], files[2] });
       typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
         .Invoke(List(main), new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
       Assert.Equal(new[] { "a.avi", "b.wav", "c.avi" }, Names(main));

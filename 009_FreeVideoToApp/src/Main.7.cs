@@ -74,8 +74,18 @@ namespace FreeVideoToApp
       foreach (string file in files)
       {
         var fileExt = Path.GetExtension(file).ToLower();
-        if (addFilesDialog.Filter.Contains(fileExt))
-          AddFileToList(file);
+        if (fileExt.Length > 0 && addFilesDialog.Filter.Contains(fileExt))
+        {
+          try
+          {
+            AddFileToList(file);
+          }
+          catch (FileAdditionException ex)
+          {
+            if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+              Log.Error("STR_CANNOT_ADD_FILE_$1$" + ex.Message);
+          }
+        }
       }
       if (fileListView.Items.Count > 0)
         fileListView.EnsureVisible(fileListView.Items.Count - 1);
