@@ -61,15 +61,16 @@ namespace FreeVideoToApp
 
 		private void OpenSupportPage( object sender, EventArgs e )
 		{
-			Process pr = new Process();
-
-			pr.StartInfo.FileName = Functions.GetAppPath( appAsmName );
-
-			if ( File.Exists( pr.StartInfo.FileName ) )
+			using ( Process pr = new Process() )
 			{
-				pr.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
-				pr.Start();
-				return;
+				pr.StartInfo.FileName = Functions.GetAppPath( appAsmName );
+
+				if ( File.Exists( pr.StartInfo.FileName ) )
+				{
+					pr.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
+					pr.Start();
+					return;
+				}
 			}
 
 			StringBuilder strUrl = new StringBuilder( Programs.CompanyRootUrl );
@@ -143,6 +144,8 @@ namespace FreeVideoToApp
 
 		private void OnPlayPauseClick( object sender, EventArgs e )
 		{
+			if ( this.fileListView.SelectedIndices.Count == 0 )
+				return;
 			string fn = this.fileListView.Items[
                                     this.fileListView.SelectedIndices[ 0 ] ].Text;
 
