@@ -334,18 +334,26 @@ namespace Tests
     }
 
     [Fact]
-    public void CommandLine_AMissingFile_ConvertsNothingAndTheWindowCloses()
+    public void CommandLine_AMissingFile_IsReportedAndNothingConverted()
     {
       string exe = typeof(FreeVideoToApp.Main).Assembly.Location;
       ProcessStartInfo info = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + exe + "\" \"" + Path.Combine(dir, "missing.avi") + "\"");
       info.UseShellExecute = false;
       using (Process p = Process.Start(info))
       {
-        bool exited = p.WaitForExit(60000);
+        // The warning's OK button shows up; once it is answered the window stays, with nothing to convert.
+        string okButton = "";
+        for (int i = 0; i < 600 && okButton.Length == 0 && !p.HasExited; i++)
+        {
+          System.Threading.Thread.Sleep(100);
+          okButton = Run("xdotool", "search --name ^OK$").Trim();
+        }
+        Assert.NotEqual("", okButton);
+        Run("xdotool", "mousemove --window " + okButton.Split('\n')[0] + " 5 5 click 1");
+        bool exited = p.WaitForExit(5000);
         if (!exited)
           p.Kill();
-        Assert.True(exited);
-        Assert.Equal(0, p.ExitCode);
+        Assert.False(exited);
       }
       Assert.Equal(new[] { "config" }, Directory.GetDirectories(dir).Select(Path.GetFileName).ToArray());
     }

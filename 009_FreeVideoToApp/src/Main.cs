@@ -123,8 +123,11 @@ namespace FreeVideoToApp
             appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null,
                     AlnoZa.Utils.NativeMethods.IsThemeActive() != 0);
 
-            this.fileListView.Columns[1].Width =
-                    (int)(this.fileListView.CreateGraphics().MeasureString(MetricsHeaderSample, this.fileListView.Font).Width * 1.3);
+            using (Graphics headerGraphics = this.fileListView.CreateGraphics())
+            {
+                this.fileListView.Columns[1].Width =
+                        (int)(headerGraphics.MeasureString(MetricsHeaderSample, this.fileListView.Font).Width * 1.3);
+            }
 
             this.fileListView.Columns[0].Width = this.fileListView.ClientSize.Width -
                     fileListView.Columns[1].Width - 4;
@@ -336,17 +339,23 @@ namespace FreeVideoToApp
 
             hasFiles = args.Count > 0;
 
-            try
+            foreach (string tryFile in args)
             {
-                foreach (string tryFile in args)
-                {
-                    if (String.IsNullOrEmpty(tryFile) == true)
-                        continue;
+                if (String.IsNullOrEmpty(tryFile) == true)
+                    continue;
 
+                try
+                {
                     this.AddFileToList(tryFile);
                 }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, tryFile + Environment.NewLine + ex.Message, this.Text,
+                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
-            catch { }
+
+            hasFiles = this.fileListView.Items.Count > 0 && hasFiles;
 
             if (this.fileListView.Items.Count > 0)
             {
