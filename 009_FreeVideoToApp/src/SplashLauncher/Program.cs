@@ -61,6 +61,8 @@ namespace SplashLauncher
                 form.ProgramPageUrlSubstring = Programs.GetProgramPageUrlSubstring(programCode);
                 form.Icon = Resources.FormIcon;
                 form.ShowModal(null);
+
+                mainApp = null;
             }
 
 			if (mainApp != null)
