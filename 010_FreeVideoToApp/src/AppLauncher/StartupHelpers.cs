@@ -54,6 +54,7 @@ namespace AppLauncher
                 errorReportForm.ProgramPageUrlSubstring = Programs.GetProgramPageUrlSubstring(applicationNameInvariant);
                 StartupHelpers.SetFormIcon(errorReportForm, Resources.FormIcon);
                 errorReportForm.ShowModal(null);
+                main = null;
             }
             if (main == null)
             {
