@@ -139,7 +139,7 @@ namespace FreeVideoToApp
             }
             else
             {
-                return String.Concat(profileProps.GetString(LastOutputFolder_PN), outputFolderBox.Text.EndsWith(LocalStrings.StringLookup.EHQYSZSo2(2024)) ? "" : LocalStrings.StringLookup.EHQYSZSo2(2030));
+                return String.Concat(profileProps.GetString(LastOutputFolder_PN), profileProps.GetString(LastOutputFolder_PN).EndsWith(LocalStrings.StringLookup.EHQYSZSo2(2024)) ? "" : LocalStrings.StringLookup.EHQYSZSo2(2030));
             }
         }
 
