@@ -77,11 +77,17 @@ namespace FreeVideoToApp
 			string @do = Path.GetFileNameWithoutExtension(by.OutFileName);
 
 			if (addedNames.Contains(@do))
+			{
+				string stem = @do;
+				int index = 1;
+				while (addedNames.Contains(@do))
+					@do = stem + "_" + index++;
 				by.OutFileName =
 					Path.GetDirectoryName(by.OutFileName) +
 					@"\" +
-					FileUtils.AppendIndexToFileName(@do) +
+					@do +
 					Path.GetExtension(by.OutFileName);
+			}
 
 			if (Path.GetExtension(by.OutFileName).ToLower() != o.ToLower())
 				by.OutFileName =
