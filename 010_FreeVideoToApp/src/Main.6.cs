@@ -94,12 +94,12 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnPlaylistAction(object sender, EventArgs e)
         {
-            this.fileListView.BeginUpdate();
             int selectedCount = this.fileListView.SelectedItems.Count;
             if (selectedCount < 1)
             {
                 return;
             }
+            this.fileListView.BeginUpdate();
             int index = this.fileListView.SelectedItems[0].Index;
             for (int num = 0; num < selectedCount; num++)
             {
@@ -197,28 +197,37 @@ namespace FreeVideoToApp
             this.RebuildPlaylist(sender, e);
             StringBuilder stringBuilder = new StringBuilder();
             TextReader reader = new StreamReader(this.importDialog.FileName);
-            string line = reader.ReadLine();
-            while (!string.IsNullOrEmpty(line))
+            try
             {
-                try
+                string line = reader.ReadLine();
+                while (line != null)
                 {
-                    this.AddFileToList(line);
-                }
-                catch (FileAdditionException ex)
-                {
-                    stringBuilder.AppendFormat(LocalStrings.StringLookup.Get(3828), CommonUtils.GetFileOrUrlTitle(line));
-                    if (ex.ErrorType == FileAdditionException.ErrorTypeEnum.AlreadyExist)
+                    try
                     {
-                        stringBuilder.Append(LocalStrings.StringLookup.Get(3840));
+                        if (line.Length > 0)
+                        {
+                            this.AddFileToList(line);
+                        }
                     }
-                    else if (Main.Log.IsErrorEnabled)
+                    catch (FileAdditionException ex)
                     {
-                        Main.Log.Error(LocalStrings.StringLookup.Get(3890) + ex.Message);
+                        stringBuilder.AppendFormat(LocalStrings.StringLookup.Get(3828), CommonUtils.GetFileOrUrlTitle(line));
+                        if (ex.ErrorType == FileAdditionException.ErrorTypeEnum.AlreadyExist)
+                        {
+                            stringBuilder.Append(LocalStrings.StringLookup.Get(3840));
+                        }
+                        else if (Main.Log.IsErrorEnabled)
+                        {
+                            Main.Log.Error(LocalStrings.StringLookup.Get(3890) + ex.Message);
+                        }
                     }
+                    line = reader.ReadLine();
                 }
-                line = reader.ReadLine();
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
             if (stringBuilder.Length > 0)
             {
                 MessageBox.Show(string.Format(CultureInfo.CurrentCulture, LocalStrings.StringLookup.Get(3940), stringBuilder.ToString()), Application.ProductName);
