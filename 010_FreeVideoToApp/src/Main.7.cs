@@ -111,7 +111,7 @@ namespace FreeVideoToApp
 
 			foreach (var file in files)
 			{
-				if (!addFilesDialog.Filter.Contains(System.IO.Path.GetExtension(file).ToLower()))
+				if (System.IO.Path.GetExtension(file) == "" || !addFilesDialog.Filter.Contains(System.IO.Path.GetExtension(file).ToLower()))
 				{
 					continue;
 				}
@@ -145,6 +145,7 @@ namespace FreeVideoToApp
 
 			if (fileListView.SelectedIndices.Count != 0 && fileListView.SelectedIndices[0] < 1)
 			{
+				fileListView.EndUpdate();
 				fileListView.Focus();
 				return;
 			}
@@ -177,6 +178,7 @@ namespace FreeVideoToApp
 
 			if (selectedItemsCount != 0 && fileListView.SelectedIndices[selectedItemsCount - 1] > fileListView.Items.Count - 2)
 			{
+				fileListView.EndUpdate();
 				fileListView.Focus();
 				return;
 			}
