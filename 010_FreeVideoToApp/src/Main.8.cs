@@ -117,9 +117,11 @@ namespace FreeVideoToApp
             if (File.Exists(process.StartInfo.FileName))
             {
                 process.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
-                process.Start();
+                using (process) process.Start();
                 return;
             }
+
+            process.Dispose();
 
             StringBuilder builder = new StringBuilder(Programs.CompanyRootUrl);
 
@@ -130,7 +132,7 @@ namespace FreeVideoToApp
 
             builder.Append(Programs.GetProgramPageUrlSubstring(Programs.ID.FreeDVDVideoConverter));
 
-            Process.Start(builder.ToString());
+            using (Process.Start(builder.ToString())) { }
         }
 
 
