@@ -209,7 +209,8 @@ namespace FreeVideoToApp
                 Log.Trace(ResourceLookup.ResourceTable.EHQYSZSo2(392));
             appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, AlnoZa.Utils.NativeMethods.IsThemeActive() != 0);
 
-            fileListView.Columns[1].Width = (int)(fileListView.CreateGraphics().MeasureString(ResourceLookup.ResourceTable.EHQYSZSo2(466), fileListView.Font).Width * 1.3);
+            using (System.Drawing.Graphics graphics = fileListView.CreateGraphics())
+                fileListView.Columns[1].Width = (int)(graphics.MeasureString(ResourceLookup.ResourceTable.EHQYSZSo2(466), fileListView.Font).Width * 1.3);
             fileListView.Columns[0].Width = fileListView.Width - fileListView.Columns[1].Width - 4;
 
             if (!borderAdjuster.Initialized)
@@ -257,16 +258,18 @@ namespace FreeVideoToApp
             ReadCommandLineFiles(files);
             hasPendingFiles = files.Count > 0;
 
-            try
+            foreach (string file in files)
             {
-                foreach (string file in files)
+                try
                 {
                     if (File.Exists(file))
                         AddFileToList(file);
                 }
-            }
-            catch
-            {
+                catch (Exception ex)
+                {
+                    hasPendingFiles = false;
+                    MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
 
             if (fileListView.Items.Count > 0)
