@@ -108,6 +108,7 @@ namespace FreeVideoToApp
             int selectedCount = fileList.SelectedItems.Count;
             if (selectedCount < 1)
             {
+                fileList.EndUpdate();
                 return;
             }
 
@@ -212,9 +213,15 @@ namespace FreeVideoToApp
             SyncSelectionState(e, o);
             StringBuilder notAdded = new StringBuilder();
             TextReader reader = new StreamReader(loadListDialog.FileName);
-            string line;
-            while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+            try
             {
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                if (string.IsNullOrEmpty(line))
+                {
+                    continue;
+                }
                 try
                 {
                     AddFileToList(line);
@@ -232,7 +239,11 @@ namespace FreeVideoToApp
                     }
                 }
             }
-            reader.Close();
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             if (notAdded.Length > 0)
             {
