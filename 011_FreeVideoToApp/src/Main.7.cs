@@ -34,7 +34,9 @@ namespace FreeVideoToApp {
 			string[] files = (string[])o.Data.GetData(DataFormats.FileDrop);
 			if (files != null) {
 				foreach (string file in files) {
-					if (addFilesDialog.Filter.Contains(Path.GetExtension(file).ToLower())) {
+					string ext = Path.GetExtension(file).ToLower();
+					string filter = addFilesDialog.Filter + "|";
+					if (ext.Length > 1 && (filter.Contains("*" + ext + ";") || filter.Contains("*" + ext + "|"))) {
 						AddFileToList(file);
 					}
 				}
@@ -55,7 +57,7 @@ namespace FreeVideoToApp {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RebuildFileList(object e, EventArgs o) {
 			fileList.BeginUpdate();
-			if (fileList.SelectedIndices.Count != 0 && fileList.SelectedIndices[0] < 1) {
+			if (fileList.SelectedIndices.Count == 0 || fileList.SelectedIndices[0] < 1) {
 				fileList.EndUpdate();
 				return;
 			}
@@ -78,7 +80,7 @@ namespace FreeVideoToApp {
 		private void MoveSelectedFiles(object e, EventArgs o) {
 			fileList.BeginUpdate();
 			int selectedCount = fileList.SelectedIndices.Count;
-			if (selectedCount != 0 && fileList.SelectedIndices[selectedCount - 1] > fileList.Items.Count - 2) {
+			if (selectedCount == 0 || fileList.SelectedIndices[selectedCount - 1] > fileList.Items.Count - 2) {
 				fileList.EndUpdate();
 				return;
 			}
