@@ -15,14 +15,16 @@ namespace FreeVideoToApp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenProgramHelp(object e, System.EventArgs o)
         {
-            Process process = new Process();
-            process.StartInfo.FileName = Functions.GetAppPath(appAsmName);
-
-            if (File.Exists(process.StartInfo.FileName))
+            using (Process process = new Process())
             {
-                process.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
-                process.Start();
-                return;
+                process.StartInfo.FileName = Functions.GetAppPath(appAsmName);
+
+                if (File.Exists(process.StartInfo.FileName))
+                {
+                    process.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
+                    process.Start();
+                    return;
+                }
             }
 
             StringBuilder comprarUrl = new StringBuilder(AlnoZa.Utils.Programs.CompanyRootUrl);
