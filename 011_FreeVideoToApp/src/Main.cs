@@ -201,7 +201,10 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, !(NativeMethods.IsThemeActive() == 0));
 
-			fileList.Columns[1].Width = (int)((int)fileList.CreateGraphics().MeasureString("0000.00 MB", fileList.Font).Width * 1.3);
+			using (Graphics measureGraphics = fileList.CreateGraphics())
+			{
+				fileList.Columns[1].Width = (int)((int)measureGraphics.MeasureString("0000.00 MB", fileList.Font).Width * 1.3);
+			}
 			fileList.Columns[0].Width = fileList.Width - fileList.Columns[1].Width - 4;
 
 			if (!borderlessFrame.Initialized)
@@ -274,18 +277,24 @@ namespace FreeVideoToApp
 
 			hasFiles = files.Count > 0;
 
-			try
+			foreach (string f in files)
 			{
-				foreach (string f in files)
+				try
 				{
 					if (File.Exists(f))
 					{
 						AddFileToList(f);
 					}
 				}
-			}
-			catch
-			{
+				catch (Exception ex)
+				{
+					if (LocalizableForm.Log.IsTraceEnabled)
+					{
+						LocalizableForm.Log.Trace("Cannot add file " + f + ": " + ex.Message);
+					}
+
+					MessageBox.Show(this, f + Environment.NewLine + ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				}
 			}
 
 			if (fileList.Items.Count > 0)
