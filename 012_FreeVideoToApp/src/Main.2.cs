@@ -76,6 +76,8 @@ namespace FreeVideoToApp
 
 		private IPresetEditor GetPresetEditor()
 		{
+			if (presetEditor == null)
+			{
 			presetEditor = propman.GetCodeObject(AlnoZa.AppFx.DvsMain.PresetEditor_PN) as IPresetEditor;
 			if (presetEditor != null)
 			{
@@ -87,6 +89,7 @@ namespace FreeVideoToApp
 			presetProps = new PropsProvider(new RegistryPropsReader(appRegKey));
 
 			this.hintToolTip = new ToolTip(components);
+			}
 
 			return presetEditor;
 		}
