@@ -104,10 +104,10 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ProcessListUpdates(object sender, EventArgs e)
 		{
-			fileListView.BeginUpdate();
 			int iSelectedCount = fileListView.SelectedItems.Count;
 			if (iSelectedCount < 1)
 				return;
+			fileListView.BeginUpdate();
 
 			int iIndex = fileListView.SelectedItems[0].Index;
 			for (int i = 0; i < iSelectedCount; i++)
@@ -185,8 +185,14 @@ namespace FreeVideoToApp
 					sbList.AppendFormat(ResourceStrings.ResourceKeys.GetString(3814), fileListView.Items[i].Text);
 				}
 				StreamWriter sw = new StreamWriter(saveFileDialog.FileName);
-				sw.Write(sbList.ToString());
-				sw.Close();
+				try
+				{
+					sw.Write(sbList.ToString());
+				}
+				finally
+				{
+					sw.Close();
+				}
 			}
 		}
 
@@ -199,6 +205,8 @@ namespace FreeVideoToApp
 				StringBuilder sbErrors = new StringBuilder();
 				StreamReader sr = new StreamReader(openFileDialog2.FileName);
 				String sLine = null;
+				try
+				{
 				while (!string.IsNullOrEmpty(sLine = sr.ReadLine()))
 				{
 					try
@@ -220,7 +228,11 @@ namespace FreeVideoToApp
 						}
 					}
 				}
-				sr.Close();
+				}
+				finally
+				{
+					sr.Close();
+				}
 
 				if (sbErrors.Length > 0)
 				{
