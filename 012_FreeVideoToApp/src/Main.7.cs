@@ -61,7 +61,7 @@ namespace FreeVideoToApp
 
 			foreach (string file in files)
 			{
-				if (openFileDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
+				if (Path.GetExtension(file).Length > 0 && openFileDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
 				{
 					AddFileToList(file);
 				}
