@@ -195,7 +195,10 @@ namespace FreeVideoToApp
 			}
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, AlnoZa.Utils.NativeMethods.IsThemeActive() != 0);
 
-			fileListView.Columns[1].Width = (int)(fileListView.CreateGraphics().MeasureString(ResourceStrings.ResourceKeys.GetString(466), fileListView.Font).Width * 1.3);
+			using (var g = fileListView.CreateGraphics())
+			{
+				fileListView.Columns[1].Width = (int)(g.MeasureString(ResourceStrings.ResourceKeys.GetString(466), fileListView.Font).Width * 1.3);
+			}
 			fileListView.Columns[0].Width = fileListView.Width - fileListView.Columns[1].Width - 4;
 
 			if (!adjuster.Initialized)
