@@ -162,7 +162,7 @@ namespace FreeVideoToApp
         return appPersonalProfileDir;
       }
       return configProps.GetString(LastOutputFolder_PN) +
-             (outputFolderBox.Text.EndsWith(AppResources.KeyLookup.ac9NJx2mh(2024))
+             (configProps.GetString(LastOutputFolder_PN).EndsWith(AppResources.KeyLookup.ac9NJx2mh(2024))
                 ? ""
                 : AppResources.KeyLookup.ac9NJx2mh(2030));
     }
