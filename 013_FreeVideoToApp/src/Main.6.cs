@@ -119,11 +119,11 @@ namespace FreeVideoToApp
 
 		private void OnRemoveSelectedClick(object sender, System.EventArgs e)
 		{
-			fileListView.BeginUpdate();
-
 			int selectedCount = fileListView.SelectedItems.Count;
 			if (selectedCount < 1)
 				return;
+
+			fileListView.BeginUpdate();
 
 			int index = fileListView.SelectedItems[0].Index;
 
@@ -206,8 +206,14 @@ namespace FreeVideoToApp
 			}
 
 			StreamWriter writer = new StreamWriter(exportSaveDialog.FileName);
-			writer.Write(list.ToString());
-			writer.Close();
+			try
+			{
+				writer.Write(list.ToString());
+			}
+			finally
+			{
+				writer.Close();
+			}
 		}
 
 		private void OnImportListClick(object sender, System.EventArgs e)
@@ -219,10 +225,16 @@ namespace FreeVideoToApp
 
 			StringBuilder errors = new StringBuilder();
 			TextReader reader = new StreamReader(importListDialog.FileName);
-
-			string fileName = reader.ReadLine();
-			while (!string.IsNullOrEmpty(fileName))
+			try
 			{
+			string fileName = reader.ReadLine();
+			while (fileName != null)
+			{
+				if (fileName.Length == 0)
+				{
+					fileName = reader.ReadLine();
+					continue;
+				}
 				try
 				{
 					AddFileToList(fileName);
@@ -241,7 +253,11 @@ namespace FreeVideoToApp
 				}
 				fileName = reader.ReadLine();
 			}
-			reader.Close();
+			}
+			finally
+			{
+				reader.Close();
+			}
 
 			if (errors.Length > 0)
 			{
