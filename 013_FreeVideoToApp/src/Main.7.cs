@@ -49,10 +49,12 @@ namespace FreeVideoToApp
 			String[] files;
 
 			files = (String[])e.Data.GetData(DataFormats.FileDrop);
+			if (files == null)
+				return;
 
 			foreach (String file in files)
 			{
-                if (!openFileDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
+                if (!IsDroppedExtensionSupported(Path.GetExtension(file)))
 				{
 					continue;
 				}
@@ -67,6 +69,18 @@ namespace FreeVideoToApp
 
 			formAdjuster.Adjust();
 			UpdateButtonStates();
+		}
+
+		private bool IsDroppedExtensionSupported(String ext)
+		{
+			if (String.IsNullOrEmpty(ext))
+				return false;
+			foreach (String pattern in openFileDialog.Filter.Split('|', ';'))
+			{
+				if (String.Equals(pattern.Trim(), "*" + ext, StringComparison.OrdinalIgnoreCase))
+					return true;
+			}
+			return false;
 		}
 
 		void HandleDragEnter (object sender, DragEventArgs e)
