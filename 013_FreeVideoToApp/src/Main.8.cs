@@ -25,6 +25,7 @@ namespace FreeVideoToApp
             {
                 p.StartInfo.Arguments = GetLocaleData().GetCurrentLocaleName();
                 p.Start();
+                p.Dispose();
                 return;
             }
 
