@@ -220,17 +220,20 @@ namespace FreeVideoToApp
 			GetCommandLineFiles(files);
 			hasQueuedFiles = files.Count > 0;
 
-			try
+			foreach (string file in files)
 			{
-				foreach (string file in files)
+				try
 				{
 					if (File.Exists(file))
 					{
 						AddFileToList(file);
 					}
 				}
+				catch
+				{
+					hasQueuedFiles = false;
+				}
 			}
-			catch { }
 
 			if (fileListView.Items.Count > 0)
 			{
@@ -315,7 +318,10 @@ namespace FreeVideoToApp
 			}
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, NativeMethods.IsThemeActive() != 0);
 
-			fileListView.Columns[1].Width = (int)((int)fileListView.CreateGraphics().MeasureString(AppResources.KeyLookup.ac9NJx2mh(466), fileListView.Font).Width * 1.3);
+			using (Graphics listGraphics = fileListView.CreateGraphics())
+			{
+				fileListView.Columns[1].Width = (int)((int)listGraphics.MeasureString(AppResources.KeyLookup.ac9NJx2mh(466), fileListView.Font).Width * 1.3);
+			}
 			fileListView.Columns[0].Width = fileListView.Width - fileListView.Columns[1].Width - 4;
 
 			if (!formAdjuster.Initialized)
