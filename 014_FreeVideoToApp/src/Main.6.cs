@@ -32,13 +32,14 @@ namespace FreeVideoToApp
             // The drop payload is read as a file-drop string array, and each path is checked
             // against the open dialog's filter so only formats that dialog accepts reach the list.
             string[] files = (string[])GetDataByFormat(GetDragData(e), DataFormats.FileDrop);
-            string[] filesToOpen = files;
+            string[] filesToOpen = files ?? new string[0];
             for (int i = 0; i < filesToOpen.Length; i++)
             {
                 string filePath = filesToOpen[i];
                 // This is a plain substring search of the lowercased extension in the whole filter
                 // text, so ".MP4" becomes ".mp4" and passes when the filter contains "*.mp4".
-                if (StringContains(GetFileDialogFilter(openFileDialog), ToLowerString(GetFileExtension(filePath))))
+                if (!string.IsNullOrEmpty((string)GetFileExtension(filePath)) &&
+                    StringContains(GetFileDialogFilter(openFileDialog), ToLowerString(GetFileExtension(filePath))))
                 {
                     AddFileToList(filePath);
                 }
