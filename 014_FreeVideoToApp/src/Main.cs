@@ -171,7 +171,8 @@ namespace FreeVideoToApp
 
             this.appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, NativeMethods.IsThemeActive() != 0);
 
-            this.fileListView.Columns[1].Width = (int)((int)this.fileListView.CreateGraphics().MeasureString(ResourceLookup.GetString(466), this.fileListView.Font).Width * 1.3);
+            using (Graphics listGraphics = this.fileListView.CreateGraphics())
+                this.fileListView.Columns[1].Width = (int)((int)listGraphics.MeasureString(ResourceLookup.GetString(466), this.fileListView.Font).Width * 1.3);
             this.fileListView.Columns[0].Width = this.fileListView.Width - this.fileListView.Columns[1].Width - 4;
 
             if (!this.dragState.Initialized)
