@@ -134,6 +134,7 @@ namespace FreeVideoToApp
 
             if (nSelectedCount < 1)
             {
+                FileList.EndUpdate();
                 return;
             }
 
@@ -265,11 +266,22 @@ namespace FreeVideoToApp
 
                 tr = new StreamReader(OpenListDialog.FileName);
 
-                for (tmp = tr.ReadLine(); !String.IsNullOrEmpty(tmp); tmp = tr.ReadLine())
+                for (tmp = tr.ReadLine(); tmp != null; tmp = tr.ReadLine())
                 {
+                    if (String.IsNullOrEmpty(tmp))
+                    {
+                        continue;
+                    }
+
                     try
                     {
                         AddFileToList(tmp);
+                    }
+                    catch (Exception ex) when (!(ex is FileAdditionException))
+                    {
+                        AppendSummaryLine(sb, StubRes.MsgFailedToGetFileParams(), Path.GetFileName(tmp));
+
+                        Log.ErrorFormat("Failed to add '{0}': {1}", tmp, ex.ToFullString());
                     }
                     catch (FileAdditionException faex)
                     {
