@@ -24,15 +24,17 @@ namespace FreeVideoToApp
 			{
 				process.StartInfo.Arguments = Thread.CurrentThread.CurrentUICulture.Name;
 				process.Start();
+				process.Dispose();
 				return;
 			}
 
+			process.Dispose();
 			StringBuilder msSb = new StringBuilder(Programs.CompanyRootUrl);
 			string localeId = LocaleUtils.GetDvsLocaleId(Thread.CurrentThread.CurrentUICulture.Name, false);
 			if (!string.IsNullOrEmpty(localeId))
 				msSb.AppendFormat(StringTables.ResourceKeys.GetString(4468), localeId);
 			msSb.Append(Programs.GetProgramPageUrlSubstring(Programs.ID.FreeDVDVideoConverter));
-			Process.Start(msSb.ToString());
+			using (Process.Start(msSb.ToString())) { }
 		}
 		private void CheckAllItems(object e, EventArgs o)
 		{
