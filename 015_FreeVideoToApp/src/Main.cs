@@ -219,7 +219,9 @@ namespace FreeVideoToApp
 
 			appExtender.DoAction(Defs.ACT.ModifyForm.ToString(), this, null, NativeMethods.IsThemeActive() != 0);
 
-			FileList.Columns[1].Width = (int)((int)FileList.CreateGraphics().MeasureString(StringTables.ResourceKeys.du(466), FileList.Font).Width * 1.3);
+			using (var graphics = FileList.CreateGraphics()) {
+				FileList.Columns[1].Width = (int)((int)graphics.MeasureString(StringTables.ResourceKeys.du(466), FileList.Font).Width * 1.3);
+			}
 			FileList.Columns[0].Width = FileList.Width - FileList.Columns[1].Width - 4;
 
 			if (!BorderAdjuster.Initialized) {
