@@ -41,7 +41,7 @@ namespace AlnoZa.YoutubeUtils
 
         private static string InsertLanguage(string url, long lcid)
         {
-            switch (lcid)
+            switch (lcid & 0x3FF)
             {
                 case 2:
                     url = url.Insert(28, StringTable.StringLookup.fh(6170));
@@ -212,6 +212,10 @@ namespace AlnoZa.YoutubeUtils
                         return YouTubeResult.SiteNotSupported;
                     case OpenSaveVideoResult.HttpRequestFailed:
                         return YouTubeResult.NoLink;
+                    case OpenSaveVideoResult.WasCancelled:
+                        return YouTubeResult.ProcessStopped;
+                    default:
+                        return YouTubeResult.UnknownError;
                 }
             }
 
@@ -600,6 +604,7 @@ namespace AlnoZa.YoutubeUtils
             try
             {
                 youtubePlaylist.OpenW(url);
+                string userTitle = youtubePlaylist.GetTitle();
                 listItem.Remove();
                 itemsCount = listView.Items.Count;
                 linksCount = youtubePlaylist.GetLinksCount();
@@ -620,7 +625,7 @@ namespace AlnoZa.YoutubeUtils
 
                 if (itemsCount == listView.Items.Count && !withoutMessage)
                 {
-                    if (!ShowFaq(0, youtubePlaylist.GetTitle() + StringTable.StringLookup.fh(6340) + CommonData.LinkNotContainVideo + StringTable.StringLookup.fh(6348) + CommonData.WantSolution))
+                    if (!ShowFaq(0, userTitle + StringTable.StringLookup.fh(6340) + CommonData.LinkNotContainVideo + StringTable.StringLookup.fh(6348) + CommonData.WantSolution))
                     {
                         return false;
                     }
