@@ -222,8 +222,10 @@ namespace FreeYouTubeToDVDConverter
                 {
                     File.WriteAllLines(fileName, ArrayTE);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, VersionCommon.WindowCaption, MessageBoxButtons.OK,
+                                    MessageBoxIcon.Hand);
                     return false;
                 }
             }
@@ -245,7 +247,17 @@ namespace FreeYouTubeToDVDConverter
 
             foreach (string fileName in openFileDialog.FileNames)
             {
-                string[] urls = File.ReadAllLines(fileName);
+                string[] urls;
+                try
+                {
+                    urls = File.ReadAllLines(fileName);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, VersionCommon.WindowCaption, MessageBoxButtons.OK,
+                                    MessageBoxIcon.Hand);
+                    continue;
+                }
                 AddUrls(fileName, urls);
             }
         }
