@@ -153,7 +153,15 @@ namespace FreeYouTubeToDVDConverter
 				}
 				if(extension == StringTable.StringLookup.fh(1558))
 				{
-					string[] lines = File.ReadAllLines(args[i]);
+					string[] lines;
+					try
+					{
+						lines = File.ReadAllLines(args[i]);
+					}
+					catch(Exception)
+					{
+						continue;
+					}
 					AddUrls(args[i], lines);
 					continue;
 				}
@@ -217,7 +225,7 @@ namespace FreeYouTubeToDVDConverter
 				warningIcon.Image = Properties.Resources.bar_free;
 				KeepExistingOutput = false;
 			}
-			int maxWidth = sizeIndicatorLeft.Width - sizeIndicatorRight.Width;
+			int maxWidth = sizeIndicatorLeft.Width;
 			sizeIndicatorRight.Width = barWidth <= maxWidth ? barWidth : maxWidth;
 			double sizeKb = totalSize / 1024d;
 			double sizeMb = totalSize / 1048576d;
