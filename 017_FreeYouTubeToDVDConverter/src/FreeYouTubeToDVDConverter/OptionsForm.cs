@@ -213,11 +213,13 @@ namespace FreeYouTubeToDVDConverter
 
         private void buttonSetSavePath_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            dlg.SelectedPath = textBoxTempPath.Text;
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog dlg = new FolderBrowserDialog())
             {
-                textBoxTempPath.Text = dlg.SelectedPath;
+                dlg.SelectedPath = textBoxTempPath.Text;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    textBoxTempPath.Text = dlg.SelectedPath;
+                }
             }
         }
 
