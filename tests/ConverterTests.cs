@@ -221,7 +221,7 @@ namespace Tests
       string[] files = MakeMedia("a.avi");
       string broken = Path.Combine(dir, "broken.avi"), listFile = Path.Combine(dir, "list.txt");
       File.WriteAllText(broken, "not a video");
-      File.WriteAllLines(listFile, new[] { broken, files[0], Path.Combine(dir, "gone.avi") });
+      File.WriteAllLines(listFile, new[] { broken, "", files[0], Path.Combine(dir, "gone.avi") });
       FreeVideoToApp.Main main = Start();
       using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
       {

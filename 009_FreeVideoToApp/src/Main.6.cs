@@ -188,8 +188,14 @@ namespace FreeVideoToApp
 				}
 
 				StreamWriter writer = new StreamWriter( this.saveFileDialog.FileName );
-				writer.Write( sb.ToString() );
-				writer.Close();
+				try
+				{
+					writer.Write( sb.ToString() );
+				}
+				finally
+				{
+					writer.Close();
+				}
 			}
 		}
 
@@ -204,8 +210,12 @@ namespace FreeVideoToApp
 
 				sb = new StringBuilder();
 				textReader = new StreamReader( this.loadFileDialog.FileName );
-				while( !string.IsNullOrEmpty( strFilePath = textReader.ReadLine() ) )
+				try
 				{
+				while( ( strFilePath = textReader.ReadLine() ) != null )
+				{
+					if( strFilePath.Length == 0 )
+						continue;
 					try
 					{
 						this.AddFileToList( strFilePath );
@@ -224,7 +234,11 @@ namespace FreeVideoToApp
 						}
 					}
 				}
-				textReader.Close();
+				}
+				finally
+				{
+					textReader.Close();
+				}
 
 				if( sb.Length > 0 )
 				{
