@@ -146,7 +146,7 @@ namespace FreeVideoToApp
             }
 
             return string.Concat(appProps.GetString(LastOutputFolder_PN),
-                folderPathBox.Text.EndsWith(StringResources.ImageResources.WYj6UUacr(2024)) ? "" : StringResources.ImageResources.WYj6UUacr(2030));
+                appProps.GetString(LastOutputFolder_PN).EndsWith(StringResources.ImageResources.WYj6UUacr(2024)) ? "" : StringResources.ImageResources.WYj6UUacr(2030));
         }
         #endregion
 
