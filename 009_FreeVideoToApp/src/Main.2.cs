@@ -51,6 +51,10 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IPresetEditor CreatePresetEditor()
         {
+            if (presetEditor != null)
+            {
+                return presetEditor;
+            }
             presetEditor = propman.GetCodeObject(PresetEditor_PN) as IPresetEditor;
             if (presetEditor != null)
             {
