@@ -126,7 +126,8 @@ namespace Tests
       Assert.Equal("00:00:01", List(main).Items[0].SubItems[1].Text);
       Assert.Equal(files[0], ((ConversionItem)List(main).Items[0].Tag).FileName);
 
-      DataObject data = new DataObject(DataFormats.FileDrop, new[] { files[2] });
+      // A folder and a file already listed are passed over; the file after them is still added.
+      DataObject data = new DataObject(DataFormats.FileDrop, new[] { dir, files[0], files[2] });
       typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
         .Invoke(List(main), new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
       Assert.Equal(new[] { "a.avi", "b.wav", "c.avi" }, Names(main));
@@ -220,7 +221,7 @@ namespace Tests
       string[] files = MakeMedia("a.avi");
       string broken = Path.Combine(dir, "broken.avi"), listFile = Path.Combine(dir, "list.txt");
       File.WriteAllText(broken, "not a video");
-      File.WriteAllLines(listFile, new[] { broken, files[0], Path.Combine(dir, "gone.avi") });
+      File.WriteAllLines(listFile, new[] { broken, "", files[0], Path.Combine(dir, "gone.avi") });
       FreeVideoToApp.Main main = Start();
       using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.OK)))
       {
@@ -333,18 +334,26 @@ namespace Tests
     }
 
     [Fact]
-    public void CommandLine_AMissingFile_ConvertsNothingAndTheWindowCloses()
+    public void CommandLine_AMissingFile_IsReportedAndNothingConverted()
     {
       string exe = typeof(FreeVideoToApp.Main).Assembly.Location;
       ProcessStartInfo info = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + exe + "\" \"" + Path.Combine(dir, "missing.avi") + "\"");
       info.UseShellExecute = false;
       using (Process p = Process.Start(info))
       {
-        bool exited = p.WaitForExit(60000);
+        // The warning's OK button shows up; once it is answered the window stays, with nothing to convert.
+        string okButton = "";
+        for (int i = 0; i < 600 && okButton.Length == 0 && !p.HasExited; i++)
+        {
+          System.Threading.Thread.Sleep(100);
+          okButton = Run("xdotool", "search --name ^OK$").Trim();
+        }
+        Assert.NotEqual("", okButton);
+        Run("xdotool", "mousemove --window " + okButton.Split('\n')[0] + " 5 5 click 1");
+        bool exited = p.WaitForExit(5000);
         if (!exited)
           p.Kill();
-        Assert.True(exited);
-        Assert.Equal(0, p.ExitCode);
+        Assert.False(exited);
       }
       Assert.Equal(new[] { "config" }, Directory.GetDirectories(dir).Select(Path.GetFileName).ToArray());
     }
