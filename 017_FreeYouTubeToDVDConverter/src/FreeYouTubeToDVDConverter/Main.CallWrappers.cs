@@ -72,7 +72,7 @@ namespace FreeYouTubeToDVDConverter
 
         internal static void AttachDownloadHandler(object downloader, object handler)
         {
-            ((b.VideoToDvdJob)downloader).Finished += (b.VideoToDvdJob.FinishedHandler)handler;
+            ((ConversionJobs.VideoToDvdJob)downloader).Finished += (ConversionJobs.VideoToDvdJob.FinishedHandler)handler;
         }
 
         internal static object GetFormIcon(object form)
@@ -668,7 +668,7 @@ namespace FreeYouTubeToDVDConverter
 
         internal static void StartDownload(object downloader)
         {
-            ((b.VideoToDvdJob)downloader).CancelDownload();
+            ((ConversionJobs.VideoToDvdJob)downloader).CancelDownload();
         }
 
         internal static bool AreStringsNotEqual(object text, object other)

@@ -22,7 +22,7 @@ namespace FreeYouTubeToDVDConverter
         private readonly OptionsForm gnhIg8LAFY;
         private readonly BurnerSelection BurnerSelection = new BurnerSelection();
         private readonly ProgressView ProgressView = new ProgressView();
-        private readonly b.VideoToDvdJob Converter;
+        private readonly ConversionJobs.VideoToDvdJob Converter;
         private IntPtr hostHandle = IntPtr.Zero;
         private bool isBusy;
         private bool isCancelRequested;
@@ -78,7 +78,7 @@ namespace FreeYouTubeToDVDConverter
             s9fmKahdw(youTubePlaylist);
             youTubePlaylist.Progress += OnPlaylistProgress;
             YouTubeFunctions.InitYoutubeFunctions(OnPlaylistProgress);
-            Converter = new b.VideoToDvdJob(log);
+            Converter = new ConversionJobs.VideoToDvdJob(log);
             Converter.Finished += e => ProgressView.DisplayMode = ProgressDisplayMode.Completed;
             ProgressView.StopRequested += (sender, e) => Converter.CancelDownload();
             FormClosed += (sender, e) => DisposeDownloader();

@@ -17,7 +17,7 @@ using AlnoZa.VideoFileToIPOD;
 using AlnoZa.VideoUtils;
 using AlnoZa.YoutubeUtils;
 
-namespace b
+namespace ConversionJobs
 {
     class VideoToDvdJob
     {
