@@ -19,7 +19,7 @@ namespace FreeYouTubeToDVDConverter
         private readonly List<string> urlList = new List<string> { "\r\n", "\n", "\r", " ", "\t" };
         private readonly CYoutubePlayListClass youTubePlaylist = new CYoutubePlayListClass();
         private readonly YouTubePlaylistForm playlistForm = new YouTubePlaylistForm();
-        private readonly OptionsForm gnhIg8LAFY;
+        private readonly OptionsForm optionsForm;
         private readonly BurnerSelection BurnerSelection = new BurnerSelection();
         private readonly ProgressView ProgressView = new ProgressView();
         private readonly ConversionJobs.VideoToDvdJob Converter;
@@ -71,18 +71,18 @@ namespace FreeYouTubeToDVDConverter
             BurnerSelection.Index = propsProvider.GetInt(StringTable.StringLookup.fh(1422));
             DefaultOutputFolder = propsProvider.GetString(StringTable.StringLookup.fh(2206));
 
-            gnhIg8LAFY = new OptionsForm(this);
-            gnhIg8LAFY.CheckUpdatesClicked += (sender, e) => new UpdateChecker(this, (int)legacyBrareniaProgId, registry, UpdateChecker.GetLanguageCode(locMgr.CurrentCulture), true);
-            locMgr.Add(gnhIg8LAFY);
+            optionsForm = new OptionsForm(this);
+            optionsForm.CheckUpdatesClicked += (sender, e) => new UpdateChecker(this, (int)legacyBrareniaProgId, registry, UpdateChecker.GetLanguageCode(locMgr.CurrentCulture), true);
+            locMgr.Add(optionsForm);
             locMgr.Add(playlistForm);
-            s9fmKahdw(youTubePlaylist);
+            ApplyProxy(youTubePlaylist);
             youTubePlaylist.Progress += OnPlaylistProgress;
             YouTubeFunctions.InitYoutubeFunctions(OnPlaylistProgress);
             Converter = new ConversionJobs.VideoToDvdJob(log);
             Converter.Finished += e => ProgressView.DisplayMode = ProgressDisplayMode.Completed;
             ProgressView.StopRequested += (sender, e) => Converter.CancelDownload();
             FormClosed += (sender, e) => DisposeDownloader();
-            EMsq9QRnG();
+            UpdatePasteButtons();
             UpdateSizeLabels();
         }
 
@@ -100,7 +100,7 @@ namespace FreeYouTubeToDVDConverter
         }
 
         /// <summary>Refresh of the button states: pasting needs text on the clipboard.</summary>
-        private void EMsq9QRnG()
+        private void UpdatePasteButtons()
         {
             try
             {
@@ -114,13 +114,13 @@ namespace FreeYouTubeToDVDConverter
         }
 
         /// <summary>The proxy setter: the proxy of the options when it is on, else none.</summary>
-        private void s9fmKahdw(CHttpVideoDownloadClass downloader)
+        private void ApplyProxy(CHttpVideoDownloadClass downloader)
         {
             string address = ProxyAddress();
             downloader.SetProxy(address, address.Length == 0 ? null : propsProvider.GetString(StringTable.StringLookup.fh(6628)), propsProvider.GetString(StringTable.StringLookup.fh(6658)));
         }
 
-        private void s9fmKahdw(CYoutubePlayListClass playList)
+        private void ApplyProxy(CYoutubePlayListClass playList)
         {
             string address = ProxyAddress();
             playList.SetProxy(address, address.Length == 0 ? null : propsProvider.GetString(StringTable.StringLookup.fh(6628)), propsProvider.GetString(StringTable.StringLookup.fh(6658)));
@@ -138,17 +138,17 @@ namespace FreeYouTubeToDVDConverter
         /// <summary>The downloader set-up before links are read or downloaded.</summary>
         private void InitializeDownloader(CHttpVideoDownloadClass downloader)
         {
-            s9fmKahdw(downloader);
+            ApplyProxy(downloader);
         }
 
         /// <summary>The start of conversion: the output folder of the box, then the conversion of the list.</summary>
-        private void sAlte96RX()
+        private void RunConversion()
         {
             if (isBusy)
                 return;
             OutputFolderBox.Tag = OutputFolderBox.Text;
             StartConversion();
-            EMsq9QRnG();
+            UpdatePasteButtons();
         }
     }
 }

@@ -21,8 +21,8 @@ namespace FreeYouTubeToDVDConverter
             bool skipAutoPaste = propsProvider.GetBool(StringTable.StringLookup.fh(1608));
             bool oldBrowserIntegration = propsProvider.GetBool(StringTable.StringLookup.fh(1634));
             propsProvider.Set(Defs.PN.VersionStr.ToString(), versionStr);
-            gnhIg8LAFY.ShowModal(propsProvider);
-            s9fmKahdw(youTubePlaylist);
+            optionsForm.ShowModal(propsProvider);
+            ApplyProxy(youTubePlaylist);
 
             if (!skipAutoPaste && propsProvider.GetBool(StringTable.StringLookup.fh(1692)))
             {
@@ -163,7 +163,7 @@ namespace FreeYouTubeToDVDConverter
                     YoutubeLinksCount = list_urls.Count;
 
                 CHttpVideoDownloadClass http_downloader = new CHttpVideoDownloadClass();
-                s9fmKahdw(http_downloader);
+                ApplyProxy(http_downloader);
                 bool savedAutoPaste = autoPasteDone;
                 autoPasteDone = propsProvider.GetBool(StringTable.StringLookup.fh(2126)) || autoPasteDone;
 
@@ -240,7 +240,7 @@ namespace FreeYouTubeToDVDConverter
 
         private void RunDownloadQueue(object sender, EventArgs e)
         {
-            sAlte96RX();
+            RunConversion();
         }
 
         private void DisposeDownloader()

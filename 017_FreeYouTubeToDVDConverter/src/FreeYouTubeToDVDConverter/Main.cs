@@ -123,7 +123,7 @@ namespace FreeYouTubeToDVDConverter
 
 		private void OnRefreshTick(object sender, EventArgs e)
 		{
-			EMsq9QRnG();
+			UpdatePasteButtons();
 			UpdateSizeLabels();
 		}
 
@@ -133,7 +133,7 @@ namespace FreeYouTubeToDVDConverter
 			listViewPanel.Visible = false;
 			string[] args = Environment.GetCommandLineArgs();
 			CHttpVideoDownloadClass downloader = new CHttpVideoDownloadClass();
-			s9fmKahdw(downloader);
+			ApplyProxy(downloader);
 			for(int i = 1; i < args.Length; i++)
 			{
 				Application.DoEvents();

@@ -40,7 +40,7 @@ namespace FreeYouTubeToDVDConverter
 			this.videosList2.AfterLabelEdit += new LabelEditEventHandler(this.videosList2_AfterLabelEdit);
 		}
 		
-		private void kyLWwXY6f(object sender, EventArgs e)
+		private void menuItemRename_Click(object sender, EventArgs e)
 		{
 			if (this.videosList2.SelectedItems.Count != 1)
 			{
@@ -384,7 +384,7 @@ namespace FreeYouTubeToDVDConverter
 			this.menuItemOpenUrl.Click += new EventHandler(this.menuItemOpenUrl_Click);
 			this.menuItemRename.Name = StringTable.StringLookup.fh(9592);
 			manager.ApplyResources(this.menuItemRename, StringTable.StringLookup.fh(9616));
-			this.menuItemRename.Click += new EventHandler(this.kyLWwXY6f);
+			this.menuItemRename.Click += new EventHandler(this.menuItemRename_Click);
 			this.menuItemSelectAll.Name = StringTable.StringLookup.fh(9640);
 			manager.ApplyResources(this.menuItemSelectAll, StringTable.StringLookup.fh(9670));
 			this.menuItemSelectAll.Click += new EventHandler(this.menuItemSelectAll_Click);
