@@ -75,7 +75,7 @@ namespace Tests
         ButtonOf(p, "Close").PerformClick();
         return true;
       });
-      Click(main, "browseButton2");        // "Convert"
+      Click(main, "convertButton");
       return lines;
     }
 
@@ -131,7 +131,7 @@ namespace Tests
         ButtonOf(p, AlnoZa.Resources.CommonData.Stop).PerformClick();
         return true;
       });
-      Click(main, "browseButton2");
+      Click(main, "convertButton");
 
       Assert.NotNull(progress);
       Assert.False(progress.Visible);
@@ -147,7 +147,7 @@ namespace Tests
       Environment.SetEnvironmentVariable("MEDIASUITE_SHUTDOWN_LOG", log);
       Registry.CurrentUser.CreateSubKey(RegKey).SetValue(FreeVideoToApp.OptionsForm.ConvertShutdown_PN, 1);
       FreeVideoToApp.Main main = Start(MakeMedia("clip.avi"));
-      Click(main, "browseButton2");        // returns when the progress window is closed by the job's end
+      Click(main, "convertButton");        // returns when the progress window is closed by the job's end
       bool progressClosed = !Application.OpenForms.OfType<FormProgress>().Any(f => f.Visible);
       Pump(() => main.IsDisposed || !main.Visible, 5000);
 
@@ -188,7 +188,7 @@ namespace Tests
         ButtonOf(f, "OK").PerformClick();
         return true;
       });
-      Click(main, "optionsButton");          // "Output names..."
+      Click(main, "nameFormatButton");
       Get<ListView>(main, "fileListView").Items[0].Selected = true;
       WhenShown<TagsForm>(f =>
       {
@@ -196,7 +196,7 @@ namespace Tests
         ButtonOf(f, "OK").PerformClick();
         return true;
       });
-      Click(main, "exitButton");             // "Tags..."
+      Click(main, "tagsButton");
 
       Convert(main);
 
@@ -219,7 +219,7 @@ namespace Tests
         ButtonOf(f, "OK").PerformClick();
         return true;
       });
-      Click(main, "browseButton");           // "..." next to the presets
+      Click(main, "presetSettingsButton");           // "..." next to the presets
 
       string saved = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "config"), "*Presets.xml", SearchOption.AllDirectories).Single());
       Assert.Contains("VideoWidth=\"320\" VideoHeight=\"240\"", saved);
@@ -260,7 +260,7 @@ namespace Tests
         Get<Button>(f, "okButton").PerformClick();
         return true;
       });
-      Click(main, "stopButton");             // "Options..."
+      Click(main, "optionsButton");
       main.Close();
 
       Assert.Equal(1, Registry.CurrentUser.OpenSubKey(RegKey).GetValue(FreeVideoToApp.OptionsForm.ConvertShutdown_PN));
@@ -271,7 +271,7 @@ namespace Tests
         Get<Button>(f, "okButton").PerformClick();
         return true;
       });
-      Click(Start(), "stopButton");
+      Click(Start(), "optionsButton");
       Assert.True(shutdownShown);
     }
   }

@@ -120,7 +120,7 @@ namespace Tests
       FreeVideoToApp.Main main = Start();
 
       AnswerFileDialog((FileDialog)Get(main, "addFilesDialog"), "\"" + files[0] + "\" \"" + files[1] + "\"");
-      Click(main, "clearButton");
+      Click(main, "addFilesButton");
       Assert.Equal(new[] { "a.avi", "b.wav" }, Names(main));
       // Each listed file knows its length and carries its conversion item.
       Assert.Equal("00:00:01", List(main).Items[0].SubItems[1].Text);
@@ -154,14 +154,14 @@ namespace Tests
         main.AddFileToList(f);
 
       Select(main, 0);
-      Assert.False(((Button)Get(main, "moveDownButton")).Enabled);
-      Assert.True(((Button)Get(main, "moveUpButton")).Enabled);
+      Assert.False(((Button)Get(main, "moveUpButton")).Enabled);
+      Assert.True(((Button)Get(main, "moveDownButton")).Enabled);
       Select(main, 2);
-      Click(main, "moveDownButton");        // the "Up" button
+      Click(main, "moveUpButton");
       Assert.Equal(new[] { "a.avi", "c.avi", "b.wav" }, Names(main));
       Assert.Equal(files[2], ((ConversionItem)List(main).Items[1].Tag).FileName);
       Select(main, 0);
-      Click(main, "moveUpButton");          // the "Down" button
+      Click(main, "moveDownButton");
       Assert.Equal(new[] { "c.avi", "a.avi", "b.wav" }, Names(main));
 
       Select(main, 1);
@@ -169,7 +169,7 @@ namespace Tests
       Assert.Equal(new[] { "c.avi", "b.wav" }, Names(main));
       Assert.False(((AudioFilePlayer)Get(main, "audioPlayer")).IsOpen);
 
-      Click(main, "aboutMenuItem");          // "Select all"
+      Click(main, "selectAllMenuItem");
       Assert.Equal(2, List(main).SelectedItems.Count);
 
       List(main).SelectedItems.Clear();
@@ -186,10 +186,10 @@ namespace Tests
     {
       FreeVideoToApp.Main main = Start(MakeMedia("a.avi", "b.wav", "c.avi"));
       Select(main, 2);
-      Click(main, "moveDownButton");        // the "Up" button
+      Click(main, "moveUpButton");
+      Click(main, "moveUpButton");
+      Assert.False(((Button)Get(main, "moveUpButton")).Enabled);
       Click(main, "moveDownButton");
-      Assert.False(((Button)Get(main, "moveDownButton")).Enabled);
-      Click(main, "moveUpButton");          // the "Down" button
       Assert.Equal(new[] { "a.avi", "c.avi", "b.wav" }, Names(main));
       // The duration column is painted at its sub-item's bounds: on its own row.
       foreach (ListViewItem item in List(main).Items)
@@ -206,7 +206,7 @@ namespace Tests
         main.AddFileToList(f);
 
       AnswerFileDialog((FileDialog)Get(main, "saveFileDialog"), listFile);
-      Click(main, "selectAllMenuItem");     // "Save list..."
+      Click(main, "exportListMenuItem");
       Assert.Equal(files, File.ReadAllLines(listFile));
 
       Click(main, "clearMenuItem");
@@ -291,10 +291,10 @@ namespace Tests
       FreeVideoToApp.Main main = Start();
       TypeOutputFolder(main, Path.Combine(dir, "out"));
       string folder = (string)Call(main, "GetOutputFolder");
-      Button open = (Button)Get(main, "cancelButton2");
+      Button open = (Button)Get(main, "openFolderButton");
       Assert.Same(open, main.GetChildAtPoint(new System.Drawing.Point(open.Left + open.Width / 2, open.Top + open.Height / 2)));
       Assert.False(Directory.Exists(folder));
-      Click(main, "cancelButton2");
+      Click(main, "openFolderButton");
       Assert.True(Directory.Exists(folder));
     }
 
@@ -318,7 +318,7 @@ namespace Tests
       FreeVideoToApp.Main main = Start();
       ((ComboBox)Get(main, "categoryCombo")).SelectedIndex = 2;
       int[] before = Process.GetProcesses().Select(p => p.Id).ToArray();
-      Click(main, "exitMenuItem");          // "Restart"
+      Click(main, "restartMenuItem");
       Assert.True(main.IsDisposed || !main.Visible);
       Assert.Equal(2, Registry.CurrentUser.OpenSubKey(RegKey).GetValue("LastCategoryIndex"));
 

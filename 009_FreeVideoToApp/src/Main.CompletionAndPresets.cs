@@ -166,17 +166,17 @@ namespace FreeVideoToApp
          // Если что-то пошло не так, используем кнопки по умолчанию, загруженные в дизайнере
          try
          {
-            this.moveDownButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1464 ) ) );
-            this.moveUpButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1530 ) ) );
-            this.browseButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1600 ) ) );
-            this.cancelButton2.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1698 ) ) );
+            this.moveUpButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1464 ) ) );
+            this.moveDownButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1530 ) ) );
+            this.presetSettingsButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1600 ) ) );
+            this.openFolderButton.Image = new Bitmap( typeof( Main ).Assembly.GetManifestResourceStream( StringResources.ImageResources.WYj6UUacr( 1698 ) ) );
          }
          catch
          {
             // Catch exception silently
          }
          if( false == FormattingFunctions.IsTrueValue( propman[DvsMain.App_TagsEditingEnabled_EN] ) )
-            this.exitButton.Visible = false;
+            this.tagsButton.Visible = false;
 
          addFilesDialog.Filter = GetInputFileFilter();
 

@@ -25,41 +25,41 @@ namespace FreeVideoToApp
             this.listContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.addFilesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.firstSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.selectAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.removeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.clearMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.secondSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.moveUpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.tagsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.thirdSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.selectAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportListMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.loadListMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fifthSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.playMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fourthSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.saveListMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.restartMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             this.loadFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.progressTimer = new System.Windows.Forms.Timer(this.components);
             this.helpToolTip = new System.Windows.Forms.ToolTip(this.components);
-            this.browseButton = new System.Windows.Forms.Button();
-            this.moveDownButton = new System.Windows.Forms.Button();
+            this.presetSettingsButton = new System.Windows.Forms.Button();
             this.moveUpButton = new System.Windows.Forms.Button();
-            this.cancelButton = new System.Windows.Forms.Button();
-            this.cancelButton2 = new System.Windows.Forms.Button();
+            this.moveDownButton = new System.Windows.Forms.Button();
+            this.browseButton = new System.Windows.Forms.Button();
+            this.openFolderButton = new System.Windows.Forms.Button();
             this.loadTimer = new System.Windows.Forms.Timer(this.components);
             this.captionLabel = new System.Windows.Forms.Label();
             this.categoryCombo = new System.Windows.Forms.ComboBox();
             this.versionLabel = new System.Windows.Forms.Label();
             this.titleLabel = new System.Windows.Forms.Label();
-            this.stopButton = new System.Windows.Forms.Button();
-            this.convertButton = new System.Windows.Forms.Button();
-            this.clearButton = new System.Windows.Forms.Button();
-            this.browseButton2 = new System.Windows.Forms.Button();
-            this.folderPathBox = new System.Windows.Forms.TextBox();
-            this.exitButton = new System.Windows.Forms.Button();
             this.optionsButton = new System.Windows.Forms.Button();
+            this.removeButton = new System.Windows.Forms.Button();
+            this.addFilesButton = new System.Windows.Forms.Button();
+            this.convertButton = new System.Windows.Forms.Button();
+            this.folderPathBox = new System.Windows.Forms.TextBox();
+            this.tagsButton = new System.Windows.Forms.Button();
+            this.nameFormatButton = new System.Windows.Forms.Button();
             this.hintLabel = new System.Windows.Forms.Label();
             this.presetCombo = new AlnoZa.Controls.DoubleCombo();
             this.fileListView = new AlnoZa.Controls.SkinListView();
@@ -77,23 +77,23 @@ namespace FreeVideoToApp
             this.listContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.addFilesMenuItem,
             this.firstSeparator,
-            this.aboutMenuItem,
+            this.selectAllMenuItem,
             this.removeMenuItem,
             this.clearMenuItem,
             this.secondSeparator,
-            this.moveUpMenuItem,
+            this.tagsMenuItem,
             this.thirdSeparator,
-            this.selectAllMenuItem,
+            this.exportListMenuItem,
             this.loadListMenuItem,
             this.fifthSeparator,
             this.playMenuItem,
             this.fourthSeparator,
             this.saveListMenuItem,
-            this.exitMenuItem,
+            this.restartMenuItem,
             this.helpMenuItem});
             this.listContextMenu.Name = StringResources.ImageResources.GetString(4478);
             resources.ApplyResources(this.listContextMenu, StringResources.ImageResources.GetString(4514));
-            this.listContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.OnFormClosing2);
+            this.listContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.OnListMenuOpening);
             // 
             // addFilesMenuItem
             // 
@@ -106,45 +106,45 @@ namespace FreeVideoToApp
             this.firstSeparator.Name = StringResources.ImageResources.GetString(4622);
             resources.ApplyResources(this.firstSeparator, StringResources.ImageResources.GetString(4664));
             // 
-            // aboutMenuItem
+            // selectAllMenuItem
             // 
-            this.aboutMenuItem.Name = StringResources.ImageResources.GetString(4706);
-            resources.ApplyResources(this.aboutMenuItem, StringResources.ImageResources.GetString(4744));
-            this.aboutMenuItem.Click += new System.EventHandler(this.SelectAllItems);
+            this.selectAllMenuItem.Name = StringResources.ImageResources.GetString(4706);
+            resources.ApplyResources(this.selectAllMenuItem, StringResources.ImageResources.GetString(4744));
+            this.selectAllMenuItem.Click += new System.EventHandler(this.SelectAllItems);
             // 
             // removeMenuItem
             // 
             this.removeMenuItem.Name = StringResources.ImageResources.GetString(4782);
             resources.ApplyResources(this.removeMenuItem, StringResources.ImageResources.GetString(4814));
-            this.removeMenuItem.Click += new System.EventHandler(this.OnSelectionChanged);
+            this.removeMenuItem.Click += new System.EventHandler(this.RemoveSelectedItems);
             // 
             // clearMenuItem
             // 
             this.clearMenuItem.Name = StringResources.ImageResources.GetString(4846);
             resources.ApplyResources(this.clearMenuItem, StringResources.ImageResources.GetString(4884));
-            this.clearMenuItem.Click += new System.EventHandler(this.OnPlayerReset);
+            this.clearMenuItem.Click += new System.EventHandler(this.ClearList);
             // 
             // secondSeparator
             // 
             this.secondSeparator.Name = StringResources.ImageResources.GetString(4922);
             resources.ApplyResources(this.secondSeparator, StringResources.ImageResources.GetString(4964));
             // 
-            // moveUpMenuItem
+            // tagsMenuItem
             // 
-            this.moveUpMenuItem.Name = StringResources.ImageResources.GetString(5006);
-            resources.ApplyResources(this.moveUpMenuItem, StringResources.ImageResources.GetString(5034));
-            this.moveUpMenuItem.Click += new System.EventHandler(this.ShowConversionDialog);
+            this.tagsMenuItem.Name = StringResources.ImageResources.GetString(5006);
+            resources.ApplyResources(this.tagsMenuItem, StringResources.ImageResources.GetString(5034));
+            this.tagsMenuItem.Click += new System.EventHandler(this.ShowTagsDialog);
             // 
             // thirdSeparator
             // 
             this.thirdSeparator.Name = StringResources.ImageResources.GetString(5062);
             resources.ApplyResources(this.thirdSeparator, StringResources.ImageResources.GetString(5104));
             // 
-            // selectAllMenuItem
+            // exportListMenuItem
             // 
-            this.selectAllMenuItem.Name = StringResources.ImageResources.GetString(5146);
-            resources.ApplyResources(this.selectAllMenuItem, StringResources.ImageResources.GetString(5182));
-            this.selectAllMenuItem.Click += new System.EventHandler(this.OnExportListClicked);
+            this.exportListMenuItem.Name = StringResources.ImageResources.GetString(5146);
+            resources.ApplyResources(this.exportListMenuItem, StringResources.ImageResources.GetString(5182));
+            this.exportListMenuItem.Click += new System.EventHandler(this.OnExportListClicked);
             // 
             // loadListMenuItem
             // 
@@ -173,11 +173,11 @@ namespace FreeVideoToApp
             this.saveListMenuItem.Name = StringResources.ImageResources.GetString(5654);
             resources.ApplyResources(this.saveListMenuItem, StringResources.ImageResources.GetString(5698));
             // 
-            // exitMenuItem
+            // restartMenuItem
             // 
-            this.exitMenuItem.Name = StringResources.ImageResources.GetString(5742);
-            resources.ApplyResources(this.exitMenuItem, StringResources.ImageResources.GetString(5806));
-            this.exitMenuItem.Click += new System.EventHandler(this.OnRestartClick);
+            this.restartMenuItem.Name = StringResources.ImageResources.GetString(5742);
+            resources.ApplyResources(this.restartMenuItem, StringResources.ImageResources.GetString(5806));
+            this.restartMenuItem.Click += new System.EventHandler(this.OnRestartClick);
             // 
             // helpMenuItem
             // 
@@ -198,45 +198,45 @@ namespace FreeVideoToApp
             // 
             this.progressTimer.Tick += new System.EventHandler(this.OnTimerTick);
             // 
-            // browseButton
+            // presetSettingsButton
             // 
-            resources.ApplyResources(this.browseButton, StringResources.ImageResources.GetString(6090));
-            this.browseButton.Name = StringResources.ImageResources.GetString(6130);
-            this.helpToolTip.SetToolTip(this.browseButton, resources.GetString(StringResources.ImageResources.GetString(6170)));
-            this.browseButton.UseVisualStyleBackColor = true;
-            this.browseButton.Click += new System.EventHandler(this.EditPresetSettings);
-            // 
-            // moveDownButton
-            // 
-            resources.ApplyResources(this.moveDownButton, StringResources.ImageResources.GetString(6226));
-            this.moveDownButton.Name = StringResources.ImageResources.GetString(6254);
-            this.helpToolTip.SetToolTip(this.moveDownButton, resources.GetString(StringResources.ImageResources.GetString(6282)));
-            this.moveDownButton.UseVisualStyleBackColor = true;
-            this.moveDownButton.Click += new System.EventHandler(this.MoveSelectedItemUp);
+            resources.ApplyResources(this.presetSettingsButton, StringResources.ImageResources.GetString(6090));
+            this.presetSettingsButton.Name = StringResources.ImageResources.GetString(6130);
+            this.helpToolTip.SetToolTip(this.presetSettingsButton, resources.GetString(StringResources.ImageResources.GetString(6170)));
+            this.presetSettingsButton.UseVisualStyleBackColor = true;
+            this.presetSettingsButton.Click += new System.EventHandler(this.EditPresetSettings);
             // 
             // moveUpButton
             // 
-            resources.ApplyResources(this.moveUpButton, StringResources.ImageResources.GetString(6326));
-            this.moveUpButton.Name = StringResources.ImageResources.GetString(6358);
-            this.helpToolTip.SetToolTip(this.moveUpButton, resources.GetString(StringResources.ImageResources.GetString(6390)));
+            resources.ApplyResources(this.moveUpButton, StringResources.ImageResources.GetString(6226));
+            this.moveUpButton.Name = StringResources.ImageResources.GetString(6254);
+            this.helpToolTip.SetToolTip(this.moveUpButton, resources.GetString(StringResources.ImageResources.GetString(6282)));
             this.moveUpButton.UseVisualStyleBackColor = true;
-            this.moveUpButton.Click += new System.EventHandler(this.MoveSelectedItem);
+            this.moveUpButton.Click += new System.EventHandler(this.MoveSelectedItemUp);
             // 
-            // cancelButton
+            // moveDownButton
             // 
-            resources.ApplyResources(this.cancelButton, StringResources.ImageResources.GetString(6438));
-            this.cancelButton.Name = StringResources.ImageResources.GetString(6466);
-            this.helpToolTip.SetToolTip(this.cancelButton, resources.GetString(StringResources.ImageResources.GetString(6494)));
-            this.cancelButton.UseVisualStyleBackColor = true;
-            this.cancelButton.Click += new System.EventHandler(this.OnBrowseClick);
+            resources.ApplyResources(this.moveDownButton, StringResources.ImageResources.GetString(6326));
+            this.moveDownButton.Name = StringResources.ImageResources.GetString(6358);
+            this.helpToolTip.SetToolTip(this.moveDownButton, resources.GetString(StringResources.ImageResources.GetString(6390)));
+            this.moveDownButton.UseVisualStyleBackColor = true;
+            this.moveDownButton.Click += new System.EventHandler(this.MoveSelectedItemDown);
             // 
-            // cancelButton2
+            // browseButton
             // 
-            resources.ApplyResources(this.cancelButton2, StringResources.ImageResources.GetString(6538));
-            this.cancelButton2.Name = StringResources.ImageResources.GetString(6566);
-            this.helpToolTip.SetToolTip(this.cancelButton2, resources.GetString(StringResources.ImageResources.GetString(6594)));
-            this.cancelButton2.UseVisualStyleBackColor = true;
-            this.cancelButton2.Click += new System.EventHandler(this.OnOpenFolderClick);
+            resources.ApplyResources(this.browseButton, StringResources.ImageResources.GetString(6438));
+            this.browseButton.Name = StringResources.ImageResources.GetString(6466);
+            this.helpToolTip.SetToolTip(this.browseButton, resources.GetString(StringResources.ImageResources.GetString(6494)));
+            this.browseButton.UseVisualStyleBackColor = true;
+            this.browseButton.Click += new System.EventHandler(this.OnBrowseClick);
+            // 
+            // openFolderButton
+            // 
+            resources.ApplyResources(this.openFolderButton, StringResources.ImageResources.GetString(6538));
+            this.openFolderButton.Name = StringResources.ImageResources.GetString(6566);
+            this.helpToolTip.SetToolTip(this.openFolderButton, resources.GetString(StringResources.ImageResources.GetString(6594)));
+            this.openFolderButton.UseVisualStyleBackColor = true;
+            this.openFolderButton.Click += new System.EventHandler(this.OnOpenFolderClick);
             // 
             // loadTimer
             // 
@@ -269,34 +269,34 @@ namespace FreeVideoToApp
             resources.ApplyResources(this.titleLabel, StringResources.ImageResources.GetString(6818));
             this.titleLabel.Name = StringResources.ImageResources.GetString(6848);
             // 
-            // stopButton
+            // optionsButton
             // 
-            resources.ApplyResources(this.stopButton, StringResources.ImageResources.GetString(6878));
-            this.stopButton.Name = StringResources.ImageResources.GetString(6908);
-            this.stopButton.UseVisualStyleBackColor = true;
-            this.stopButton.Click += new System.EventHandler(this.SaveOptions);
+            resources.ApplyResources(this.optionsButton, StringResources.ImageResources.GetString(6878));
+            this.optionsButton.Name = StringResources.ImageResources.GetString(6908);
+            this.optionsButton.UseVisualStyleBackColor = true;
+            this.optionsButton.Click += new System.EventHandler(this.ShowOptionsDialog);
+            // 
+            // removeButton
+            // 
+            resources.ApplyResources(this.removeButton, StringResources.ImageResources.GetString(6938));
+            this.removeButton.Name = StringResources.ImageResources.GetString(6966);
+            this.removeButton.UseVisualStyleBackColor = true;
+            this.removeButton.Click += new System.EventHandler(this.RemoveSelectedItems);
+            // 
+            // addFilesButton
+            // 
+            this.addFilesButton.ForeColor = System.Drawing.SystemColors.ControlText;
+            resources.ApplyResources(this.addFilesButton, StringResources.ImageResources.GetString(6994));
+            this.addFilesButton.Name = StringResources.ImageResources.GetString(7026);
+            this.addFilesButton.UseVisualStyleBackColor = true;
+            this.addFilesButton.Click += new System.EventHandler(this.OnAddFilesClicked);
             // 
             // convertButton
             // 
-            resources.ApplyResources(this.convertButton, StringResources.ImageResources.GetString(6938));
-            this.convertButton.Name = StringResources.ImageResources.GetString(6966);
+            resources.ApplyResources(this.convertButton, StringResources.ImageResources.GetString(7058));
+            this.convertButton.Name = StringResources.ImageResources.GetString(7088);
             this.convertButton.UseVisualStyleBackColor = true;
-            this.convertButton.Click += new System.EventHandler(this.OnSelectionChanged);
-            // 
-            // clearButton
-            // 
-            this.clearButton.ForeColor = System.Drawing.SystemColors.ControlText;
-            resources.ApplyResources(this.clearButton, StringResources.ImageResources.GetString(6994));
-            this.clearButton.Name = StringResources.ImageResources.GetString(7026);
-            this.clearButton.UseVisualStyleBackColor = true;
-            this.clearButton.Click += new System.EventHandler(this.OnAddFilesClicked);
-            // 
-            // browseButton2
-            // 
-            resources.ApplyResources(this.browseButton2, StringResources.ImageResources.GetString(7058));
-            this.browseButton2.Name = StringResources.ImageResources.GetString(7088);
-            this.browseButton2.UseVisualStyleBackColor = true;
-            this.browseButton2.Click += new System.EventHandler(this.OnConvertClick);
+            this.convertButton.Click += new System.EventHandler(this.OnConvertClick);
             // 
             // folderPathBox
             // 
@@ -306,19 +306,19 @@ namespace FreeVideoToApp
             this.folderPathBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.HandleKeyUp);
             this.folderPathBox.Leave += new System.EventHandler(this.ValidateOutputFolder);
             // 
-            // exitButton
+            // tagsButton
             // 
-            resources.ApplyResources(this.exitButton, StringResources.ImageResources.GetString(7190));
-            this.exitButton.Name = StringResources.ImageResources.GetString(7214);
-            this.exitButton.UseVisualStyleBackColor = true;
-            this.exitButton.Click += new System.EventHandler(this.ShowConversionDialog);
+            resources.ApplyResources(this.tagsButton, StringResources.ImageResources.GetString(7190));
+            this.tagsButton.Name = StringResources.ImageResources.GetString(7214);
+            this.tagsButton.UseVisualStyleBackColor = true;
+            this.tagsButton.Click += new System.EventHandler(this.ShowTagsDialog);
             // 
-            // optionsButton
+            // nameFormatButton
             // 
-            resources.ApplyResources(this.optionsButton, StringResources.ImageResources.GetString(7238));
-            this.optionsButton.Name = StringResources.ImageResources.GetString(7274);
-            this.optionsButton.UseVisualStyleBackColor = true;
-            this.optionsButton.Click += new System.EventHandler(this.ConfigureExtension);
+            resources.ApplyResources(this.nameFormatButton, StringResources.ImageResources.GetString(7238));
+            this.nameFormatButton.Name = StringResources.ImageResources.GetString(7274);
+            this.nameFormatButton.UseVisualStyleBackColor = true;
+            this.nameFormatButton.Click += new System.EventHandler(this.ShowNameFormatDialog);
             // 
             // hintLabel
             // 
@@ -354,7 +354,7 @@ namespace FreeVideoToApp
             this.fileListView.Name = StringResources.ImageResources.GetString(7470);
             this.fileListView.UseCompatibleStateImageBehavior = false;
             this.fileListView.View = System.Windows.Forms.View.Details;
-            this.fileListView.SelectedIndexChanged += new System.EventHandler(this.OnStopPlayback);
+            this.fileListView.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             this.fileListView.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnFilesDropped);
             this.fileListView.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnDragEnterCopy);
             this.fileListView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.EnsureSelectionOnMouse);
@@ -368,23 +368,23 @@ namespace FreeVideoToApp
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             resources.ApplyResources(this, StringResources.ImageResources.GetString(7524));
             this.Controls.Add(this.captionLabel);
-            this.Controls.Add(this.browseButton);
+            this.Controls.Add(this.presetSettingsButton);
             this.Controls.Add(this.presetCombo);
-            this.Controls.Add(this.moveDownButton);
             this.Controls.Add(this.moveUpButton);
+            this.Controls.Add(this.moveDownButton);
             this.Controls.Add(this.categoryCombo);
             this.Controls.Add(this.versionLabel);
             this.Controls.Add(this.titleLabel);
-            this.Controls.Add(this.stopButton);
-            this.Controls.Add(this.fileListView);
-            this.Controls.Add(this.convertButton);
-            this.Controls.Add(this.clearButton);
-            this.Controls.Add(this.browseButton2);
-            this.Controls.Add(this.folderPathBox);
-            this.Controls.Add(this.exitButton);
-            this.Controls.Add(this.cancelButton);
-            this.Controls.Add(this.cancelButton2);
             this.Controls.Add(this.optionsButton);
+            this.Controls.Add(this.fileListView);
+            this.Controls.Add(this.removeButton);
+            this.Controls.Add(this.addFilesButton);
+            this.Controls.Add(this.convertButton);
+            this.Controls.Add(this.folderPathBox);
+            this.Controls.Add(this.tagsButton);
+            this.Controls.Add(this.browseButton);
+            this.Controls.Add(this.openFolderButton);
+            this.Controls.Add(this.nameFormatButton);
             this.Controls.Add(this.hintLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;

@@ -85,7 +85,7 @@ namespace FreeVideoToApp
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool HasTaggableFiles()
+        private bool HasNoTaggableFiles()
         {
             bool taggable = false;
             foreach (ListViewItem item in fileListView.Items)

@@ -99,7 +99,7 @@ namespace FreeVideoToApp
 			this.UpdateButtonStates();
 		}
 
-		private void OnSelectionChanged( object sender, EventArgs e )
+		private void RemoveSelectedItems( object sender, EventArgs e )
 		{
 			this.fileListView.Invalidate();
 
@@ -142,7 +142,7 @@ namespace FreeVideoToApp
 			this.appExtender.DoAction( Defs.ACT.ItemsChanged.ToString(), this, null, null );
 		}
 
-		private void OnStopPlayback( object sender, EventArgs e )
+		private void OnListSelectionChanged( object sender, EventArgs e )
 		{
 			this.loadTimer.Stop();
 			this.loadTimer.Start();
@@ -168,7 +168,7 @@ namespace FreeVideoToApp
 			}
 		}
 
-		private void OnPlayerReset( object sender, EventArgs e )
+		private void ClearList( object sender, EventArgs e )
 		{
 			this.fileListView.Items.Clear();
 			this.dropTarget.Refresh();
@@ -206,7 +206,7 @@ namespace FreeVideoToApp
 			string strFilePath = null;
 			if( this.loadFileDialog.ShowDialog( this ) == DialogResult.OK )
 			{
-				this.OnPlayerReset( sender, e );
+				this.ClearList( sender, e );
 
 				sb = new StringBuilder();
 				textReader = new StreamReader( this.loadFileDialog.FileName );

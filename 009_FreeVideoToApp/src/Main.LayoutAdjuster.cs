@@ -162,8 +162,8 @@ namespace FreeVideoToApp
                 }
 
                 Main main = (Main) mainForm;
-                SetHeight(main.browseButton,
-                    GetTop(main.categoryCombo) + GetHeight(main.categoryCombo) - GetTop(main.browseButton) + 1);
+                SetHeight(main.presetSettingsButton,
+                    GetTop(main.categoryCombo) + GetHeight(main.categoryCombo) - GetTop(main.presetSettingsButton) + 1);
                 main.presetCombo.PreciseHeight = 34;
             }
 

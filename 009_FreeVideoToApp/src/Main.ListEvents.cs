@@ -121,7 +121,7 @@ namespace FreeVideoToApp
       fileListView.EndUpdate();
       UpdateSelectedIndex();
     }
-    private void MoveSelectedItem(object sender, EventArgs e)
+    private void MoveSelectedItemDown(object sender, EventArgs e)
     {
       int lastItemIndex, selectedItemIndex, i;
       ListViewItem listItem;

@@ -49,7 +49,7 @@ namespace FreeVideoToApp
             UpdateSelectedIndex();
 		}
 
-		private void ShowConversionDialog( object sender, EventArgs e )
+		private void ShowTagsDialog( object sender, EventArgs e )
 		{
             IList<ConversionItem> new_items = BuildConversionItems( true );
 
@@ -87,7 +87,7 @@ namespace FreeVideoToApp
 			OpenLink( strUrl.ToString() );
 		}
 
-        private void SaveOptions( object sender, EventArgs e )
+        private void ShowOptionsDialog( object sender, EventArgs e )
 		{
 			if ( LocalizableForm.Log.IsDebugEnabled )
 				LocalizableForm.Log.Debug( StringResources.ImageResources.WYj6UUacr( 4152 ) );
@@ -136,7 +136,7 @@ namespace FreeVideoToApp
 		{
 		}
 
-		private void ConfigureExtension( object sender, EventArgs e )
+		private void ShowNameFormatDialog( object sender, EventArgs e )
 		{
             GetNameFormatForm().Extension = GetPresetExtension();
 			GetNameFormatForm().ShowDialog( this );
@@ -180,7 +180,7 @@ namespace FreeVideoToApp
 			}
 		}
 
-		private void OnFormClosing2( object sender, System.ComponentModel.CancelEventArgs e )
+		private void OnListMenuOpening( object sender, System.ComponentModel.CancelEventArgs e )
 		{
 		}
 

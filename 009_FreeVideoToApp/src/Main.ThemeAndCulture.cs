@@ -98,11 +98,11 @@ namespace FreeVideoToApp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateButtonStates()
         {
-            convertButton.Enabled = fileListView.SelectedIndices.Count > 0;
+            removeButton.Enabled = fileListView.SelectedIndices.Count > 0;
 
             if (appExtender is AlnoZa.AppFxApi.DummyExtender)
             {
-                exitButton.Enabled = convertButton.Enabled;
+                tagsButton.Enabled = removeButton.Enabled;
             }
             else
             {
@@ -113,26 +113,26 @@ namespace FreeVideoToApp
                 appExtender.DoAction(AlnoZa.AppFxApi.Defs.ACT.CheckButtonsState.ToString(), null, null, null);
             }
 
-            browseButton2.Enabled = fileListView.Items.Count > 0;
+            convertButton.Enabled = fileListView.Items.Count > 0;
 
-            moveUpButton.Enabled = fileListView.Items.Count > 1 && fileListView.SelectedItems.Count == 1;
-            moveDownButton.Enabled = moveUpButton.Enabled;
-
-            moveUpButton.Enabled = fileListView.SelectedIndices.Count != 0 && fileListView.Items.Count > 1;
-            foreach (int index in fileListView.SelectedIndices)
-            {
-                if (index == fileListView.Items.Count - 1)
-                {
-                    moveUpButton.Enabled = false;
-                }
-            }
+            moveDownButton.Enabled = fileListView.Items.Count > 1 && fileListView.SelectedItems.Count == 1;
+            moveUpButton.Enabled = moveDownButton.Enabled;
 
             moveDownButton.Enabled = fileListView.SelectedIndices.Count != 0 && fileListView.Items.Count > 1;
             foreach (int index in fileListView.SelectedIndices)
             {
-                if (index == 0)
+                if (index == fileListView.Items.Count - 1)
                 {
                     moveDownButton.Enabled = false;
+                }
+            }
+
+            moveUpButton.Enabled = fileListView.SelectedIndices.Count != 0 && fileListView.Items.Count > 1;
+            foreach (int index in fileListView.SelectedIndices)
+            {
+                if (index == 0)
+                {
+                    moveUpButton.Enabled = false;
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace FreeVideoToApp
 
             if (fileListView.Items.Count > 0)
             {
-                OnStopPlayback(fileListView, new System.EventArgs());
+                OnListSelectionChanged(fileListView, new System.EventArgs());
             }
         }
 
