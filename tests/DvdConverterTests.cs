@@ -271,7 +271,7 @@ namespace Tests
                     ((Button)Get(form, "buttonOk")).PerformClick();
                     return true;
                 }))
-                    ((Button)Get(main, "startButton")).PerformClick();
+                    ((Button)Get(main, "playlistButton")).PerformClick();
                 DownloadingInfo playlist = (DownloadingInfo)list.Items[0].Tag;
                 Assert.Equal(new[] { true, false, true }, playlist.childs.Select(c => c.IsChecked));
                 Assert.Equal("00:00:02", list.Items[0].SubItems[2].Text);
@@ -296,7 +296,7 @@ namespace Tests
                         ((Button)Get(form, button)).PerformClick();
                         return true;
                     }))
-                        ((Button)Get(main, "startButton")).PerformClick();
+                        ((Button)Get(main, "playlistButton")).PerformClick();
                     Assert.True(main.Enabled);
                 }
                 Assert.Equal(new[] { true, false, true }, ((DownloadingInfo)List(main).Items[0].Tag).childs.Select(c => c.IsChecked));
@@ -310,7 +310,7 @@ namespace Tests
             {
                 Paste(main, site.Video("alpha"), site.Video("beta"), site.Video("clip"), site.Video("trip_one"), site.Video("tour_a"));
                 Assert.Equal(5, List(main).Items.Count);
-                ((ToolStripMenuItem)Get(main, "deselectMenuItem")).PerformClick();
+                ((ToolStripMenuItem)Get(main, "clearMenuItem")).PerformClick();
                 Assert.Empty(List(main).Items);
             }
         }
@@ -356,11 +356,11 @@ namespace Tests
                 ListView list = List(main);
                 list.SelectedItems.Clear();
                 list.Items[2].Selected = true;
-                ((Button)Get(main, "mergeButton")).PerformClick();
+                ((Button)Get(main, "moveUpButton")).PerformClick();
                 Assert.Equal(new[] { "alpha", "trip_one", "beta" }, Column(list, 0));
                 list.SelectedItems.Clear();
                 list.Items[0].Selected = true;
-                ((Button)Get(main, "splitButton")).PerformClick();
+                ((Button)Get(main, "moveDownButton")).PerformClick();
                 Assert.Equal(new[] { "trip_one", "alpha", "beta" }, Column(list, 0));
 
                 list.SelectedItems.Clear();
@@ -371,10 +371,10 @@ namespace Tests
                 Assert.EndsWith("beta", Clipboard.GetText());
                 Call(main, "CopySelectedUrls", main, EventArgs.Empty);
                 Assert.StartsWith(site.Video("trip_one"), Clipboard.GetText());
-                ((Button)Get(main, "previewButton")).PerformClick();
+                ((Button)Get(main, "removeButton")).PerformClick();
                 Assert.Equal(new[] { "alpha" }, Column(list, 0));
 
-                Call(main, "RemoveSelectedItems3", main, EventArgs.Empty);
+                Call(main, "ClearList", main, EventArgs.Empty);
                 Assert.Empty(list.Items);
             }
         }

@@ -98,7 +98,7 @@ namespace FreeYouTubeToDVDConverter
             DefaultOutputFolder = propsProvider.GetString(StringTable.StringLookup.fh(2466));
         }
 
-        private void HandleListChanged(object sender, EventArgs e)
+        private void PasteAndConvert(object sender, EventArgs e)
         {
             AddLinksFromInput(sender, e);
             if (videoListView.Items.Count == 0)
@@ -108,7 +108,7 @@ namespace FreeYouTubeToDVDConverter
             RunDownloadQueue(sender, e);
         }
 
-        private void CheckSelectedItems(object sender, EventArgs e)
+        private void CheckAllItems(object sender, EventArgs e)
         {
             if (!videoListView.CheckBoxes)
             {
@@ -121,7 +121,7 @@ namespace FreeYouTubeToDVDConverter
             }
         }
 
-        private void RemoveSelectedItems3(object sender, EventArgs e)
+        private void ClearList(object sender, EventArgs e)
         {
             videoListView.BeginUpdate();
             foreach (ListViewItem item in new System.Collections.ArrayList(videoListView.Items))

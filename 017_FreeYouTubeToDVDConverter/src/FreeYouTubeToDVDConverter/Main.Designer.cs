@@ -11,10 +11,10 @@ namespace FreeYouTubeToDVDConverter
         private Panel toolPanel;
         private Button pasteButton;
         private Button openListButton;
-        private Button previewButton;
-        private Button mergeButton;
-        private Button splitButton;
-        private Button startButton;
+        private Button removeButton;
+        private Button moveUpButton;
+        private Button moveDownButton;
+        private Button playlistButton;
         private Button optionsButton;
         private Button stopButton;
         private StyleListView videoListView;
@@ -36,16 +36,16 @@ namespace FreeYouTubeToDVDConverter
         private Button convertButton;
         private ContextMenuStrip listContextMenu;
         private ToolStripMenuItem pasteMenuItem;
-        private ToolStripMenuItem openMenuItem;
+        private ToolStripMenuItem pasteAndConvertMenuItem;
         private ToolStripMenuItem openListMenuItem;
-        private ToolStripMenuItem moveUpMenuItem2;
+        private ToolStripMenuItem removeMenuItem;
         private ToolStripMenuItem copyMenuItem;
         private ToolStripMenuItem copyUrlMenuItem;
-        private ToolStripMenuItem renameMenuItem;
-        private ToolStripMenuItem editMenuItem;
-        private ToolStripMenuItem moveUpMenuItem;
-        private ToolStripMenuItem deselectMenuItem;
-        private ToolStripMenuItem moveDownMenuItem;
+        private ToolStripMenuItem openLinkMenuItem;
+        private ToolStripMenuItem playlistMenuItem;
+        private ToolStripMenuItem checkAllMenuItem;
+        private ToolStripMenuItem clearMenuItem;
+        private ToolStripMenuItem saveListMenuItem;
         private ToolTip sizeToolTip;
         private Timer refreshTimer;
 
@@ -70,23 +70,23 @@ namespace FreeYouTubeToDVDConverter
 
             pasteButton = NewButton("pasteButton", "Paste links", 8, 6, 90);
             openListButton = NewButton("openListButton", "Open list...", 102, 6, 90);
-            previewButton = NewButton("previewButton", "Remove", 196, 6, 80);
-            mergeButton = NewButton("mergeButton", "Up", 280, 6, 60);
-            splitButton = NewButton("splitButton", "Down", 344, 6, 60);
-            startButton = NewButton("startButton", "Playlist...", 408, 6, 80);
+            removeButton = NewButton("removeButton", "Remove", 196, 6, 80);
+            moveUpButton = NewButton("moveUpButton", "Up", 280, 6, 60);
+            moveDownButton = NewButton("moveDownButton", "Down", 344, 6, 60);
+            playlistButton = NewButton("playlistButton", "Playlist...", 408, 6, 80);
             optionsButton = NewButton("optionsButton", "Options...", 492, 6, 80);
             stopButton = NewButton("stopButton", "Stop", 576, 6, 70);
             stopButton.Visible = false;
             pasteButton.Click += AddLinksFromInput;
             openListButton.Click += AddFilesFromDialog;
-            previewButton.Click += RemoveSelectedItems2;
-            mergeButton.Click += RemoveSelectedItems;
-            splitButton.Click += MoveSelectedItemsDown;
-            startButton.Click += ShowSelectedPlaylistInfo;
+            removeButton.Click += RemoveSelectedItems;
+            moveUpButton.Click += MoveSelectedItemsUp;
+            moveDownButton.Click += MoveSelectedItemsDown;
+            playlistButton.Click += ShowSelectedPlaylistInfo;
             optionsButton.Click += LoadSettingsAndShowOptions;
             stopButton.Click += CancelDownloads;
             toolPanel = new Panel { Name = "toolPanel", Dock = DockStyle.Top, Height = 40 };
-            toolPanel.Controls.AddRange(new Control[] { pasteButton, openListButton, previewButton, mergeButton, splitButton, startButton, optionsButton, stopButton });
+            toolPanel.Controls.AddRange(new Control[] { pasteButton, openListButton, removeButton, moveUpButton, moveDownButton, playlistButton, optionsButton, stopButton });
 
             titleColumn = new ColumnHeader { Text = "Title", Width = 440 };
             typeColumn = new ColumnHeader { Text = "Type", Width = 120 };
@@ -129,18 +129,18 @@ namespace FreeYouTubeToDVDConverter
             optionsPanel.Controls.AddRange(new Control[] { presetComboBox, outputFolderLabel, OutputFolderBox, browseButton, openFolderButton, sizeIndicatorLeft, warningIcon, sizeLabel, convertButton });
 
             pasteMenuItem = NewMenuItem("pasteMenuItem", "Paste links", AddLinksFromInput);
-            openMenuItem = NewMenuItem("openMenuItem", "Paste links and convert", HandleListChanged);
+            pasteAndConvertMenuItem = NewMenuItem("pasteAndConvertMenuItem", "Paste links and convert", PasteAndConvert);
             openListMenuItem = NewMenuItem("openListMenuItem", "Open a list of links...", AddFilesFromDialog);
-            moveUpMenuItem2 = NewMenuItem("moveUpMenuItem2", "Remove", RemoveSelectedItems2);
+            removeMenuItem = NewMenuItem("removeMenuItem", "Remove", RemoveSelectedItems);
             copyMenuItem = NewMenuItem("copyMenuItem", "Copy titles", CopyAllItemsToClipboard);
             copyUrlMenuItem = NewMenuItem("copyUrlMenuItem", "Copy links", CopySelectedUrls);
-            renameMenuItem = NewMenuItem("renameMenuItem", "Open link", OpenSelectedUrl);
-            editMenuItem = NewMenuItem("editMenuItem", "Playlist videos...", ShowSelectedPlaylistInfo);
-            moveUpMenuItem = NewMenuItem("moveUpMenuItem", "Check all", CheckSelectedItems);
-            deselectMenuItem = NewMenuItem("deselectMenuItem", "Clear the list", RemoveSelectedItems3);
-            moveDownMenuItem = NewMenuItem("moveDownMenuItem", "Save the list of links...", SaveUrlListOnClick);
+            openLinkMenuItem = NewMenuItem("openLinkMenuItem", "Open link", OpenSelectedUrl);
+            playlistMenuItem = NewMenuItem("playlistMenuItem", "Playlist videos...", ShowSelectedPlaylistInfo);
+            checkAllMenuItem = NewMenuItem("checkAllMenuItem", "Check all", CheckAllItems);
+            clearMenuItem = NewMenuItem("clearMenuItem", "Clear the list", ClearList);
+            saveListMenuItem = NewMenuItem("saveListMenuItem", "Save the list of links...", SaveUrlListOnClick);
             listContextMenu = new ContextMenuStrip(components) { Name = "listContextMenu" };
-            listContextMenu.Items.AddRange(new ToolStripItem[] { pasteMenuItem, openMenuItem, openListMenuItem, new ToolStripSeparator(), moveUpMenuItem2, copyMenuItem, copyUrlMenuItem, renameMenuItem, editMenuItem, new ToolStripSeparator(), moveUpMenuItem, deselectMenuItem, moveDownMenuItem });
+            listContextMenu.Items.AddRange(new ToolStripItem[] { pasteMenuItem, pasteAndConvertMenuItem, openListMenuItem, new ToolStripSeparator(), removeMenuItem, copyMenuItem, copyUrlMenuItem, openLinkMenuItem, playlistMenuItem, new ToolStripSeparator(), checkAllMenuItem, clearMenuItem, saveListMenuItem });
             listContextMenu.Opening += ContextMenuOpening;
 
             Name = "Main";

@@ -110,7 +110,7 @@ namespace FreeYouTubeToDVDConverter
             {
             }
             pasteMenuItem.Enabled = pasteButton.Enabled;
-            openMenuItem.Enabled = pasteButton.Enabled;
+            pasteAndConvertMenuItem.Enabled = pasteButton.Enabled;
         }
 
         /// <summary>The proxy setter: the proxy of the options when it is on, else none.</summary>

@@ -210,7 +210,7 @@ namespace FreeYouTubeToDVDConverter
             }
         }
 
-        private void RemoveSelectedItems2(object sender, EventArgs e)
+        private void RemoveSelectedItems(object sender, EventArgs e)
         {
             videoListView.BeginUpdate();
             foreach (ListViewItem item in videoListView.SelectedItems)

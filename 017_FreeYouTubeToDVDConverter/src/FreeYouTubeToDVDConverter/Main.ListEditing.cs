@@ -54,13 +54,13 @@ namespace FreeYouTubeToDVDConverter
 
         private void ContextMenuOpening(object sender, CancelEventArgs e)
         {
-            moveUpMenuItem2.Enabled = videoListView.SelectedIndices.Count != 0;
+            removeMenuItem.Enabled = videoListView.SelectedIndices.Count != 0;
             copyMenuItem.Enabled = videoListView.SelectedIndices.Count != 0;
             copyUrlMenuItem.Enabled = videoListView.SelectedIndices.Count != 0;
-            moveUpMenuItem.Enabled = videoListView.Items.Count != 0;
-            renameMenuItem.Enabled = videoListView.SelectedIndices.Count == 1;
-            editMenuItem.Enabled = videoListView.SelectedIndices.Count == 1;
-            moveDownMenuItem.Enabled = videoListView.Items.Count != 0;
+            checkAllMenuItem.Enabled = videoListView.Items.Count != 0;
+            openLinkMenuItem.Enabled = videoListView.SelectedIndices.Count == 1;
+            playlistMenuItem.Enabled = videoListView.SelectedIndices.Count == 1;
+            saveListMenuItem.Enabled = videoListView.Items.Count != 0;
         }
 
         private void TryAutoPasteUrl()
@@ -69,7 +69,7 @@ namespace FreeYouTubeToDVDConverter
             {
                 pasteButton.Enabled = Clipboard.ContainsText();
                 pasteMenuItem.Enabled = pasteButton.Enabled;
-                openMenuItem.Enabled = pasteButton.Enabled;
+                pasteAndConvertMenuItem.Enabled = pasteButton.Enabled;
             }
             catch (Exception)
             {
@@ -144,7 +144,7 @@ namespace FreeYouTubeToDVDConverter
             videoListView.EndUpdate();
         }
 
-        private void RemoveSelectedItems(object sender, EventArgs e)
+        private void MoveSelectedItemsUp(object sender, EventArgs e)
         {
             if (videoListView.SelectedIndices.Count != 0 && videoListView.SelectedIndices[0] < 1)
             {

@@ -73,30 +73,30 @@ namespace FreeYouTubeToDVDConverter
 				videoListView.Items[itemsCount - 1].Selected = true;
 			if(itemsCount == 0)
 				listViewPanel.Visible = true;
-			moveUpMenuItem.Enabled = (itemsCount != 0);
-			deselectMenuItem.Enabled = (itemsCount != 0);
-			moveDownMenuItem.Enabled = (itemsCount != 0);
+			checkAllMenuItem.Enabled = (itemsCount != 0);
+			clearMenuItem.Enabled = (itemsCount != 0);
+			saveListMenuItem.Enabled = (itemsCount != 0);
 			videoListView.Focus();
 		}
 
 		private void UpdateButtonStates(object sender, EventArgs e)
 		{
 			int selectedCount = videoListView.SelectedIndices.Count;
-			previewButton.Enabled = (selectedCount != 0);
+			removeButton.Enabled = (selectedCount != 0);
 			copyUrlMenuItem.Enabled = (selectedCount != 0);
-			moveUpMenuItem2.Enabled = (selectedCount != 0);
+			removeMenuItem.Enabled = (selectedCount != 0);
 			copyMenuItem.Enabled = (selectedCount != 0);
-			editMenuItem.Enabled = (selectedCount == 1);
-			mergeButton.Enabled = (selectedCount != 0 && videoListView.Items.Count > 1);
-			splitButton.Enabled = (selectedCount != 0 && videoListView.Items.Count > 1);
+			playlistMenuItem.Enabled = (selectedCount == 1);
+			moveUpButton.Enabled = (selectedCount != 0 && videoListView.Items.Count > 1);
+			moveDownButton.Enabled = (selectedCount != 0 && videoListView.Items.Count > 1);
 			if(selectedCount != 1)
 			{
-				startButton.Enabled = false;
+				playlistButton.Enabled = false;
 				return;
 			}
 			DownloadingInfo _downloadingInfo = (DownloadingInfo)videoListView.SelectedItems[0].Tag;
 			if(_downloadingInfo != null)
-				startButton.Enabled = _downloadingInfo.IsPlaylist;
+				playlistButton.Enabled = _downloadingInfo.IsPlaylist;
 		}
 
 		private void ShowMenuOnRightClick(object sender, MouseEventArgs e)
