@@ -267,7 +267,7 @@ namespace Tests
                 {
                     if (!(form is FreeYouTubeToDVDConverter.YouTubePlaylistForm))
                         return false;
-                    ((ListView)Get(form, "videosList2")).Items[1].Checked = false;
+                    ((ListView)Get(form, "videosList")).Items[1].Checked = false;
                     ((Button)Get(form, "buttonOk")).PerformClick();
                     return true;
                 }))
@@ -292,7 +292,7 @@ namespace Tests
                     {
                         if (!(form is FreeYouTubeToDVDConverter.YouTubePlaylistForm))
                             return false;
-                        ((ListView)Get(form, "videosList2")).Items[1].Checked = button == "buttonCancel";
+                        ((ListView)Get(form, "videosList")).Items[1].Checked = button == "buttonCancel";
                         ((Button)Get(form, button)).PerformClick();
                         return true;
                     }))

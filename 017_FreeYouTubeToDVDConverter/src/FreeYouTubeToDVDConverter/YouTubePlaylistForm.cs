@@ -29,7 +29,7 @@ namespace FreeYouTubeToDVDConverter
 		private ToolStripMenuItem menuItemOpenUrl;
 		private ToolStripMenuItem menuItemSelectAll;
 		private ToolStripMenuItem menuItemSelectNone;
-		private StyleListView videosList2;
+		private StyleListView videosList;
 		private ColumnHeader columnHeaderTitle;
 		private ColumnHeader columnHeaderDuration;
 		private ToolStripMenuItem menuItemRename;
@@ -37,22 +37,22 @@ namespace FreeYouTubeToDVDConverter
 		public YouTubePlaylistForm()
 		{
 			this.InitializeComponent();
-			this.videosList2.AfterLabelEdit += new LabelEditEventHandler(this.videosList2_AfterLabelEdit);
+			this.videosList.AfterLabelEdit += new LabelEditEventHandler(this.videosList_AfterLabelEdit);
 		}
 		
 		private void menuItemRename_Click(object sender, EventArgs e)
 		{
-			if (this.videosList2.SelectedItems.Count != 1)
+			if (this.videosList.SelectedItems.Count != 1)
 			{
 				return;
 			}
-			this.videosList2.LabelEdit = true;
-			this.videosList2.SelectedItems[0].BeginEdit();
+			this.videosList.LabelEdit = true;
+			this.videosList.SelectedItems[0].BeginEdit();
 		}
 		
-		private void videosList2_AfterLabelEdit(object sender, LabelEditEventArgs e)
+		private void videosList_AfterLabelEdit(object sender, LabelEditEventArgs e)
 		{
-			this.videosList2.LabelEdit = false;
+			this.videosList.LabelEdit = false;
 			if (string.IsNullOrEmpty(e.Label))
 			{
 				e.CancelEdit = true;
@@ -94,7 +94,7 @@ namespace FreeYouTubeToDVDConverter
 				StringTable.StringLookup.fh(9286),
 				CommonData.Of,
 				StringTable.StringLookup.fh(9292),
-				this.videosList2.Items.Count.ToString(),
+				this.videosList.Items.Count.ToString(),
 				StringTable.StringLookup.fh(9298),
 				CommonData.Videos
 			});
@@ -105,43 +105,43 @@ namespace FreeYouTubeToDVDConverter
 		{
 			this.Text = info.Title;
 			this.info = info;
-			this.videosList2.Items.Clear();
+			this.videosList.Items.Clear();
 			if (!info.IsPlaylist)
 			{
 				return;
 			}
 			this.supportAutoPlAdd = true;
-			this.videosList2.BeginUpdate();
+			this.videosList.BeginUpdate();
 			foreach (DownloadingInfo child in info.childs)
 			{
-				ListViewItem item = this.videosList2.Items.Add(child.Title);
+				ListViewItem item = this.videosList.Items.Add(child.Title);
 				item.Checked = child.IsChecked;
 				item.SubItems.Add(TimeSpan.FromSeconds(child.Duration).ToString());
 			}
 			this.supportAutoPlAdd = false;
-			this.videosList2.EndUpdate();
+			this.videosList.EndUpdate();
 			this.updateStatus();
-			this.videosList2_Click(this, null);
+			this.videosList_Click(this, null);
 			this.ShowDialog();
 		}
 		
-		private void videosList2_Click(object sender, EventArgs e)
+		private void videosList_Click(object sender, EventArgs e)
 		{
 			try
 			{
 				this.selectedVideosCount = 0;
-				for (int index = 0; index < this.videosList2.Items.Count; index++)
+				for (int index = 0; index < this.videosList.Items.Count; index++)
 				{
-					if (this.videosList2.Items[index].Checked)
+					if (this.videosList.Items[index].Checked)
 					{
 						this.checkSelect.Enabled = true;
 						this.selectedVideosCount++;
 					}
 				}
 				this.supportAutoPlAdd = true;
-				this.checkSelect.Checked = this.videosList2.Items.Count == this.selectedVideosCount;
+				this.checkSelect.Checked = this.videosList.Items.Count == this.selectedVideosCount;
 				this.supportAutoPlAdd = false;
-				if (this.videosList2.Items.Count == 0)
+				if (this.videosList.Items.Count == 0)
 				{
 					this.checkSelect.Checked = false;
 					this.checkSelect.Enabled = false;
@@ -160,13 +160,13 @@ namespace FreeYouTubeToDVDConverter
 			{
 				return;
 			}
-			for (int index = 0; index < this.videosList2.Items.Count; index++)
+			for (int index = 0; index < this.videosList.Items.Count; index++)
 			{
-				this.videosList2.Items[index].Checked = this.checkSelect.Checked;
+				this.videosList.Items[index].Checked = this.checkSelect.Checked;
 			}
 			if (this.checkSelect.Checked)
 			{
-				this.selectedVideosCount = this.videosList2.Items.Count;
+				this.selectedVideosCount = this.videosList.Items.Count;
 			}
 			else
 			{
@@ -177,9 +177,9 @@ namespace FreeYouTubeToDVDConverter
 		
 		private void buttonOk_Click(object sender, EventArgs e)
 		{
-			for (int num = 0; num < this.videosList2.Items.Count; num++)
+			for (int num = 0; num < this.videosList.Items.Count; num++)
 			{
-				bool flag = this.videosList2.Items[num].Checked;
+				bool flag = this.videosList.Items[num].Checked;
 				this.info.childs[num].IsChecked = flag;
 			}
 			this.DialogResult = DialogResult.OK;
@@ -198,24 +198,24 @@ namespace FreeYouTubeToDVDConverter
 			}
 		}
 		
-		private void videosList2_SelectedIndexChanged(object sender, EventArgs e)
+		private void videosList_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			this.menuItemCopyTitles.Enabled = this.videosList2.SelectedIndices.Count != 0;
-			this.menuItemCopyUrls.Enabled = this.videosList2.SelectedIndices.Count != 0;
-			this.menuItemOpenUrl.Enabled = this.videosList2.SelectedIndices.Count == 1;
-			this.menuItemRename.Enabled = this.videosList2.SelectedIndices.Count == 1;
+			this.menuItemCopyTitles.Enabled = this.videosList.SelectedIndices.Count != 0;
+			this.menuItemCopyUrls.Enabled = this.videosList.SelectedIndices.Count != 0;
+			this.menuItemOpenUrl.Enabled = this.videosList.SelectedIndices.Count == 1;
+			this.menuItemRename.Enabled = this.videosList.SelectedIndices.Count == 1;
 		}
 		
 		private void menuItemCopyTitles_Click(object sender, EventArgs e)
 		{
-			if (this.videosList2.SelectedIndices.Count == 0)
+			if (this.videosList.SelectedIndices.Count == 0)
 			{
 				return;
 			}
 			try
 			{
 				string text = "";
-				foreach (ListViewItem item in this.videosList2.SelectedItems)
+				foreach (ListViewItem item in this.videosList.SelectedItems)
 				{
 					if (!string.IsNullOrEmpty(text))
 					{
@@ -232,14 +232,14 @@ namespace FreeYouTubeToDVDConverter
 		
 		private void menuItemCopyUrls_Click(object sender, EventArgs e)
 		{
-			if (this.videosList2.SelectedIndices.Count == 0)
+			if (this.videosList.SelectedIndices.Count == 0)
 			{
 				return;
 			}
 			try
 			{
 				string text = "";
-				foreach (int index in this.videosList2.SelectedIndices)
+				foreach (int index in this.videosList.SelectedIndices)
 				{
 					if (!string.IsNullOrEmpty(text))
 					{
@@ -256,28 +256,28 @@ namespace FreeYouTubeToDVDConverter
 		
 		private void menuItemOpenUrl_Click(object sender, EventArgs e)
 		{
-			if (this.videosList2.SelectedIndices.Count != 1)
+			if (this.videosList.SelectedIndices.Count != 1)
 			{
 				return;
 			}
-			YouTubeFunctions.ShowURL(this.info.childs[this.videosList2.SelectedIndices[0]].URL);
+			YouTubeFunctions.ShowURL(this.info.childs[this.videosList.SelectedIndices[0]].URL);
 		}
 		
 		private void menuItemSelectAll_Click(object sender, EventArgs e)
 		{
-			for (int index = 0; index < this.videosList2.Items.Count; index++)
+			for (int index = 0; index < this.videosList.Items.Count; index++)
 			{
-				this.videosList2.Items[index].Checked = true;
+				this.videosList.Items[index].Checked = true;
 			}
 			this.checkSelect.Checked = true;
-			this.selectedVideosCount = this.videosList2.Items.Count;
+			this.selectedVideosCount = this.videosList.Items.Count;
 		}
 		
 		private void menuItemSelectNone_Click(object sender, EventArgs e)
 		{
-			for (int num = 0; num < this.videosList2.Items.Count; num++)
+			for (int num = 0; num < this.videosList.Items.Count; num++)
 			{
-				this.videosList2.Items[num].Checked = false;
+				this.videosList.Items[num].Checked = false;
 			}
 			this.checkSelect.Checked = false;
 			this.selectedVideosCount = 0;
@@ -286,14 +286,14 @@ namespace FreeYouTubeToDVDConverter
 		private void contextMenu_Opening(object sender, CancelEventArgs e)
 		{
 			int checkedCount = 0;
-			for (int index = 0; index < this.videosList2.Items.Count; index++)
+			for (int index = 0; index < this.videosList.Items.Count; index++)
 			{
-				if (this.videosList2.Items[index].Checked)
+				if (this.videosList.Items[index].Checked)
 				{
 					checkedCount++;
 				}
 			}
-			this.menuItemSelectAll.Enabled = checkedCount != this.videosList2.Items.Count;
+			this.menuItemSelectAll.Enabled = checkedCount != this.videosList.Items.Count;
 			this.menuItemSelectNone.Enabled = checkedCount != 0;
 		}
 		
@@ -306,12 +306,12 @@ namespace FreeYouTubeToDVDConverter
 			this.Hide();
 		}
 		
-		private void videosList2_ItemChecked(object sender, ItemCheckedEventArgs e)
+		private void videosList_ItemChecked(object sender, ItemCheckedEventArgs e)
 		{
 			if (e.Item.Checked)
 			{
 				this.selectedVideosCount++;
-				if (this.selectedVideosCount == this.videosList2.Items.Count)
+				if (this.selectedVideosCount == this.videosList.Items.Count)
 				{
 					this.checkSelect.Checked = true;
 				}
@@ -326,7 +326,7 @@ namespace FreeYouTubeToDVDConverter
 		
 		private void OnShown(object sender, EventArgs e)
 		{
-			this.videosList2_Click(this, null);
+			this.videosList_Click(this, null);
 		}
 		
 		protected override void Dispose(bool disposing)
@@ -355,7 +355,7 @@ namespace FreeYouTubeToDVDConverter
 			this.buttonCancel = new Button();
 			this.buttonOk = new Button();
 			this.panelVideos = new Panel();
-			this.videosList2 = new StyleListView();
+			this.videosList = new StyleListView();
 			this.columnHeaderTitle = new ColumnHeader();
 			this.columnHeaderDuration = new ColumnHeader();
 			this.contextMenu.SuspendLayout();
@@ -412,32 +412,32 @@ namespace FreeYouTubeToDVDConverter
 			manager.ApplyResources(this.panelVideos, StringTable.StringLookup.fh(9972));
 			this.panelVideos.BackColor = SystemColors.ControlDark;
 			this.panelVideos.Name = StringTable.StringLookup.fh(9998);
-			manager.ApplyResources(this.videosList2, StringTable.StringLookup.fh(10024));
-			this.videosList2.CheckBoxes = true;
-			this.videosList2.Columns.AddRange(new ColumnHeader[]
+			manager.ApplyResources(this.videosList, StringTable.StringLookup.fh(10024));
+			this.videosList.CheckBoxes = true;
+			this.videosList.Columns.AddRange(new ColumnHeader[]
 			{
 				this.columnHeaderTitle,
 				this.columnHeaderDuration
 			});
-			this.videosList2.ContextMenuStrip = this.contextMenu;
-			this.videosList2.FullRowSelect = true;
-			this.videosList2.HeaderStyle = ColumnHeaderStyle.None;
-			this.videosList2.Items.AddRange(new ListViewItem[]
+			this.videosList.ContextMenuStrip = this.contextMenu;
+			this.videosList.FullRowSelect = true;
+			this.videosList.HeaderStyle = ColumnHeaderStyle.None;
+			this.videosList.Items.AddRange(new ListViewItem[]
 			{
 				(ListViewItem) manager.GetObject(StringTable.StringLookup.fh(10044)),
 				(ListViewItem) manager.GetObject(StringTable.StringLookup.fh(10076))
 			});
-			this.videosList2.Name = StringTable.StringLookup.fh(10110);
-			this.videosList2.UseCompatibleStateImageBehavior = false;
-			this.videosList2.View = View.Details;
-			this.videosList2.ItemChecked += new ItemCheckedEventHandler(this.videosList2_ItemChecked);
-			this.videosList2.SelectedIndexChanged += new EventHandler(this.videosList2_SelectedIndexChanged);
-			this.videosList2.Click += new EventHandler(this.videosList2_Click);
+			this.videosList.Name = StringTable.StringLookup.fh(10110);
+			this.videosList.UseCompatibleStateImageBehavior = false;
+			this.videosList.View = View.Details;
+			this.videosList.ItemChecked += new ItemCheckedEventHandler(this.videosList_ItemChecked);
+			this.videosList.SelectedIndexChanged += new EventHandler(this.videosList_SelectedIndexChanged);
+			this.videosList.Click += new EventHandler(this.videosList_Click);
 			manager.ApplyResources(this.columnHeaderTitle, StringTable.StringLookup.fh(10130));
 			manager.ApplyResources(this.columnHeaderDuration, StringTable.StringLookup.fh(10156));
 			this.AutoScaleMode = AutoScaleMode.None;
 			manager.ApplyResources(this, StringTable.StringLookup.fh(10190));
-			this.Controls.Add(this.videosList2);
+			this.Controls.Add(this.videosList);
 			this.Controls.Add(this.panelVideos);
 			this.Controls.Add(this.panelButtons);
 			this.Controls.Add(this.labelVideosCount);
