@@ -205,7 +205,7 @@ namespace FreeVideoToApp
             categoryCombo.SelectedIndex = ts_N;
       }
 
-      private void LoadPresets2( int category_N )
+      private void LoadCategoryPresets( int category_N )
       {
          int ps_N, ts_N;
          string category_LO;

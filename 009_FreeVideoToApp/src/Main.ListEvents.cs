@@ -54,7 +54,7 @@ namespace FreeVideoToApp
     }
     private void OnCategorySelected(object sender, EventArgs e)
     {
-      LoadPresets2((sender as ComboBox).SelectedIndex);
+      LoadCategoryPresets((sender as ComboBox).SelectedIndex);
       appProps.Set(LastCategoryIndex_PN, (sender as ComboBox).SelectedIndex);
     }
     void OnIdleUpdateButtons(object sender, EventArgs e)
@@ -181,7 +181,7 @@ namespace FreeVideoToApp
         presets = (PresetCollection)presetEditor.Presets;
         presets.Save();
 
-        LoadPresets2(categoryCombo.SelectedIndex);
+        LoadCategoryPresets(categoryCombo.SelectedIndex);
 
         categoryCombo.Items.Clear();
         foreach (string category in presets.Categories)
