@@ -218,9 +218,6 @@ namespace AlnoZa.YoutubeUtils
                         return YouTubeResult.UnknownError;
                 }
             }
-
-            return result;
-
         }
 
 
