@@ -21,9 +21,9 @@ namespace FreeVideoToApp
         /// <summary>
         /// Key names passed to provider.Get and provider.Set.
         /// </summary>
-        public static readonly string ConvertShutdown_PN;
-        public static readonly string SaveiTunesPlaylist_PN;
-        public static readonly string ITunesInstalled_PN;
+        public static readonly string ConvertShutdown_PN = StringResources.Resolver.GetString(8412);
+        public static readonly string SaveiTunesPlaylist_PN = StringResources.Resolver.GetString(8446);
+        public static readonly string ITunesInstalled_PN = StringResources.Resolver.GetString(8486);
 
         public OptionsForm() { InitializeComponent(); }
 
