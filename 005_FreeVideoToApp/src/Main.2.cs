@@ -152,7 +152,7 @@ namespace FreeVideoToApp
 
                 if (e.ProgressPercentage == 100)
                 {
-                    CompleteProcessing(currentItemIndex);
+                    SleepThread(currentItemIndex);
                 }
 
                 this.Invoke(new EventHandler<ProgressChangedEventArgs>(OnWorkerProgressChanged), sender, e);
