@@ -187,7 +187,7 @@ namespace FreeVideoToApp
             if( LocalizableForm.Log.IsTraceEnabled )
             	LocalizableForm.Log.Trace(NativeLoader.DecryptString(1142));
             appExtender.DoAction(AlnoZa.AppFxApi.Defs.ACT.OnAllItemsComplete.ToString(), null,
-                new Point(SelectedPreset().VideoWidth, SelectedPreset().VideoHeight), null);
+                new Point(SelectedPreset.VideoWidth, SelectedPreset.VideoHeight), null);
 
             if( LocalizableForm.Log.IsTraceEnabled )
             	LocalizableForm.Log.Trace(NativeLoader.DecryptString(1232));

@@ -21,7 +21,7 @@ namespace FreeVideoToApp
         private IList<ConversionItem> BuildConversionItems(bool bSelectionOnly)
         {
             List<ConversionItem> items = new List<ConversionItem>();
-            Preset p = SelectedPreset();
+            Preset p = SelectedPreset;
             List<string> output_names = new List<string>();
             if (bSelectionOnly)
             {
@@ -186,7 +186,7 @@ namespace FreeVideoToApp
 
         private string GetPresetExtension()
         {
-            Preset p = SelectedPreset();
+            Preset p = SelectedPreset;
             if (p != null)
             {
                 return p.Extension;
@@ -273,7 +273,7 @@ namespace FreeVideoToApp
                 Log.Trace(NativeLoader.DecryptString(3058));
             }
 
-            bIsCancelled = appExtender.DoAction(Defs.ACT.OnMainAction.ToString(), this, SelectedPreset(), null);
+            bIsCancelled = appExtender.DoAction(Defs.ACT.OnMainAction.ToString(), this, SelectedPreset, null);
             if (bIsCancelled != null && (bool)bIsCancelled)
             {
                 if (Log.IsInfoEnabled)

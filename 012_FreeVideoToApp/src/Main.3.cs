@@ -62,7 +62,7 @@ namespace FreeVideoToApp
             Functions.PlayFinishSound(sound);
 
             if (Log.IsTraceEnabled) Log.Trace(ResourceStrings.ResourceKeys.q2HPv9tfm(1142));
-            appExtender.DoAction(Defs.ACT.OnAllItemsComplete.ToString(), null, new Point(SelectedPreset().VideoWidth, SelectedPreset().VideoHeight), null);
+            appExtender.DoAction(Defs.ACT.OnAllItemsComplete.ToString(), null, new Point(SelectedPreset.VideoWidth, SelectedPreset.VideoHeight), null);
 
             if (Log.IsTraceEnabled) Log.Trace(ResourceStrings.ResourceKeys.q2HPv9tfm(1232));
             appExtender.DoAction(Defs.ACT.PostConvert.ToString(), this, Yt639bejk(), errorCount);

@@ -62,7 +62,7 @@ namespace FreeVideoToApp
 		{
 			List<ConversionItem> items = new List<ConversionItem>();
 
-			Preset preset = this.SelectedPreset();
+			Preset preset = this.SelectedPreset;
 			List<string> addedNames = new List<string>();
 			if (multiItems)
 			{
@@ -215,7 +215,7 @@ namespace FreeVideoToApp
 		[ MethodImpl(MethodImplOptions.NoInlining) ]
 			private string GetPresetExtension()
 		{
-			Preset selectedPreset = this.SelectedPreset();
+			Preset selectedPreset = this.SelectedPreset;
 			if (selectedPreset != null)
 			{
 				return selectedPreset.Extension;
@@ -283,7 +283,7 @@ namespace FreeVideoToApp
 			{
 				AlnoZa.AppFx.LocalizableForm.Log.Trace(@"?????????? ??????????????????????");
 			}
-			object handled = this.appExtender.DoAction(Defs.ACT.OnMainAction.ToString(), this, this.SelectedPreset(), null);
+			object handled = this.appExtender.DoAction(Defs.ACT.OnMainAction.ToString(), this, this.SelectedPreset, null);
 
 			if (handled != null && (bool) handled)
 			{
