@@ -500,13 +500,12 @@ namespace ScreenGrabberCtrl
                         // Invert the colors in the image where the mask is white.
                         Win32API.BitBlt(hdc, 0, 0, 32, 32, maskHdc, 0, 0, Win32API.TernaryRasterOperations.SRCINVERT);
                         graphics.ReleaseHdc(hdc);
-                        Win32API.DeleteDC(hdc);
                     }
                     {
-                        IntPtr newPtr = Win32API.SelectObject(maskHdc, oldPtr);
-                        Win32API.DeleteDC(newPtr);
+                        Win32API.SelectObject(maskHdc, oldPtr);
                         Win32API.DeleteDC(maskHdc);
                         desktopGraphics.ReleaseHdc(desktopHdc);
+                        desktopGraphics.Dispose();
                         Win32API.DeleteObject(maskBmpPtr);
 
                         bmp.MakeTransparent(Color.White);
