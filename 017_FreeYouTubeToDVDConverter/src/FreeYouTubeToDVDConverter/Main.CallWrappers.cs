@@ -666,7 +666,7 @@ namespace FreeYouTubeToDVDConverter
             ((System.Windows.Forms.ListView)listView).EndUpdate();
         }
 
-        internal static void StartDownload(object downloader)
+        internal static void CancelDownload(object downloader)
         {
             ((ConversionJobs.VideoToDvdJob)downloader).CancelDownload();
         }
