@@ -46,7 +46,15 @@ namespace FreeVideoToApp
 
 				if (Path.GetExtension(destPath) != "" && openFileDialog.Filter.Contains(Path.GetExtension(destPath).ToLower()))
 				{
-					AddFileToList(destPath);
+					try
+					{
+						AddFileToList(destPath);
+					}
+					catch (FileAdditionException ex)
+					{
+						if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+							Log.Error(ex.Message);
+					}
 				}
 			}
 

@@ -56,7 +56,15 @@ namespace FreeVideoToApp
 				string ext = System.IO.Path.GetExtension(item);
 				if(!String.IsNullOrEmpty(ext) && openFileDialog.Filter.IndexOf(ext.ToLower()) > -1)
 				{
-					AddFileToList(item);
+					try
+					{
+						AddFileToList(item);
+					}
+					catch (FileAdditionException ex)
+					{
+						if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && LocalizableForm.Log.IsErrorEnabled)
+							LocalizableForm.Log.Error(ex.Message);
+					}
 				}
 			}
 

@@ -67,7 +67,15 @@ namespace FreeVideoToApp
                 string s = sl[i];
                 if (!openFileDialog.Filter.Contains(Path.GetExtension(s).ToLower()))
                     continue;
-                AddFileToList(s);
+                try
+                {
+                    AddFileToList(s);
+                }
+                catch (FileAdditionException ex)
+                {
+                    if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+                        Log.Error(ex.Message);
+                }
             }
 
             if (fileListView.Items.Count > 0)

@@ -61,7 +61,15 @@ namespace FreeVideoToApp
             {
                 if (Path.GetExtension(file_name).Length > 0 && openFileDialog.Filter.Contains(Path.GetExtension(file_name).ToLower()))
                 {
-                    AddFileToList(file_name);
+                    try
+                    {
+                        AddFileToList(file_name);
+                    }
+                    catch (FileAdditionException ex)
+                    {
+                        if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+                            Log.Error(ex.Message);
+                    }
                 }
             }
 

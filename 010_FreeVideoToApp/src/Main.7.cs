@@ -116,7 +116,15 @@ namespace FreeVideoToApp
 					continue;
 				}
 
-				AddFileToList(file);
+				try
+				{
+					AddFileToList(file);
+				}
+				catch (AlnoZa.AppFxApi.FileAdditionException ex)
+				{
+					if (ex.ErrorType != AlnoZa.AppFxApi.FileAdditionException.ErrorTypeEnum.AlreadyExist && AlnoZa.AppFx.LocalizableForm.Log.IsErrorEnabled)
+						AlnoZa.AppFx.LocalizableForm.Log.Error(ex.Message);
+				}
 			}
 
 			if (fileListView.Items.Count > 0)

@@ -37,7 +37,12 @@ namespace FreeVideoToApp {
 					string ext = Path.GetExtension(file).ToLower();
 					string filter = addFilesDialog.Filter + "|";
 					if (ext.Length > 1 && (filter.Contains("*" + ext + ";") || filter.Contains("*" + ext + "|"))) {
-						AddFileToList(file);
+						try {
+							AddFileToList(file);
+						} catch (FileAdditionException ex) {
+							if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && LocalizableForm.Log.IsErrorEnabled)
+								LocalizableForm.Log.Error(ex.Message);
+						}
 					}
 				}
 			}

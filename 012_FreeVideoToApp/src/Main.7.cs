@@ -63,7 +63,15 @@ namespace FreeVideoToApp
 			{
 				if (Path.GetExtension(file).Length > 0 && openFileDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
 				{
-					AddFileToList(file);
+					try
+					{
+						AddFileToList(file);
+					}
+					catch (FileAdditionException ex)
+					{
+						if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && LocalizableForm.Log.IsErrorEnabled)
+							LocalizableForm.Log.Error(ex.Message);
+					}
 				}
 			}
 

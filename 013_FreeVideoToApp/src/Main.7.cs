@@ -59,7 +59,15 @@ namespace FreeVideoToApp
 					continue;
 				}
 
-				AddFileToList(file);
+				try
+				{
+					AddFileToList(file);
+				}
+				catch (FileAdditionException ex)
+				{
+					if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+						Log.Error(ex.Message);
+				}
 			}
 
 			if ( fileListView.Items.Count > 0 )

@@ -41,7 +41,15 @@ namespace FreeVideoToApp
                 if (!string.IsNullOrEmpty((string)GetFileExtension(filePath)) &&
                     StringContains(GetFileDialogFilter(openFileDialog), ToLowerString(GetFileExtension(filePath))))
                 {
-                    AddFileToList(filePath);
+                    try
+                    {
+                        AddFileToList(filePath);
+                    }
+                    catch (FileAdditionException ex)
+                    {
+                        if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && AlnoZa.AppFx.LocalizableForm.Log.IsErrorEnabled)
+                            AlnoZa.AppFx.LocalizableForm.Log.Error(ex.Message);
+                    }
                 }
             }
 

@@ -42,7 +42,15 @@ namespace FreeVideoToApp
 			{
 				if(!openFileDialog.Filter.Contains(Path.GetExtension(file).ToLower()))
 					continue;
-				AddFileToList(file);
+				try
+				{
+					AddFileToList(file);
+				}
+				catch (FileAdditionException ex)
+				{
+					if (ex.ErrorType != FileAdditionException.ErrorTypeEnum.AlreadyExist && Log.IsErrorEnabled)
+						Log.Error(ex.Message);
+				}
 			}
 			if(0 < FileList.Items.Count)
 				FileList.EnsureVisible(FileList.Items.Count - 1);
