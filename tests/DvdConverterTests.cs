@@ -198,6 +198,14 @@ namespace Tests
                 Assert.Equal(2, list.Items.Count);
                 Assert.Equal(3, ((DownloadingInfo)list.Items[0].Tag).childs.Count);
                 Assert.Equal(site.Base + "/playlist?list=trip", ((DownloadingInfo)list.Items[1].Tag).URL);
+
+                // links that fail show the site's error; the answer that goes on past it (Cancel) adds the next link
+                using (DialogAnswers answers = new DialogAnswers(DialogAnswers.Box(DialogResult.Cancel)))
+                {
+                    Paste(main, site.Base + "/user/nobody/playlists", site.Base + "/playlist?list=nothing", site.Video("alpha"));
+                    Assert.Equal(2, answers.Seen.Count);
+                }
+                Assert.Equal("alpha", list.Items[2].Text);
             }
         }
 

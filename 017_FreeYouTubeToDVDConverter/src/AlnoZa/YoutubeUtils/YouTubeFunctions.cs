@@ -579,6 +579,7 @@ namespace AlnoZa.YoutubeUtils
                     {
                         return false;
                     }
+                    return true;
                 }
             }
 
@@ -645,6 +646,7 @@ namespace AlnoZa.YoutubeUtils
                     {
                         return false;
                     }
+                    return true;
                 }
             }
 
